@@ -1,0 +1,13 @@
+using System.Net.Sockets;
+using System.Text;
+
+public class StateObject
+{
+	public Socket workSocket;
+
+	public const int BufferSize = 32768;
+
+	public byte[] buffer = new byte[32768];
+
+	public StringBuilder sb = new StringBuilder();
+}

@@ -1,0 +1,40 @@
+/*
+ * Json.NET converter that writes a Vector3 as an object holding only x, y and z, instead of
+ * letting the serializer walk every public member of the struct. It is write-only.
+ */
+using System;
+using Newtonsoft.Json;
+using UnityEngine;
+
+public class Vector3Converter : JsonConverter
+{
+   public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
+   {
+      Vector3 vector = (Vector3)value;
+      writer.WriteStartObject();
+      writer.WritePropertyName("x");
+      writer.WriteValue(vector.x);
+      writer.WritePropertyName("y");
+      writer.WriteValue(vector.y);
+      writer.WritePropertyName("z");
+      writer.WriteValue(vector.z);
+      writer.WriteEndObject();
+   }
+
+   public override bool CanConvert(Type objectType)
+   {
+      // Matches only the exact Vector3 type.
+      return objectType == typeof(Vector3);
+   }
+
+   public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
+   {
+      // Never called, because CanRead is false and Json.NET reads such values without this
+      // converter.
+      throw new NotImplementedException("Unnecessary because CanRead is false. The type will skip the converter.");
+   }
+   public override bool CanRead
+   {
+      get { return false; }
+   }
+}
