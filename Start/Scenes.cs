@@ -9,7 +9,8 @@ public static partial class Scenes
     {
         EngineHost.RegisterScene(0, "Loading", BuildLoading);
         EngineHost.RegisterScene(1, "Game", BuildGame);
-        RegisterCommands();
+        RegisterShow();
+        RegisterConsole();
         RegisterPrefabs();
     }
 
@@ -29,7 +30,8 @@ public static partial class Scenes
         GamePanels();
     }
 
-    static partial void RegisterCommands();
+    static partial void RegisterShow();
+    static partial void RegisterConsole();
     static partial void RegisterPrefabs();
     static partial void LoadingCore();
     static partial void LoadingNetwork();
