@@ -20,6 +20,7 @@ public static partial class Scenes
         LoadingNetwork();
         LoadingSdk();
         LoadingPanels();
+        ResolveShared();
     }
 
     static void BuildGame()
@@ -28,6 +29,7 @@ public static partial class Scenes
         GameSdk();
         GameGameplay();
         GamePanels();
+        ResolveShared();
     }
 
     static partial void RegisterShow();
