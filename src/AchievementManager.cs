@@ -7,7 +7,7 @@ using UnityEngine;
 /// tier N is stored under the achievement ID plus N, for example "TotalFlown1" to "TotalFlown3".
 /// Registers itself in Awake so other components can reach it through Singleton.
 /// </summary>
-public class AchievementManager : MonoBehaviour
+public class AchievementManager : Singleton<AchievementManager>
 {
     private GameData gameData;
     private PlayerDataManager player;

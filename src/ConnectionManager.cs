@@ -6,7 +6,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class ConnectionManager : LuviBehavior
+public class ConnectionManager : Singleton<ConnectionManager>
 {
 	public static bool isProductionEnvironment = true;
 	public bool IsConnecting;

@@ -6,7 +6,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Random = UnityEngine.Random;
 
-public class GachaponGiftManager : MonoBehaviour
+public class GachaponGiftManager : Singleton<GachaponGiftManager>
 {
     private PlaneData planeData;
     private NewPlaneProperty lastPlane;

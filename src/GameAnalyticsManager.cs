@@ -7,7 +7,7 @@ using UnityEngine;
 /// spellings are what reports on the analytics service match on, so renaming either one splits the
 /// data.
 /// </summary>
-public class GameAnalyticsManager : MonoBehaviour {
+public class GameAnalyticsManager : Singleton<GameAnalyticsManager> {
 	public GameAnalyticsManager() {}
 
 	#region base method

@@ -6,7 +6,7 @@ using Facebook.Unity;
 using UnityEngine.UI;
 using JalnovexKunG;
 
-public class GameControl : MonoBehaviour
+public class GameControl : Singleton<GameControl>
 {
     /// <summary>
     /// This holds the back-button handler captured before a temporary overlay takes over, so

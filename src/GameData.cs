@@ -7,7 +7,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 using Facebook.Unity;
 using Prime31;
 
-public class GameData : MonoBehaviour 
+public class GameData : Singleton<GameData> 
 {
 	#region Private Attributes
 	private const int AndroidPlaneID = 46;

@@ -11,7 +11,7 @@ using UnityEngine;
 /// means a read succeeded and 100 means a write succeeded. 201 is a token problem and 204 is an
 /// unknown player. The whole chain keeps the path chosen at the start.
 /// </summary>
-public class GameServer : JalnovexBehavior
+public class GameServer : Singleton<GameServer>
 {
     /// <summary>
     /// Each callback field holds only the most recent caller. If a second public call starts before

@@ -11,7 +11,7 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.UI;
 
-public class JalnovexUnityAds : MonoBehaviour
+public class JalnovexUnityAds : Singleton<JalnovexUnityAds>
 {
     public bool isTestMode = false;
 

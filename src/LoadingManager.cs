@@ -18,7 +18,7 @@ using System.Collections.Generic;
 using Ez;
 using Newtonsoft.Json;
 
-public class LoadingManager : MonoBehaviour
+public class LoadingManager : Singleton<LoadingManager>
 {
     /// <summary>
     /// Build index of the scene loaded at the end of LoadLevelAsync.

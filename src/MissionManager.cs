@@ -9,7 +9,7 @@ using System.Collections.Generic;
 /// <para>See at created custom mission in <see cref="MissionOnCoinCollect"/>.</para>
 /// <para>To create new mission, go ahead to <see cref="MissionData"/>.</para>
 /// </summary>
-public class MissionManager : MonoBehaviour
+public class MissionManager : Singleton<MissionManager>
 {
 	GameData gameData;
 	PlayerDataManager player;

@@ -10,7 +10,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-public class NewGameManager : MonoBehaviour
+public class NewGameManager : Singleton<NewGameManager>
 {
 
 	public enum GameMode

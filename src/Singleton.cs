@@ -4,7 +4,7 @@
  */
 using UnityEngine;
 
-public class Singleton<T> : MonoBehaviour where T : MonoBehaviour {
+public class Singleton<T> : JalnovexBehavior where T : MonoBehaviour {
     static T _instance;
     
     public static T Instance {
