@@ -8,6 +8,7 @@ using JalnovexKunG;
 
 public class GameControl : Singleton<GameControl>
 {
+    public enum WorldIdentifier { Pyramids = 0, GreenForest = 1, UnderWorld = 2, Mountains = 3, PyramidNight = 4, Cave = 5, Metropolis = 6, MetropolisNight = 7, PolarIce = 8, DeepForest = 9, MountainsNight = 10, Space = 11 }
     /// <summary>
     /// This holds the back-button handler captured before a temporary overlay takes over, so
     /// closing the overlay can put that handler back. Each overlay overwrites it, so only one level

@@ -30,7 +30,12 @@ namespace TalteBex
 			return obj;
 		}
 
-		public static T InstantiateAsChildLocal<T>(T original, Transform parent, Vector3 localPosition, Quaternion localRotation, Vector3 localScale) where T : Component
+		public static T InstantiateAsChildLocal<T>(this T original, Transform parent) where T : Component
+		{
+			return InstantiateAsChildLocal(original, parent, original.transform.localPosition, original.transform.localRotation, original.transform.localScale);
+		}
+
+		public static T InstantiateAsChildLocal<T>(this T original, Transform parent, Vector3 localPosition, Quaternion localRotation, Vector3 localScale) where T : Component
 		{
 			T obj = UnityEngine.Object.Instantiate(original);
 			obj.transform.SetParent(parent, false);
