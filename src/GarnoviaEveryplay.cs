@@ -23,6 +23,7 @@ public class GarnoviaEveryplay : MonoBehaviour {
 	private float nextRandomShotTime;
 	
 	public static GarnoviaEveryplay Instance = null;
+	const string EveryplayThumbnailTargetTag = "EveryplayThumbnailTarget";
 	
 	void Awake()
 	{
@@ -40,7 +41,7 @@ public class GarnoviaEveryplay : MonoBehaviour {
 
 	void OnReadyForRecording(bool ready)
 	{
-		if(ready && GameOption.OptionEveryplay){
+		if(ready && Singleton<GameOption>.Instance.optionProperty.OptionEveryplay){
 			Initialize();
 		}
 	}

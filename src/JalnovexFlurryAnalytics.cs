@@ -112,8 +112,8 @@ public class JalnovexFlurryAnalytics : MonoBehaviour
     #region Public function implement
     public void Initialize()
     {
-        FlurryAnalytics.setContinueSessionMillis(session);
-        FlurryAnalytics.setLogEnabled(enableLog);
+        Prime31.FlurryAnalytics.setContinueSessionMillis(session);
+        Prime31.FlurryAnalytics.setLogEnabled(enableLog);
     }
 
     public void StartSession()
@@ -125,11 +125,11 @@ public class JalnovexFlurryAnalytics : MonoBehaviour
         {
             // isTest selects the test key; otherwise androidFlurryAnalyticAPIKey is used.
             if (isTest)
-                FlurryAnalytics.startSession(testFlurryAnalyticKey, true);
+                Prime31.FlurryAnalytics.startSession(testFlurryAnalyticKey, true);
             else
-                FlurryAnalytics.startSession(androidFlurryAnalyticAPIKey, false);
+                Prime31.FlurryAnalytics.startSession(androidFlurryAnalyticAPIKey, false);
             // Identifies the user by SystemInfo.deviceUniqueIdentifier.
-            FlurryAnalytics.setUserID(SystemInfo.deviceUniqueIdentifier);
+            Prime31.FlurryAnalytics.setUserID(SystemInfo.deviceUniqueIdentifier);
 
         }
         catch (System.Exception ex)
@@ -148,7 +148,7 @@ public class JalnovexFlurryAnalytics : MonoBehaviour
         IsStart = false;
         try
         {
-            FlurryAnalytics.onEndSession();
+            Prime31.FlurryAnalytics.onEndSession();
         }
         catch (System.Exception ex)
         {
@@ -174,7 +174,7 @@ public class JalnovexFlurryAnalytics : MonoBehaviour
 	public static void SubmitData(string key,Dictionary<string,string> dict)
     {
 		// Does not check IsStart or create the singleton.
-		FlurryAnalytics.logEvent(key, dict, false);
+		Prime31.FlurryAnalytics.logEvent(key, dict, false);
     }
 	//--------------------------------------------------------
 	/// <summary>
@@ -189,12 +189,12 @@ public class JalnovexFlurryAnalytics : MonoBehaviour
 
 	public static void SetAge(int age)
 	{
-		FlurryAnalytics.setAge(age);
+		Prime31.FlurryAnalytics.setAge(age);
 	}
 
 	public static void PageView()
 	{
-		FlurryAnalytics.onPageView();
+		Prime31.FlurryAnalytics.onPageView();
 	}
 
 
@@ -206,7 +206,7 @@ public class JalnovexFlurryAnalytics : MonoBehaviour
     void LogReceiveCallback(string log, string stack, LogType type)
     {
         if (type == LogType.Exception)
-            FlurryAnalytics.onError(type.ToString(), log, stack);
+            Prime31.FlurryAnalytics.onError(type.ToString(), log, stack);
     }
     #endregion
 }

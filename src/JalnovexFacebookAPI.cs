@@ -1,21 +1,22 @@
 using UnityEngine;
 using System;
+using System.Collections;
 using System.Collections.Generic;
 
-public class JalnovexFacebook : MonoBehaviour
+public class JalnovexFacebookAPI : MonoBehaviour
 {
-    private static JalnovexFacebook _instance = null;
-    public static JalnovexFacebook Instance
+    private static JalnovexFacebookAPI _instance = null;
+    public static JalnovexFacebookAPI Instance
     {
         get { return RequestInstance(); }
         set { _instance = value; }
     }
-    private static JalnovexFacebook RequestInstance()
+    private static JalnovexFacebookAPI RequestInstance()
     {
         if (_instance == null)
         {
             var newFB = new GameObject("JalnovexFacebook");
-            _instance = newFB.AddComponent<JalnovexFacebook>();
+            _instance = newFB.AddComponent<JalnovexFacebookAPI>();
         }
         return _instance;
     }
@@ -27,6 +28,7 @@ public class JalnovexFacebook : MonoBehaviour
 
     void Awake()
     {
+        Singleton<JalnovexFacebookAPI>.Instance = this;
         if (!_instance)
         {
             _instance = this;
@@ -70,6 +72,17 @@ public class JalnovexFacebook : MonoBehaviour
         Debug.Log("JalnovexFacebook|OnGameHide|isGameShown: " + isGameShown);
     }
     #endregion
+
+    public void Init(Action callback)
+    {
+        if (isInit) { if (callback != null) callback(); }
+        else Initialize(callback);
+    }
+
+    public void ActiveApplication()
+    {
+        PublishInstall();
+    }
 
     #region Report(Public)
     private Action<bool> loginCallback = null;
@@ -282,7 +295,37 @@ public class JalnovexFacebook : MonoBehaviour
     }
     #endregion
 
+    #region InviteFriends(Public)
+    public void InviteFriendsModal(int maxRecipients, bool onlyNonPlayers, Action<bool> callback)
+    {
+        Debug.Log("JalnovexFacebook|InviteFriendsModal");
+        FB.AppRequest(GarnoviaLocalization.Get("FACEBOOK_SHARE_DESC"), null, onlyNonPlayers ? new List<object> { "app_non_users" } : null, null, maxRecipients, "", "",
+            result => callback(string.IsNullOrEmpty(result.Error) && !result.Text.Contains("\"cancelled\"")));
+    }
+    #endregion
+
+    #region Picture(Public)
+    public void GetPictureProfileFromURLAsync(string url, Action<bool, Texture2D> callback)
+    {
+        StartCoroutine(DownloadPicture(url, callback));
+    }
+
+    private IEnumerator DownloadPicture(string url, Action<bool, Texture2D> callback)
+    {
+        WWW www = new WWW(url);
+        while (!www.isDone) yield return null;
+        bool isSuccess = string.IsNullOrEmpty(www.error);
+        callback(isSuccess, isSuccess ? new Texture2D(50, 50) : null);
+    }
+    #endregion
+
     #region FeedAPI(Public)
+    public void FeedAPI(JalnovexFacebookFeedAPI feed, Action<bool> callback = null)
+    {
+        FeedAPI(new FacebookFeed { url = feed.url, header = feed.header, caption = feed.caption, description = feed.description, picture = feed.picture }, callback);
+    }
+
+
     private Action<bool> feedAPICallback = null;
     public void FeedAPI(FacebookFeed feed, Action<bool> callback = null)
     {
