@@ -1,4 +1,4 @@
-// Stands in for the engine's WWW, WWWForm, Ping and NetworkReachability: real HTTP requests and ICMP echoes from this machine.
+// Stands in for the engine's WWW, WWWForm and Ping: real HTTP requests and ICMP echoes from this machine.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -8,8 +8,6 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
-
     public partial class WWWForm
     {
         readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
