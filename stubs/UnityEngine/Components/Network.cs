@@ -27,7 +27,7 @@ namespace UnityEngine
         }
     }
 
-    public partial class WWW : IDisposable
+    public partial class WWW : CustomYieldInstruction, IDisposable
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         readonly Task task;
@@ -61,6 +61,8 @@ namespace UnityEngine
         }
 
         public bool isDone { get { return task.IsCompleted; } }
+        // A coroutine that yields the download waits until it is done.
+        public override bool keepWaiting { get { return !isDone; } }
         public string error { get { return isDone ? _error : null; } }
         public byte[] bytes { get { return isDone ? _bytes : new byte[0]; } }
         public string text { get { return isDone ? Encoding.UTF8.GetString(_bytes) : ""; } }

@@ -80,6 +80,12 @@ namespace UnityEngine
         public int sortingOrder { get; set; }
     }
 
+    // The old engine's shortcut to the object's renderer.
+    public partial class Component
+    {
+        public Renderer renderer { get { return GetComponent<Renderer>(); } }
+    }
+
     public partial class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
