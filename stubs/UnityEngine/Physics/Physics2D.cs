@@ -30,6 +30,8 @@ namespace UnityEngine
 
 		static Dictionary<(Collider2D, Collider2D), Contact> contacts = new Dictionary<(Collider2D, Collider2D), Contact>(new PairComparer());
 
+		static Physics2D() { EngineHost.OnReset += () => { contacts.Clear(); gravity = new Vector2(0f, -9.81f); queriesHitTriggers = true; }; }
+
 		static bool Live(Collider2D c) { return c != null && c.enabled && c.gameObject.activeInHierarchy; }
 
 		static bool Dynamic(Rigidbody2D rb) { return rb != null && rb.IsDynamic; }
