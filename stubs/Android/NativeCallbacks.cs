@@ -9,11 +9,12 @@ namespace UnityEngine
         static NativeCallbacks runner;
         static List<Action> pending = new List<Action>();
 
+        static NativeCallbacks() { EngineHost.OnReset += () => pending.Clear(); }
+
         public static void Post(Action answer)
         {
             if (runner == null)
             {
-                pending.Clear();
                 var go = new GameObject("NativeCallbacks");
                 DontDestroyOnLoad(go);
                 runner = go.AddComponent<NativeCallbacks>();

@@ -24,6 +24,18 @@ namespace ChartboostSDK
         public static event Action<CBLocation, CBImpressionError> didFailToLoadInterstitial, didFailToLoadMoreApps, didFailToLoadRewardedVideo;
         public static event Action<CBLocation, int> didCompleteRewardedVideo;
 
+        static Chartboost()
+        {
+            EngineHost.OnReset += () =>
+            {
+                didCacheInterstitial = didCloseInterstitial = didClickInterstitial = null;
+                didCacheMoreApps = didCloseMoreApps = didClickMoreApps = null;
+                didCacheRewardedVideo = didCloseRewardedVideo = didClickRewardedVideo = null;
+                didFailToLoadInterstitial = didFailToLoadMoreApps = didFailToLoadRewardedVideo = null;
+                didCompleteRewardedVideo = null;
+            };
+        }
+
         public static bool hasInterstitial(CBLocation location) { return false; }
         public static bool hasMoreApps(CBLocation location) { return false; }
         public static bool hasRewardedVideo(CBLocation location) { return false; }

@@ -12,6 +12,16 @@ public static class Everyplay
 
     static bool recording, paused;
 
+    static Everyplay()
+    {
+        EngineHost.OnReset += () =>
+        {
+            recording = paused = false;
+            RecordingStarted = null;
+            ThumbnailReadyAtTextureId = null;
+        };
+    }
+
     public static bool IsSupported() { return true; }
     public static bool IsRecordingSupported() { return true; }
     public static bool IsRecording() { return recording; }

@@ -7,6 +7,8 @@ namespace Facebook.Unity
 
     public class FB
     {
+        static FB() { UnityEngine.EngineHost.OnReset += () => IsInitialized = false; }
+
         public static bool IsInitialized { get; protected set; }
         public static bool IsLoggedIn { get { return false; } }
 

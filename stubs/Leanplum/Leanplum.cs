@@ -50,6 +50,8 @@ namespace LeanplumSDK
         public static event StartHandler Started;
         public static event VariablesChangedHandler VariablesChanged;
 
+        static Leanplum() { EngineHost.OnReset += () => { Started = null; VariablesChanged = null; }; }
+
         public static void SetAppVersion(string version) { Debug.Log("Leanplum: app version " + version); }
         public static void SetAppIdForDevelopmentMode(string appId, string accessKey) { Debug.Log("Leanplum: development app " + appId); }
         public static void SetAppIdForProductionMode(string appId, string accessKey) { Debug.Log("Leanplum: production app " + appId); }

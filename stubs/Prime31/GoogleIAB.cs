@@ -43,6 +43,16 @@ namespace Prime31
         public static event Action<GooglePurchase> consumePurchaseSucceededEvent;
         public static event Action<string> consumePurchaseFailedEvent;
 
+        static GoogleIABManager()
+        {
+            EngineHost.OnReset += () =>
+            {
+                billingSupportedEvent = null; billingNotSupportedEvent = null; purchaseCompleteAwaitingVerificationEvent = null;
+                queryInventorySucceededEvent = null; queryInventoryFailedEvent = null; purchaseSucceededEvent = null;
+                purchaseFailedEvent = null; consumePurchaseSucceededEvent = null; consumePurchaseFailedEvent = null;
+            };
+        }
+
         internal static void BillingNotSupported(string error) { NativeCallbacks.Post(() => billingNotSupportedEvent?.Invoke(error)); }
         internal static void QueryInventoryFailed(string error) { NativeCallbacks.Post(() => queryInventoryFailedEvent?.Invoke(error)); }
         internal static void PurchaseFailed(string error, int response) { NativeCallbacks.Post(() => purchaseFailedEvent?.Invoke(error, response)); }

@@ -12,6 +12,8 @@ namespace UnityEngine.Advertisements
 
     public static class Advertisement
     {
+        static Advertisement() { EngineHost.OnReset += () => isInitialized = false; }
+
         public static bool isSupported { get { return true; } }
         public static bool isInitialized { get; private set; }
         public static bool isShowing { get { return false; } }
