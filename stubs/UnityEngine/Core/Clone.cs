@@ -87,7 +87,7 @@ namespace UnityEngine
 				bool all = t.Assembly == stubs;
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsInitOnly || f.IsNotSerialized) continue;
+					if ((f.IsInitOnly && !all) || f.IsNotSerialized) continue;
 					if (!all && !f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
 					if (CopyValue(f.GetValue(src), map, out object v)) f.SetValue(dst, v);
 				}

@@ -158,6 +158,7 @@ namespace UnityEngine
 				int index = pendingScene;
 				pendingScene = -1;
 				LoadSceneNow(index);
+				lastFrame = clock.Elapsed.TotalSeconds;
 			}
 		}
 
