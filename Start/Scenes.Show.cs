@@ -1,0 +1,61 @@
+// The typed `show` command: prints the active panels (objects holding a GameUI<T> component) with
+// the texts of their visible labels, and the plane's position while a run is on. `show X` prints
+// only the panels whose type or object name contains X.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public static partial class Scenes
+{
+    static partial void RegisterShow()
+    {
+        EngineHost.Commands["show"] = Show;
+    }
+
+    public static void Show(string arg)
+    {
+        var panels = new List<MonoBehaviour>();
+        foreach (MonoBehaviour mb in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
+            if (mb != null && IsPanel(mb.GetType()) && mb.gameObject.activeInHierarchy) panels.Add(mb);
+        string filter = (arg ?? "").Trim();
+        panels.Sort((a, b) => string.CompareOrdinal(a.GetType().Name, b.GetType().Name));
+        var owners = new HashSet<GameObject>();
+        foreach (MonoBehaviour p in panels) owners.Add(p.gameObject);
+
+        Console.WriteLine(panels.Count == 0 ? "no panel" : "panels: " + panels.Count);
+        foreach (MonoBehaviour p in panels)
+        {
+            if (filter.Length > 0 && p.GetType().Name.IndexOf(filter, StringComparison.OrdinalIgnoreCase) < 0
+                && p.gameObject.name.IndexOf(filter, StringComparison.OrdinalIgnoreCase) < 0) continue;
+            Console.WriteLine("[" + p.GetType().Name + "] " + p.gameObject.name);
+            foreach (UILabel label in p.GetComponentsInChildren<UILabel>(true))
+            {
+                if (!label.gameObject.activeInHierarchy || !label.enabled || label.finalAlpha <= 0f || string.IsNullOrEmpty(label.text)) continue;
+                if (PanelOf(label.transform, owners) != p.gameObject) continue; // a nested panel prints its own labels
+                Console.WriteLine("  " + label.text.Replace("\r", "").Replace("\n", " | "));
+            }
+        }
+
+        // TODO(GameManager): print the plane only while GameManager's run is on.
+        GameObject plane = GameObject.Find("Plane");
+        if (plane != null)
+        {
+            Vector3 pos = plane.transform.position;
+            Console.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "plane {0:0.00} {1:0.00}", pos.x, pos.y));
+        }
+    }
+
+    static bool IsPanel(Type t)
+    {
+        for (; t != null; t = t.BaseType)
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(GameUI<>)) return true;
+        return false;
+    }
+
+    static GameObject PanelOf(Transform t, HashSet<GameObject> owners)
+    {
+        for (; t != null; t = t.parent)
+            if (owners.Contains(t.gameObject)) return t.gameObject;
+        return null;
+    }
+}
