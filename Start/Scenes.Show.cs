@@ -1,5 +1,5 @@
-// The typed `show` command: prints the active panels (objects holding a GameUI<T> component) with
-// the texts of their visible labels, and the plane's position while a run is on. `show X` prints
+// The typed `show` command: prints the active panels (objects holding a GameUI* component that is
+// showing) with the texts of their visible labels, and the plane's position while a run is on. `show X` prints
 // only the panels whose type or object name contains X.
 using System;
 using System.Collections.Generic;
@@ -16,7 +16,7 @@ public static partial class Scenes
     {
         var panels = new List<MonoBehaviour>();
         foreach (MonoBehaviour mb in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
-            if (mb != null && IsPanel(mb.GetType()) && mb.gameObject.activeInHierarchy) panels.Add(mb);
+            if (mb != null && IsPanel(mb) && mb.gameObject.activeInHierarchy) panels.Add(mb);
         string filter = (arg ?? "").Trim();
         panels.Sort((a, b) => string.CompareOrdinal(a.GetType().Name, b.GetType().Name));
         var owners = new HashSet<GameObject>();
@@ -45,11 +45,14 @@ public static partial class Scenes
         }
     }
 
-    static bool IsPanel(Type t)
+    // Panels register themselves as GameUI<T>.Instance; one that tells whether it is showing is
+    // printed only while it is.
+    static bool IsPanel(MonoBehaviour mb)
     {
-        for (; t != null; t = t.BaseType)
-            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(GameUI<>)) return true;
-        return false;
+        Type t = mb.GetType();
+        if (!t.Name.StartsWith("GameUI") || t.IsGenericType) return false;
+        var showing = t.GetProperty("IsShowing");
+        return showing == null || showing.PropertyType != typeof(bool) || (bool)showing.GetValue(mb);
     }
 
     static GameObject PanelOf(Transform t, HashSet<GameObject> owners)
