@@ -23,6 +23,8 @@ public class GameData : Singleton<GameData>
 	public AchievementData achievementData;
     public MissionData missionData;
     public Dictionary<string, object> sessionValue = new Dictionary<string, object>();
+    public PlayerSaveData playerData { get { return Singleton<PlayerDataManager>.Instance.playerData; } }
+    public void Save() { Singleton<PlayerDataManager>.Instance.Save(); }
     #endregion
 
     #region Untiy Methods
@@ -626,7 +628,7 @@ public class GameData : Singleton<GameData>
 	}
 
 	public void SetRandomNewSurvivalStage(){
-		List<NewStageProperty> stageList = stageData.StageList.FindAll (x => x.StageGameMode == StageGameMode.SURVIVAL && !x.IsEvent);
+		List<NewStageProperty> stageList = stageData.StageList.FindAll (x => x.StageGameMode == GameMode.Survival && !x.IsEvent);
 		int index, stageID;
 		do{
 			index = UnityEngine.Random.Range(0, stageList.Count);

@@ -45,6 +45,12 @@ namespace TalteBex
 			return obj;
 		}
 
+		public static void DestroyChild(this Transform parent)
+		{
+			for (int i = parent.childCount - 1; i >= 0; i--)
+				UnityEngine.Object.Destroy(parent.GetChild(i).gameObject);
+		}
+
 		public static T RandomObject<T>(IList<T> list)
 		{
 			return list[UnityEngine.Random.Range(0, list.Count)];
