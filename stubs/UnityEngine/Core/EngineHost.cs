@@ -364,7 +364,7 @@ namespace UnityEngine
 					Call(mb, "OnDestroy", null);
 				}
 				Forget(comp);
-				comp.go?.components.Remove(comp);
+				comp.go?.components.RemoveAll(x => ReferenceEquals(x, comp));
 				return;
 			}
 			obj.destroyed = true;
@@ -375,7 +375,7 @@ namespace UnityEngine
 			c.destroyed = true;
 			if (c is MonoBehaviour mb)
 			{
-				behaviours.Remove(mb);
+				behaviours.RemoveAll(x => ReferenceEquals(x, mb));
 				StopCoroutines(mb, co => true);
 				CancelInvoke(mb, null);
 			}
