@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using CodeStage.AntiCheat.ObscuredTypes;
-using Facebook.Unity;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
@@ -221,25 +220,22 @@ public class PlayerDataManager : Singleton<PlayerDataManager>
 			if (callback != null) callback(false);
 			return;
 		}
-		FB.API("/me?fields=id,name", HttpMethod.GET, delegate (IGraphResult me)
+		FB.API("/me?fields=id,name", Facebook.HttpMethod.GET, delegate (FBResult me)
 		{
-			bool ok = string.IsNullOrEmpty(me.Error) && me.ResultDictionary != null && me.ResultDictionary.ContainsKey("id");
+			bool ok = string.IsNullOrEmpty(me.Error);
 			if (ok)
 			{
-				playerFacebookData.id = me.ResultDictionary["id"].ToString();
-				playerFacebookData.name = me.ResultDictionary.ContainsKey("name") ? me.ResultDictionary["name"].ToString() : string.Empty;
+				JObject profile = JObject.Parse(me.Text);
+				playerFacebookData.id = (string)profile["id"];
+				playerFacebookData.name = (string)profile["name"];
 			}
 			IsFacebookDataLoaded = true;
-			FB.API("/me/friends?fields=id", HttpMethod.GET, delegate (IGraphResult friends)
+			FB.API("/me/friends?fields=id", Facebook.HttpMethod.GET, delegate (FBResult friends)
 			{
-				if (string.IsNullOrEmpty(friends.Error) && friends.ResultDictionary != null && friends.ResultDictionary.ContainsKey("data"))
+				if (string.IsNullOrEmpty(friends.Error))
 				{
-					foreach (object friend in (IEnumerable<object>)friends.ResultDictionary["data"])
-					{
-						IDictionary<string, object> f = friend as IDictionary<string, object>;
-						if (f != null && f.ContainsKey("id"))
-							playerFacebookData.friendIDs.Add(f["id"].ToString());
-					}
+					foreach (JToken friend in JObject.Parse(friends.Text)["data"] ?? new JArray())
+						playerFacebookData.friendIDs.Add((string)friend["id"]);
 				}
 				IsFacebookDataFriendsLoaded = true;
 				if (callback != null) callback(ok);
