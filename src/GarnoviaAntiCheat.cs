@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using CodeStage.AntiCheat.Detectors;
 using CodeStage.AntiCheat.ObscuredTypes;
-using DeviceLockLevel = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.DeviceLockLevel;
 
 /// <summary>
 /// Garnovia anti cheat.
