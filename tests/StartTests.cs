@@ -20,6 +20,6 @@ public class StartTests
 
         Assert.False(EngineHost.Quitting);
         Assert.True(Time.frameCount >= 20);
-        Assert.NotNull(Object.FindObjectOfType<PlayerDataManager>());
+        Assert.NotNull(Object.FindObjectOfType<JalnovexFacebookAPI>());
     }
 }
