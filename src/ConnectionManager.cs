@@ -44,6 +44,7 @@ public class ConnectionManager : Singleton<ConnectionManager>
 		JObject json = JObject.Parse(addressJson.text);
 		string project = Application.productName;
 		platform = json["Platform"].ToString();
+		if (json["Port"] != null) { ipv4 = (string)json["IPv4"] ?? ipv4; ipv6 = (string)json["IPv6"] ?? ipv6; port = (int)json["Port"]; }
 		VersionCheck.Version version = VersionCheck.ParseClientVersionData(json);
 		Debug.Log("Version is: " + VersionCheck.ToString(version));
 		DiscoveryService ds = new DiscoveryService(project, platform, VersionCheck.ToString(version), this, DiscoveryService.DiscoverService());

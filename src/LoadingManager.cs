@@ -45,6 +45,8 @@ public class LoadingManager : Singleton<LoadingManager>
     /// after CheckVersion.
     /// </summary>
     public VersionCheck versionCheck;
+    public string maintenanceGlobalURL = "https://maintenance.example/global/maintenance.txt";
+    public string maintenanceGameURL = "https://maintenance.example/game/maintenance.txt";
     public bool IsCheckingEvent { get; private set; }
     public bool IsEventChecked { get; private set; }
     public bool IsCheckingVersion { get; private set; }
@@ -152,13 +154,13 @@ public class LoadingManager : Singleton<LoadingManager>
         // ends with isCheckMaintenanceDone true, and the outcome is read afterwards from
         // MaintenanceControl.isMaintenance.
         Singleton<MaintenanceControl>.Instance.Load(
-            "https://maintenance.example/global/maintenance.txt",
+            maintenanceGlobalURL,
             isGlobalSuccess =>
             {
                 if (isGlobalSuccess == true)
                 {
                     Singleton<MaintenanceControl>.Instance.Load(
-                        "https://maintenance.example/game/maintenance.txt",
+                        maintenanceGameURL,
                         a =>
                         {
                             // Only the completion of this second load matters here; its flag is

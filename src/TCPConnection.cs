@@ -231,12 +231,12 @@ public class TCPConnection
 								flag = true;
 							}
 							num2 = remainingBuilderString.IndexOf("##");
-							beforeTerminator = beforeTerminator.Substring("%%".Length, beforeTerminator.Length - ("##".Length + "%%".Length));
+							string frame = beforeTerminator.Substring("%%".Length, beforeTerminator.Length - ("##".Length + "%%".Length));
 							taskHandler.ScheduleTask(delegate
 							{
 								if (this.OnMessageReceived != null)
 								{
-									this.OnMessageReceived(beforeTerminator);
+									this.OnMessageReceived(frame);
 								}
 								messagesAmount--;
 							}, ArkNetConnectionState.MessageReceive);
@@ -246,12 +246,8 @@ public class TCPConnection
 					else
 					{
 						sb = new StringBuilder(tempString);
-						socket.BeginReceive(stateObject.buffer, 0, 32768, SocketFlags.None, ReceiveCallback, stateObject);
 					}
-					if (messagesAmount > 0)
-					{
-						socket.BeginReceive(stateObject.buffer, 0, 32768, SocketFlags.None, ReceiveCallback, stateObject);
-					}
+					socket.BeginReceive(stateObject.buffer, 0, 32768, SocketFlags.None, ReceiveCallback, stateObject);
 				}
 			}
 		}
@@ -276,7 +272,6 @@ public class TCPConnection
 			byte[] bytes = Encoding.UTF8.GetBytes("%%" + data + "##");
 			client.BeginSend(bytes, 0, bytes.Length, SocketFlags.None, SendCallback, client);
 			messagesAmount++;
-			Receive();
 		}
 		catch (Exception e)
 		{

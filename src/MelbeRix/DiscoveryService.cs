@@ -7,7 +7,7 @@ namespace MelbeRix
 {
     public class DiscoveryService
     {
-        private string connectionStrPrefix = "http://discovery.example/game-discovery/";
+        public static string connectionStrPrefix = "http://discovery.example/game-discovery/";
         private static string connectionStr;
         private readonly IEnumerator target;
         public object result;
