@@ -486,7 +486,7 @@ public class GameUILeaderBoard : JalnovexBehavior
             // the screen is left with the loading modal closed and no group visible.
             GameServer.Instance.RequestNewTokenAndLoginToServer((GameServerState serverState) =>
             {
-                if (serverState == GameServerState.LoginComplete)
+                if (serverState == GameServerState.LoginSuccess)
                 {
                     errorDesc.color = colorLabelError;
                     groupNameInput.SetActive(true);
