@@ -7,6 +7,7 @@ using System.Text.RegularExpressions;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
+namespace ServerStandIn;
 public class Commands
 {
     static readonly string[] parts = { "PLAYER", "PLANE", "STAGE", "WORLD", "ACHIEVEMENT", "STATUS" };

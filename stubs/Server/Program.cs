@@ -15,11 +15,13 @@ using System.Threading;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
+namespace ServerStandIn;
+
 public static class Program
 {
     static readonly Dictionary<string, string> options = new Dictionary<string, string>();
 
-    public static int Main(string[] args)
+    public static void Main(string[] args)
     {
         for (int i = 0; i < args.Length; i++)
         {
@@ -29,32 +31,12 @@ public static class Program
             if (eq > 0) options[a.Substring(2, eq - 2)] = a.Substring(eq + 1);
             else if (i + 1 < args.Length) options[a.Substring(2)] = args[++i];
         }
-        int port = int.Parse(Setting("port", "GAME_SERVER_PORT", "6969"));
-        var store = new Store(Setting("data", "GAME_SERVER_DATA", "./server-data/players.json"),
+        var server = new Server(int.Parse(Setting("port", "GAME_SERVER_PORT", "6969")), Setting("data", "GAME_SERVER_DATA", "./server-data/players.json"),
+            Setting("version", "GAME_SERVER_VERSION", "1.0.0.0"), Setting("events", "GAME_SERVER_EVENTS", "1:0"),
             long.Parse(Setting("tournament", "GAME_SERVER_TOURNAMENT", "604800")),
             double.Parse(Setting("token-hours", "GAME_SERVER_TOKEN_HOURS", "24"), System.Globalization.CultureInfo.InvariantCulture));
-        var commands = new Commands(store, Setting("version", "GAME_SERVER_VERSION", "1.0.0.0"), Setting("events", "GAME_SERVER_EVENTS", "1:0"));
-
-        TcpListener listener;
-        try
-        {
-            listener = new TcpListener(IPAddress.IPv6Any, port);
-            listener.Server.DualMode = true;
-            listener.Start();
-        }
-        catch (SocketException)
-        {
-            listener = new TcpListener(IPAddress.Any, port);
-            listener.Start();
-        }
-        Console.WriteLine($"Game server stand-in listening on port {port}, store {store.Path}");
-        int next = 0;
-        while (true)
-        {
-            TcpClient client = listener.AcceptTcpClient();
-            int n = Interlocked.Increment(ref next);
-            new Thread(() => Serve(client, n, commands)) { IsBackground = true }.Start();
-        }
+        server.Start();
+        Thread.Sleep(Timeout.Infinite);
     }
 
     static string Setting(string option, string env, string fallback)
@@ -63,9 +45,65 @@ public static class Program
         v = Environment.GetEnvironmentVariable(env);
         return string.IsNullOrEmpty(v) ? fallback : v;
     }
+}
+
+/// <summary>The server: accepts clients on its port, one thread each, until Stop.</summary>
+public class Server
+{
+    public readonly int Port;
+    readonly Store store;
+    readonly Commands commands;
+    TcpListener listener;
+    readonly List<TcpClient> clients = new List<TcpClient>();
+
+    public Server(int port, string dataPath, string version = "1.0.0.0", string events = "1:0", long tournamentSeconds = 604800, double tokenHours = 24)
+    {
+        Port = port;
+        store = new Store(dataPath, tournamentSeconds, tokenHours);
+        commands = new Commands(store, version, events);
+    }
+
+    public void Start()
+    {
+        try
+        {
+            listener = new TcpListener(IPAddress.IPv6Any, Port);
+            listener.Server.DualMode = true;
+            listener.Start();
+        }
+        catch (SocketException)
+        {
+            listener = new TcpListener(IPAddress.Any, Port);
+            listener.Start();
+        }
+        Console.WriteLine($"Game server stand-in listening on port {Port}, store {store.Path}");
+        new Thread(Accept) { IsBackground = true }.Start();
+    }
+
+    public void Stop()
+    {
+        listener.Stop();
+        lock (clients) foreach (TcpClient c in clients) c.Close();
+    }
+
+    void Accept()
+    {
+        int n = 0;
+        try
+        {
+            while (true)
+            {
+                TcpClient client = listener.AcceptTcpClient();
+                lock (clients) clients.Add(client);
+                int id = ++n;
+                new Thread(() => Serve(client, id)) { IsBackground = true }.Start();
+            }
+        }
+        catch (Exception e) when (e is SocketException || e is ObjectDisposedException || e is InvalidOperationException) { }
+    }
 
     /// <summary>One client: reads frames (several in one read, or one split across reads) and answers each in turn.</summary>
-    static void Serve(TcpClient client, int n, Commands commands)
+    void Serve(TcpClient client, int n)
     {
         string who = $"#{n} {client.Client.RemoteEndPoint}";
         Console.WriteLine($"{who} connected");

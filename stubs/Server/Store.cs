@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using Newtonsoft.Json;
 
+namespace ServerStandIn;
 public class Player
 {
     public string Udid;
