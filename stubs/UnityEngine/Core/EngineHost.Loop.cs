@@ -180,7 +180,7 @@ namespace UnityEngine
 				string l;
 				try { while ((l = input.ReadLine()) != null) lines.Enqueue(l); }
 				catch (IOException) { }
-				ended = true;
+				Volatile.Write(ref ended, true);
 			}) { IsBackground = true };
 			reader.Start();
 			Boot();
@@ -189,7 +189,7 @@ namespace UnityEngine
 				Frame();
 				if (quit) break;
 				if (lines.TryDequeue(out string line)) Execute(line);
-				else if (ended && lines.IsEmpty) Application.Quit();
+				else if (Volatile.Read(ref ended) && lines.IsEmpty) Application.Quit();
 			}
 			Console.Out.Flush();
 		}
@@ -223,7 +223,7 @@ namespace UnityEngine
 				try { action(rest); }
 				catch (Exception e) { Debug.LogException(e); }
 			}
-			else Console.Out.WriteLine("unknown command: " + cmd + " (call, press, release, wait, back, quit, " + string.Join(", ", Commands.Keys) + ")");
+			else Console.Out.WriteLine("unknown command: " + cmd + " (call, press, release, wait, back, pause, resume, quit, " + string.Join(", ", Commands.Keys) + ")");
 		}
 
 		static List<string> Split(string s)
