@@ -1,0 +1,57 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class NetworkTests : IDisposable
+{
+    ServerStandIn.Server server;
+    readonly string dir = Path.Combine(Path.GetTempPath(), "game-net-test-" + Guid.NewGuid().ToString("N"));
+
+    /// <summary>A fresh engine and data folder; the stand-in server on a free local port that the start's setting points at.</summary>
+    void Begin(bool serverUp = true, string version = "1.0.0.0")
+    {
+        EngineHost.Reset();
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(dir, "game"));
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", port.ToString());
+        server = new ServerStandIn.Server(port, Path.Combine(dir, "players.json"), version, "1:1");
+        if (serverUp) server.Start();
+        Scenes.Register();
+        EngineHost.Boot();
+    }
+
+    public void Dispose()
+    {
+        if (server != null) try { server.Stop(); } catch (Exception) { }
+        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
+    }
+
+    static void WaitFor(Func<bool> done, float seconds = 15f)
+    {
+        for (float t = 0; t < seconds && !done(); t += 0.1f) EngineHost.Execute("wait 0.1");
+        Assert.True(done());
+    }
+
+    [Fact]
+    public void RepliesArrivingTogetherAllReachTheirRequests()
+    {
+        Begin();
+        WaitFor(() => ConnectionManager.Instance.IsConnected);
+
+        TCPRequest[] requests = Enumerable.Range(0, 5).Select(_ => ConnectionManager.Instance.Send("GET_CURRENT_UPDATE_PHASE")).ToArray();
+        TCPRequest version = ConnectionManager.Instance.Send("GETVERSIONANDROID");
+        WaitFor(() => version.isDone && requests.All(r => r.isDone));
+
+        Assert.All(requests, r => Assert.Equal(1L, (long)r.JArrayResult[0]));
+        Assert.Equal(1, (int)version.JObjResult["Major"]);
+    }
+}
