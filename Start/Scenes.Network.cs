@@ -33,8 +33,11 @@ public static partial class Scenes
         LivesOn(Make<MaintenanceControl>("MaintenanceControl"));
         var ability = LivesOn(Make<NetworkAbility>("NetworkAbility"));
         SetField(ability, "pingAddress", Env("GAME_PING_ADDRESS", "127.0.0.1"));
-        Make<VersionCheck>("VersionCheck");
+        LoadingFlow(services);
     }
+
+    static partial void LoadingFlow(string services);
+    static partial void LoadingFlowPanels(Transform root);
 
     static partial void LoadingPanels()
     {
@@ -46,6 +49,7 @@ public static partial class Scenes
         Panel(Make<GameUIConfilm>("GameUIConfilm", root), "groupUI", "groupCollider");
         Panel(Make<GameUILoader>("GameUILoader", root), "groupUI", "groupCollider");
         Panel(Make<GameUIOnlineSave>("GameUIOnlineSave", root), "groupUI", "groupCollider");
+        LoadingFlowPanels(root);
     }
 
     static T LivesOn<T>(T component) where T : Component

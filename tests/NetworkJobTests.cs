@@ -1,0 +1,75 @@
+// The loading scene's jobs against the stand-in server (NetworkTests.Begin starts it). Joins the build
+// (Game.Tests.csproj) once GameServer and LoadingManager compile.
+using System.IO;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class NetworkJobTests : NetworkTestBase
+{
+    static bool Showing<T>() where T : MonoBehaviour
+    {
+        T panel = Object.FindObjectOfType<T>();
+        return panel != null && (bool)typeof(T).GetProperty("IsShowing").GetValue(panel);
+    }
+
+    JObject Stored() => JObject.Parse(File.ReadAllText(Path.Combine(Dir, "players.json")));
+
+    [Fact]
+    public void FirstStartRegistersUploadsAndReachesTheGame()
+    {
+        Begin();
+        WaitFor(() => SceneManager.GetActiveScene().buildIndex == 1, 30f);
+        JObject player = (JObject)Stored()["Players"][0];
+        Assert.Equal(PlayerPrefs.GetString("PlayerToken"), (string)player["Token"]);
+        Assert.Equal(6, ((JObject)player["Parts"]).Count);
+    }
+
+    [Fact]
+    public void NewInstallLogsInAndOffersTheOnlineSave()
+    {
+        Begin();
+        WaitFor(() => SceneManager.GetActiveScene().buildIndex == 1, 30f);
+        Restart(keepPrefs: false);
+        WaitFor(() => Showing<GameUIOnlineSave>(), 30f);
+        EngineHost.Execute("call GameUIOnlineSave OnButtonPressed");
+        WaitFor(() => SceneManager.GetActiveScene().buildIndex == 1, 15f);
+        Assert.Equal(1, PlayerPrefs.GetInt("FreshInstall"));
+    }
+
+    [Fact]
+    public void ServerDownShowsTheOfflinePopupAndPlayOfflineGoesOn()
+    {
+        Begin(serverUp: false);
+        WaitFor(() => Showing<GameUIOfflinePopup>(), 30f);
+        EngineHost.Execute("call GameUIOfflinePopup OnButtonTryAgainPressed");
+        WaitFor(() => Showing<GameUIOfflinePopup>(), 15f);
+        EngineHost.Execute("call GameUIOfflinePopup OnButtonPlayOfflinePressed");
+        WaitFor(() => SceneManager.GetActiveScene().buildIndex == 1, 15f);
+        Assert.True(ConnectionManager.Instance.IsOfflineMode);
+    }
+
+    [Fact]
+    public void NewerServerVersionShowsTheOutdatedAlert()
+    {
+        Begin(version: "1.0.1.0");
+        WaitFor(() => Showing<GameUIAlert>(), 30f);
+        Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
+    }
+
+    [Fact]
+    public void ConsoleServerCommandsAnswer()
+    {
+        Begin();
+        WaitFor(() => SceneManager.GetActiveScene().buildIndex == 1, 30f);
+        var log = new StringWriter();
+        System.Console.SetOut(log);
+        EngineHost.Execute("console serversetnickname Pilot7");
+        EngineHost.Execute("wait 1");
+        EngineHost.Execute("console servergetnickname");
+        EngineHost.Execute("wait 1");
+        System.Console.SetOut(new StreamWriter(System.Console.OpenStandardOutput()) { AutoFlush = true });
+        Assert.Contains("Player name: Pilot7", log.ToString());
+    }
+}
