@@ -6,13 +6,11 @@ namespace LeanplumSDK
 {
     public class Var<T>
     {
-        internal Var(string name, T defaultValue)
+        internal Var(T defaultValue)
         {
-            Name = name;
             Value = defaultValue;
         }
 
-        public string Name { get; private set; }
         public T Value { get; private set; }
     }
 
@@ -21,7 +19,7 @@ namespace LeanplumSDK
         public static Var<T> Define<T>(string name, T defaultValue)
         {
             Debug.Log("Leanplum: variable " + name + " = " + defaultValue);
-            return new Var<T>(name, defaultValue);
+            return new Var<T>(defaultValue);
         }
     }
 
