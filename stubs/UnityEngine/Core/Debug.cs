@@ -7,7 +7,8 @@ namespace UnityEngine
 
 	public static partial class Debug
 	{
-		public static bool isDebugBuild { get { return true; } }
+		// The program stands for the shipped player, not a development build.
+		public static bool isDebugBuild { get { return false; } }
 
 		static void Write(LogType type, string text)
 		{
