@@ -96,7 +96,7 @@ public class PlayerDataManager : Singleton<PlayerDataManager>
 			udid = PlayerPrefs.GetString(UDID_KEY, string.Empty);
 			if (string.IsNullOrEmpty(udid))
 			{
-				udid = Guid.NewGuid().ToString("N");
+				udid = SystemInfo.deviceUniqueIdentifier;
 				PlayerPrefs.SetString(UDID_KEY, udid);
 				PlayerPrefs.Save();
 			}

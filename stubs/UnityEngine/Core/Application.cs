@@ -69,11 +69,14 @@ namespace UnityEngine
 
 	public static partial class SystemInfo
 	{
-		// A stable identifier for this data folder: made once and kept in a file there.
+		// The device's identifier: GAME_DEVICE_ID where set (the same device across installs),
+		// else one made once for this data folder and kept in a file there.
 		public static string deviceUniqueIdentifier
 		{
 			get
 			{
+				string env = Environment.GetEnvironmentVariable("GAME_DEVICE_ID");
+				if (!string.IsNullOrEmpty(env)) return env;
 				string file = Path.Combine(Application.persistentDataPath, "device-id");
 				if (File.Exists(file)) return File.ReadAllText(file).Trim();
 				string id = Guid.NewGuid().ToString("N");
