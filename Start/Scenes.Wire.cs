@@ -1,7 +1,8 @@
 // Fills a composed object's inspector fields the way its prefab would: each empty serialized field
 // that holds a GameObject or a component gets a child object of its own, named after the field
 // (arrays and lists get `count` of them); fields whose type is a panel or a manager point at the
-// scene's own instance once the whole scene is composed.
+// scene's own instance once the whole scene is composed. As in a loaded scene, a serialized array or
+// list is never null (empty where it holds plain values), nor is a serializable class.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -24,6 +25,11 @@ public static partial class Scenes
         var go = new GameObject(name);
         go.SetActive(false);
         if (parent != null) go.transform.SetParent(parent, false);
+        if (type == typeof(LocalizationNode))
+        {
+            go.AddComponent<UILabel>();
+            type = typeof(LocalizationNodeNGUI);
+        }
         Component c = type == typeof(Transform) ? go.transform : go.AddComponent(type);
         made.Add(c);
         if (depth < 4) Fill(c, count, depth);
@@ -53,6 +59,9 @@ public static partial class Scenes
                     if (Shared(ft)) shared.Add((c, f));
                     else f.SetValue(c, Part(ft, f.Name, c.transform, count, depth));
                 }
+                else if (ft.IsArray) f.SetValue(c, Array.CreateInstance(et, 0));
+                else if (et != null || (ft.IsClass && ft.IsSerializable && !typeof(UnityEngine.Object).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null))
+                    f.SetValue(c, Activator.CreateInstance(ft));
             }
     }
 
@@ -69,7 +78,7 @@ public static partial class Scenes
 
     static bool Makeable(Type t)
     {
-        return t == typeof(GameObject) || (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters);
+        return t == typeof(GameObject) || t == typeof(LocalizationNode) || (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters);
     }
 
     /// <summary>Panels and managers stand once in a scene: fields of their types point at that one.</summary>
