@@ -95,7 +95,7 @@ public class GameUIRankUp : JalnovexBehavior
 		// Candidates share PlaneID and Rank but never the plane itself, so a plane cannot be given
 		// up for its own rank-up. An empty list is passed on as is.
 		List<PlayerPlane> selectionList = PlayerDataManager.Instance.playerData.PlaneList.FindAll(x => x.PlaneID == plane.PlaneID && x.Rank == plane.Rank && x.ID != plane.ID);
-		GameControl.Instance.ShowPlaneSelectionFromRankUp(planeSlotElement, selectionList);	
+		GameControl.Instance.ShowPlaneSelectionFromRankUp(planeSlotElement, selectionList, null, null);	
 	}
 
 	public void UpdateLocalization()
