@@ -9,6 +9,7 @@ public static partial class Scenes
         SdkLivesOn(Make<JalnovexFlurryAnalytics>("Jalnovex FlurryAnalytics"));
         SdkLivesOn(Make<JalnovexFacebookAPI>("JalnovexFacebook"));
         SdkLivesOn(Make<AndroidManager>("AndroidManager"));
+        SdkLivesOn(Make<JalnovexAndroidIAP>("JalnovexAndroidIAP")).publishKey = "local-store-public-key";
         var leanplum = SdkLivesOn(Make<JalnovexLeanplumWrapper>("Leanplum"));
         leanplum.AppID = "local-app";
         leanplum.DevelopmentKey = "local-development-key";
