@@ -36,13 +36,8 @@ public static partial class Scenes
             }
         }
 
-        // TODO(GameManager): print the plane only while GameManager's run is on.
-        GameObject plane = GameObject.Find("Plane");
-        if (plane != null)
-        {
-            Vector3 pos = plane.transform.position;
-            Console.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "plane {0:0.00} {1:0.00}", pos.x, pos.y));
-        }
+        string plane = PlanePositionLine();
+        if (plane != null) Console.WriteLine(plane);
     }
 
     // Panels register themselves as GameUI<T>.Instance; one that tells whether it is showing is
