@@ -1,12 +1,11 @@
-// The loading scene's jobs against the stand-in server (NetworkTests.Begin starts it). Joins the build
-// (Game.Tests.csproj) once GameServer and LoadingManager compile.
+// The loading scene's jobs against the stand-in server (GameTest.Begin starts it).
 using System.IO;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-public class NetworkJobTests : NetworkTestBase
+public class NetworkJobTests : GameTest
 {
     static bool Showing<T>() where T : MonoBehaviour
     {

@@ -1,0 +1,68 @@
+// The shared start of the job tests.
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using Object = UnityEngine.Object;
+
+/// <summary>Starts the program for a test as a player would: a fresh data folder, the stand-in server on a free
+/// local port that the start's setting points at, both scenes registered and the loading scene booted.</summary>
+public abstract class GameTest : IDisposable
+{
+    ServerStandIn.Server server;
+    protected string Dir => dir;
+    readonly string dir = Path.Combine(Path.GetTempPath(), "game-net-test-" + Guid.NewGuid().ToString("N"));
+
+    /// <summary>A fresh engine and data folder; the stand-in server on a free local port that the start's setting points at.</summary>
+    protected void Begin(bool serverUp = true, string version = "1.0.0.0")
+    {
+        EngineHost.Reset();
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(dir, "game"));
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", port.ToString());
+        server = new ServerStandIn.Server(port, Path.Combine(dir, "players.json"), version, "1:1");
+        if (serverUp) server.Start();
+        Scenes.Register();
+        EngineHost.Boot();
+    }
+
+    public void Dispose()
+    {
+        if (server != null) try { server.Stop(); } catch (Exception) { }
+        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
+    }
+
+    /// <summary>A new start of the game on the same device (a new install drops its PlayerPrefs), the server going on.</summary>
+    protected void Restart(bool keepPrefs)
+    {
+        EngineHost.Reset();
+        if (!keepPrefs) foreach (string f in Directory.GetFiles(Path.Combine(dir, "game"))) if (!f.EndsWith("device-id")) File.Delete(f);
+        Scenes.Register();
+        EngineHost.Boot();
+    }
+
+    protected static void WaitFor(Func<bool> done, float seconds = 15f)
+    {
+        for (float t = 0; t < seconds && !done(); t += 0.1f) EngineHost.Execute("wait 0.1");
+        Assert.True(done());
+    }
+
+    /// <summary>Boots and waits until the game scene has come up and its menus have started.</summary>
+    protected void StartGame(bool serverUp = true)
+    {
+        Begin(serverUp);
+        if (!serverUp)
+        {
+            WaitFor(() => Object.FindObjectOfType<GameUIOfflinePopup>() != null && GameUI<GameUIOfflinePopup>.Instance.IsShowing, 30f);
+            EngineHost.Execute("call GameUIOfflinePopup OnButtonPlayOfflinePressed");
+        }
+        WaitFor(() => SceneManager.GetActiveScene().buildIndex == 1 && GameControl.Instance != null, 30f);
+        EngineHost.Execute("wait 1");
+    }
+}
