@@ -232,7 +232,7 @@ public class AchievementManager : Singleton<AchievementManager>
     {
         bool isAchieved = false;
         // Refetched on each call, so this works even if it is called before Start has run.
-        gameData = Singleton<GameData>.Instance;
+        gameData = Singleton<GameData>.Instance; player = Singleton<PlayerDataManager>.Instance;
 
         // status is reused for each category. Every GetPlayerStatus call reassigns it before use.
         PlayerStatus status = null;
@@ -668,7 +668,7 @@ public class AchievementManager : Singleton<AchievementManager>
     public void UpdatePlay(int count = 1)
     {
         bool isAchieved = false;
-        gameData = Singleton<GameData>.Instance;
+        gameData = Singleton<GameData>.Instance; player = Singleton<PlayerDataManager>.Instance;
 
         PlayerStatus status = null;
         if (!gameData.GetPlayerStatus(ref status,"TakeOffs"))
@@ -709,7 +709,7 @@ public class AchievementManager : Singleton<AchievementManager>
     public void UpdateLogin()
     {
         bool isAchieved = false;
-        gameData = Singleton<GameData>.Instance;
+        gameData = Singleton<GameData>.Instance; player = Singleton<PlayerDataManager>.Instance;
 
         PlayerStatus status = null;
         if (!gameData.GetPlayerStatus(ref status, "DailyLogin"))
