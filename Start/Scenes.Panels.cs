@@ -148,7 +148,7 @@ public static partial class Scenes
     // The plane lists clear their grid and add cards under themselves: the grid is on the list's own object.
     static void GridList(Component list, GameObject prefab)
     {
-        Object.Destroy(((Component)FieldOf(list, "grid").GetValue(list)).gameObject);
+        Object.DestroyImmediate(((Component)FieldOf(list, "grid").GetValue(list)).gameObject);
         FieldOf(list, "grid").SetValue(list, list.gameObject.AddComponent<UIGrid>());
         FieldOf(list, "prefabSelectorPlane").SetValue(list, prefab);
     }
@@ -158,10 +158,10 @@ public static partial class Scenes
     {
         foreach (Component list in new Component[] { stages.worldList, stages.worldEventList })
         {
-            Object.Destroy(((Component)FieldOf(list, "grid").GetValue(list)).gameObject);
+            Object.DestroyImmediate(((Component)FieldOf(list, "grid").GetValue(list)).gameObject);
             FieldOf(list, "grid").SetValue(list, list.gameObject.AddComponent<UIGrid>());
         }
-        foreach (WorldSelectorElement e in stages.worldElemList) Object.Destroy(e.gameObject);
+        foreach (WorldSelectorElement e in stages.worldElemList) Object.DestroyImmediate(e.gameObject);
         stages.worldElemList.Clear();
         foreach (NewWorldProperty world in Resources.Load<WorldData>("Data/WorldData").WorldList)
         {
@@ -177,7 +177,7 @@ public static partial class Scenes
     static void Shop(GameUIShop shop)
     {
         int[] gems = { 8, 25, 60, 150, 400 };
-        foreach (ShopProduct p in shop.products) Object.Destroy(p.gameObject);
+        foreach (ShopProduct p in shop.products) Object.DestroyImmediate(p.gameObject);
         shop.products = new ShopProduct[DataList.IAP_IDs.Length];
         for (int i = 0; i < gems.Length; i++)
         {
@@ -213,7 +213,7 @@ public static partial class Scenes
     static void PlaneUpgrade(GameUIPlaneUpgrade upgrade)
     {
         var sprite = (UISprite)FieldOf(upgrade, "planeSprite").GetValue(upgrade);
-        Object.Destroy(((Component)FieldOf(upgrade, "upgradeEffect").GetValue(upgrade)).gameObject);
+        Object.DestroyImmediate(((Component)FieldOf(upgrade, "upgradeEffect").GetValue(upgrade)).gameObject);
         var effect = sprite.gameObject.AddComponent<PlaneUpgradeEffect>();
         FieldOf(upgrade, "upgradeEffect").SetValue(upgrade, effect);
         UIAtlas atlas = new GameObject("PlaneAtlas").AddComponent<UIAtlas>();

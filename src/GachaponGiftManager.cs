@@ -601,8 +601,9 @@ public class GachaponGiftManager : Singleton<GachaponGiftManager>
 					offlineGiftTimer = realFreeGiftTimer + outOfFocusGiftTimer;
 				}
 
-				// In online mode the time away is added once more, on top of the step above.
-				if (!Singleton<ConnectionManager>.Instance.IsOfflineMode)
+				// Without a server countdown, online mode adds the time away to the offline clock;
+				// with one, the step above has added it already.
+				else if (!Singleton<ConnectionManager>.Instance.IsOfflineMode)
 				{
 					outOfFocusGiftTimer = TimeStamp.Now - savedTimestamp;
 					tempGiftOfflineTimer += outOfFocusGiftTimer;
@@ -682,8 +683,8 @@ public class GachaponGiftManager : Singleton<GachaponGiftManager>
     /// <returns>The coin prize.</returns>
     public int GetRandomCoinPrize()
     {
-        // Rolls in 0 to 1. A roll from 0.3 to 0.7 gives prize 1, from 0.7 to 1.0 prize 2, and
-        // anything else prize 3, including rolls of exactly 0.3 or 0.7.
+        // Rolls in 0 to 1: below GiftChance1 (0.3) gives prize 1, below 0.7 prize 2, the rest
+        // prize 3, so the three prizes come 30/40/30 as DataList documents.
         randomPrizeChance = Random.Range(0f, 1f);
         _chance1 = 0.3f;
         _chance2 = 0.4f;
@@ -694,11 +695,11 @@ public class GachaponGiftManager : Singleton<GachaponGiftManager>
         _prize2 = DataList.GiftPrize2;
         _prize3 = DataList.GiftPrize3;
 
-        if (randomPrizeChance > _chance1 && randomPrizeChance < (_chance1 + _chance2))
+        if (randomPrizeChance < _chance1)
         {
             return _prize1;
         }
-        else if (randomPrizeChance > (_chance1 + _chance2) && randomPrizeChance < (_chance1 + _chance2 + _chance3))
+        else if (randomPrizeChance < (_chance1 + _chance2))
         {
             return _prize2;
         }

@@ -97,7 +97,7 @@ public class PlaneRankSacrificeElement : PlaneSlotElement
 		if (this.PlaneElement != null)
 		{
 			this.PlaneElement = null;
-			GameUI<GameUILevelUp>.Instance.ConfigurePlane();
+			GameUI<GameUIRankUp>.Instance.ConfigurePlane();
 		}
 		else
 		{
