@@ -22,19 +22,24 @@ public static partial class Scenes
         var owners = new HashSet<GameObject>();
         foreach (MonoBehaviour p in panels) owners.Add(p.gameObject);
 
-        Console.WriteLine(panels.Count == 0 ? "no panel" : "panels: " + panels.Count);
+        var shown = new List<string>();
         foreach (MonoBehaviour p in panels)
         {
             if (filter.Length > 0 && p.GetType().Name.IndexOf(filter, StringComparison.OrdinalIgnoreCase) < 0
                 && p.gameObject.name.IndexOf(filter, StringComparison.OrdinalIgnoreCase) < 0) continue;
-            Console.WriteLine("[" + p.GetType().Name + "] " + p.gameObject.name);
+            var lines = new List<string>();
             foreach (UILabel label in p.GetComponentsInChildren<UILabel>(true))
             {
                 if (!label.gameObject.activeInHierarchy || !label.enabled || label.finalAlpha <= 0f || string.IsNullOrEmpty(label.text)) continue;
                 if (PanelOf(label.transform, owners) != p.gameObject) continue; // a nested panel prints its own labels
-                Console.WriteLine("  " + label.text.Replace("\r", "").Replace("\n", " | "));
+                lines.Add("  " + label.text.Replace("\r", "").Replace("\n", " | "));
             }
+            // A panel that doesn't tell whether it is showing counts as shown while it shows a text.
+            if (lines.Count == 0 && p.GetType().GetProperty("IsShowing") == null) continue;
+            shown.Add("[" + p.GetType().Name + "] " + p.gameObject.name);
+            shown.AddRange(lines);
         }
+        Console.WriteLine(shown.Count == 0 ? "no panel" : string.Join(Environment.NewLine, shown));
 
         string plane = PlanePositionLine();
         if (plane != null) Console.WriteLine(plane);
