@@ -59,7 +59,7 @@ public abstract class GameTest : IDisposable
         Begin(serverUp);
         if (!serverUp)
         {
-            WaitFor(() => Object.FindObjectOfType<GameUIOfflinePopup>() != null && GameUI<GameUIOfflinePopup>.Instance.IsShowing, 30f);
+            WaitFor(() => Object.FindObjectOfType<GameUIOfflinePopup>() != null && GameUI<GameUIOfflinePopup>.Instance.IsShowing && !GameUIManager.IsAnimating, 30f);
             EngineHost.Execute("call GameUIOfflinePopup OnButtonPlayOfflinePressed");
         }
         WaitFor(() => SceneManager.GetActiveScene().buildIndex == 1 && GameControl.Instance != null, 30f);

@@ -10,7 +10,7 @@ public class NetworkJobTests : GameTest
     static bool Showing<T>() where T : MonoBehaviour
     {
         T panel = Object.FindObjectOfType<T>();
-        return panel != null && (bool)typeof(T).GetProperty("IsShowing").GetValue(panel);
+        return panel != null && (bool)typeof(T).GetProperty("IsShowing").GetValue(panel) && !GameUIManager.IsAnimating;
     }
 
     JObject Stored() => JObject.Parse(File.ReadAllText(Path.Combine(Dir, "players.json")));
@@ -60,8 +60,7 @@ public class NetworkJobTests : GameTest
     [Fact]
     public void ConsoleServerCommandsAnswer()
     {
-        Begin();
-        WaitFor(() => SceneManager.GetActiveScene().buildIndex == 1, 30f);
+        StartGame();
         var log = new StringWriter();
         System.Console.SetOut(log);
         EngineHost.Execute("console serversetnickname Pilot7");
