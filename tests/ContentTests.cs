@@ -1,44 +1,35 @@
-using System;
-using System.IO;
+// The content tables' jobs: stage selection, the plane inventory, the achievements panel.
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class ContentTests
+public class ContentTests : GameTest
 {
-    static void Start()
-    {
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "content-" + Guid.NewGuid().ToString("N")));
-        EngineHost.Reset();
-        Scenes.Register();
-        EngineHost.Boot();
-        EngineHost.Execute("wait 3");
-    }
-
     [Fact]
     public void StageSelectionHasWorldsAndStagesWithStarsAndLocks()
     {
-        Start();
+        StartGame();
         GameData data = GameData.Instance;
         var worlds = data.worldData.WorldList.Where(x => !x.IsHideFromSelection).ToList();
         Assert.Equal(4, worlds.Count);
         Assert.All(worlds.SelectMany(w => w.StageLevelID), id => Assert.NotNull(data.FindStageProperty(x => x.StageID == id)));
 
-        // Clearing stage 1 with every point gives three stars and opens stage 2; stage 3 stays locked.
+        // Clearing stage 1 with every point gives three stars and opens stage 2; stage 3 stays locked (-1 stars).
         data.SetStageCleared(data.FindStageProperty(x => x.StageID == 1), 3, 120);
         PlayerStage stage = null;
         Assert.True(data.GetPlayerStage(ref stage, 1));
         Assert.Equal(3, stage.Stars);
         Assert.True(data.GetPlayerStage(ref stage, 2));
         Assert.Equal(0, stage.Stars);
-        Assert.False(data.GetPlayerStage(ref stage, 3));
+        Assert.True(data.GetPlayerStage(ref stage, 3));
+        Assert.Equal(-1, stage.Stars);
         Assert.Equal(3, (int)PlayerDataManager.Instance.playerData.Stars);
     }
 
     [Fact]
     public void OwnedPlanesHaveTheirAttributes()
     {
-        Start();
+        StartGame();
         PlayerPlane plane = PlayerDataManager.Instance.playerData.PlaneList[0];
         Assert.Equal(2, plane.Attributes.Length);
         Assert.Equal(PlaneAttributeType.FuelEfficiency, plane.Attributes[0].attribute);
@@ -50,7 +41,7 @@ public class ContentTests
     [Fact]
     public void AchievementHeadersTrackProgress()
     {
-        Start();
+        StartGame();
         Assert.Equal(19, GameData.Instance.achievementData.headerProperty.Count);
         AchievementManager.Instance.UpdateResult(new GameplayData { bestDistance = 1200, crashCount = 1 },
             new GameplayWorldData { worldID = (int)GameControl.WorldIdentifier.Pyramids, distance = 1200, coins = 60, playtime = 30 });

@@ -1,26 +1,10 @@
-using System;
-using System.IO;
+// The player's data jobs: the first save, a save kept across starts, the daily login and its clock check.
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
-public class PlayerDataTests
+public class PlayerDataTests : GameTest
 {
-    static string NewDataDir()
-    {
-        return Path.Combine(Path.GetTempPath(), "pdm-" + Guid.NewGuid().ToString("N"));
-    }
-
-    // One start of the program: both scenes registered, the loading scene loaded, a few seconds run
-    // so that the game scene is in.
-    static void Start(string dir)
-    {
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
-        EngineHost.Reset();
-        Scenes.Register();
-        EngineHost.Boot();
-        EngineHost.Execute("wait 3");
-    }
-
     static PlayerStatus Status(string id)
     {
         PlayerStatus status = null;
@@ -28,16 +12,28 @@ public class PlayerDataTests
         return status;
     }
 
+    // Quits once the menus are still, then starts again on the same device, offline as before, and waits for the game scene.
+    void QuitAndStartAgain()
+    {
+        WaitFor(() => !GameUIManager.IsAnimating);
+        EngineHost.Execute("quit");
+        Restart(keepPrefs: true);
+        WaitFor(() => Object.FindObjectOfType<GameUIOfflinePopup>() != null && GameUI<GameUIOfflinePopup>.Instance.IsShowing && !GameUIManager.IsAnimating, 30f);
+        EngineHost.Execute("call GameUIOfflinePopup OnButtonPlayOfflinePressed");
+        WaitFor(() => SceneManager.GetActiveScene().buildIndex == 1 && GameControl.Instance != null, 30f);
+        EngineHost.Execute("wait 1");
+    }
+
     [Fact]
     public void FirstStartCreatesTheStartingSave()
     {
-        Start(NewDataDir());
+        StartGame(serverUp: false);
         PlayerSaveData save = PlayerDataManager.Instance.playerData;
         Assert.Equal(200, (int)save.Coins);
         Assert.Equal(8, (int)save.Gems);
         Assert.Equal(0, save.PlaneList[0].PlaneID);
         Assert.Equal(save.PlaneList[0].ID, save.PlaneTeam[0]);
-        Assert.Equal(101, (int)save.Stage);
+        Assert.Equal(GameManager.TutorialStageID, (int)save.Stage); // a first start flies the tutorial
         Assert.Contains(save.StageList, x => x.StageID == 1 && x.Stars == 0);
         Assert.Equal("TotalFly1", save.Missions[0].MissionID);
         Assert.True(PlayerPrefs.HasKey("PlayerSaveData"));
@@ -46,31 +42,25 @@ public class PlayerDataTests
     [Fact]
     public void CoinsAddedThroughTheConsoleAreKeptAfterQuit()
     {
-        string dir = NewDataDir();
-        Start(dir);
+        StartGame(serverUp: false);
         EngineHost.Execute("console addcoin 50");
-        EngineHost.Execute("quit");
-        Start(dir);
+        QuitAndStartAgain();
         Assert.Equal(250, (int)PlayerDataManager.Instance.playerData.Coins);
     }
 
     [Fact]
     public void DailyLoginCountsTheStreakAndFlagsAClockFromTheFuture()
     {
-        string dir = NewDataDir();
-        Start(dir);
+        StartGame(serverUp: false);
         Assert.Equal(1, (int)Status("DailyLogin").Value);
         EngineHost.Execute("console settimestampyesterday");
-        EngineHost.Execute("quit");
-
-        Start(dir);
+        QuitAndStartAgain();
         Assert.Equal(2, (int)Status("DailyLogin").Value);
         Assert.Null(Status("Cheater"));
+
         PlayerDataManager.Instance.playerData.LoginTimeStamp = (TimeStamp.Tomorrow + 86400).ToString();
         PlayerDataManager.Instance.Save();
-        EngineHost.Execute("quit");
-
-        Start(dir);
+        QuitAndStartAgain();
         Assert.True((bool)Status("Cheater").Value);
         Assert.Equal(2, (int)Status("DailyLogin").Value);
     }
