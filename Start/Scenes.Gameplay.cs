@@ -40,7 +40,7 @@ public static partial class Scenes
 
         // Stage patterns: three coins, a point and a fuel at mid height, one obstacle each; the
         // fourth is the special one survival puts after three normal ones.
-        Pattern("Patterns/Pattern1", false).obstacles.Add(Obstacle<ObstacleRotator>("Pillar", 1, new Vector2(8f, -3f), new Vector2(1.5f, 4f)));
+        Pattern("Patterns/Pattern1", false).obstacles.Add(Obstacle<ObstacleRotator>("Pillar", 1, new Vector2(8f, -3.5f), new Vector2(1.5f, 3f)));
         PatternBlock p2 = Pattern("Patterns/Pattern2", false);
         ObstacleMove move = Obstacle<ObstacleMove>("Ceiling", 2, new Vector2(8f, 3.5f), new Vector2(1.5f, 3f));
         move.movePoints = new[] { new ObstacleMovePoint { position = new Vector2(8f, 3.5f), time = 1f }, new ObstacleMovePoint { position = new Vector2(8f, 4f), time = 1f } };
@@ -55,7 +55,7 @@ public static partial class Scenes
         tag.gameObject.tag = "Untagged";
         tag.key = "EscapeLasers"; tag.isIntValue = true; tag.intValue = 1; tag.isIncreasement = true;
         p4.obstacles.Add(tag);
-        p4.obstacles.Add(Obstacle<ObstacleRotator>("Pillar", 4, new Vector2(4f, -3f), new Vector2(1.5f, 4f)));
+        p4.obstacles.Add(Obstacle<ObstacleRotator>("Pillar", 4, new Vector2(4f, -3.5f), new Vector2(1.5f, 3f)));
     }
 
     static partial void GameGameplay()

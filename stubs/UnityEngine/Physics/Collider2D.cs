@@ -65,7 +65,8 @@ namespace UnityEngine
 		public Vector2 relativeVelocity;
 		public bool enabled = true;
 
-		public GameObject gameObject { get { return rigidbody != null ? rigidbody.gameObject : (collider != null ? collider.gameObject : null); } }
-		public Transform transform { get { GameObject g = gameObject; return g != null ? g.transform : null; } }
+		// A collider destroyed mid-contact still names its GameObject in the exit message.
+		public GameObject gameObject { get { return (object)rigidbody != null ? rigidbody.gameObject : ((object)collider != null ? collider.gameObject : null); } }
+		public Transform transform { get { GameObject g = gameObject; return (object)g != null ? g.transform : null; } }
 	}
 }
