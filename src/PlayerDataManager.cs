@@ -139,11 +139,22 @@ public class PlayerDataManager : Singleton<PlayerDataManager>
 		return data.ToString(Formatting.None);
 	}
 
-	public string ConvertPlaneData() { return JsonConvert.SerializeObject(playerData.PlaneList, settings); }
-	public string ConvertStageData() { return JsonConvert.SerializeObject(playerData.StageList, settings); }
-	public string ConvertWorldData() { return JsonConvert.SerializeObject(playerData.WorldList, settings); }
-	public string ConvertAchievementData() { return JsonConvert.SerializeObject(playerData.Achievements, settings); }
+	// planes, stages, worlds, achievements: a list of serialized strings, one a record.
+	public string ConvertPlaneData() { return ToParts(playerData.PlaneList); }
+	public string ConvertStageData() { return ToParts(playerData.StageList); }
+	public string ConvertWorldData() { return ToParts(playerData.WorldList); }
+	public string ConvertAchievementData() { return ToParts(playerData.Achievements); }
 	public string ConvertStatusData() { return JsonConvert.SerializeObject(playerData.Statuses, settings); }
+
+	private static string ToParts<T>(List<T> records)
+	{
+		return JsonConvert.SerializeObject(records.ConvertAll(x => JsonConvert.SerializeObject(x, settings)));
+	}
+
+	private static List<T> FromParts<T>(string data)
+	{
+		return JsonConvert.DeserializeObject<List<string>>(data).ConvertAll(x => JsonConvert.DeserializeObject<T>(x, settings));
+	}
 
 	public void MergePlayerData(string data)
 	{
@@ -157,25 +168,25 @@ public class PlayerDataManager : Singleton<PlayerDataManager>
 	public void MergePlaneData(string data)
 	{
 		if (!string.IsNullOrEmpty(data))
-			playerData.PlaneList = JsonConvert.DeserializeObject<List<PlayerPlane>>(data, settings);
+			playerData.PlaneList = FromParts<PlayerPlane>(data);
 	}
 
 	public void MergeStageData(string data)
 	{
 		if (!string.IsNullOrEmpty(data))
-			playerData.StageList = JsonConvert.DeserializeObject<List<PlayerStage>>(data, settings);
+			playerData.StageList = FromParts<PlayerStage>(data);
 	}
 
 	public void MergeWorldData(string data)
 	{
 		if (!string.IsNullOrEmpty(data))
-			playerData.WorldList = JsonConvert.DeserializeObject<List<PlayerWorld>>(data, settings);
+			playerData.WorldList = FromParts<PlayerWorld>(data);
 	}
 
 	public void MergeAchievementData(string data)
 	{
 		if (!string.IsNullOrEmpty(data))
-			playerData.Achievements = JsonConvert.DeserializeObject<List<PlayerAchievement>>(data, settings);
+			playerData.Achievements = FromParts<PlayerAchievement>(data);
 	}
 
 	/// <summary>

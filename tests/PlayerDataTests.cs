@@ -64,4 +64,23 @@ public class PlayerDataTests : GameTest
         Assert.True((bool)Status("Cheater").Value);
         Assert.Equal(2, (int)Status("DailyLogin").Value);
     }
+
+    [Fact]
+    public void ASaveUploadedByOneInstallIsTheSaveAnotherInstallDownloads()
+    {
+        StartGame();
+        EngineHost.Execute("console addcoin 50");
+        PlayerDataManager data = PlayerDataManager.Instance;
+        string[] parts = { data.ConvertPlaneData(), data.ConvertStageData(), data.ConvertWorldData() };
+        EngineHost.Execute("call GameData SaveToOnline");
+        EngineHost.Execute("wait 2");
+
+        Restart(keepPrefs: false);
+        WaitFor(() => Object.FindObjectOfType<GameUIOnlineSave>() != null && GameUI<GameUIOnlineSave>.Instance.IsShowing && !GameUIManager.IsAnimating, 30f);
+        EngineHost.Execute("call GameUIOnlineSave OnButtonPressed");
+        WaitFor(() => SceneManager.GetActiveScene().buildIndex == 1 && GameControl.Instance != null, 30f);
+        data = PlayerDataManager.Instance;
+        Assert.Equal(250, (int)data.playerData.Coins);
+        Assert.Equal(parts, new[] { data.ConvertPlaneData(), data.ConvertStageData(), data.ConvertWorldData() });
+    }
 }
