@@ -59,7 +59,11 @@ public static partial class Scenes
         GameUIAchievements achievements = Menu<GameUIAchievements>(ui);
         object achievementList = FieldOf(achievements, "achievementList").GetValue(achievements);
         FieldOf(achievementList, "group").SetValue(achievementList, Template(Make<AchievementSet>("AchievementSet", menuTemplates)));
-        FieldOf(achievementList, "prefab").SetValue(achievementList, Template(Make<AchievementElement>("AchievementElement", menuTemplates)));
+        AchievementElement tier = Template(Make<AchievementElement>("AchievementElement", menuTemplates));
+        FieldOf(achievementList, "prefab").SetValue(achievementList, tier);
+        // The reward amount shows with its claim button, the claimed text with its mark.
+        ((Component)FieldOf(tier, "rewardAmout").GetValue(tier)).transform.SetParent(((GameObject)FieldOf(tier, "getReward").GetValue(tier)).transform, false);
+        ((Component)FieldOf(tier, "LCK_RewardClaimed").GetValue(tier)).transform.SetParent(((GameObject)FieldOf(tier, "rewardClaimed").GetValue(tier)).transform, false);
         Menu<GameUIAchievementPopup>(ui);
         GameUILeaderBoard leaderboard = Menu<GameUILeaderBoard>(ui);
         foreach (LeaderBoardList list in leaderboard.GetComponentsInChildren<LeaderBoardList>(true))
@@ -151,6 +155,7 @@ public static partial class Scenes
         Object.DestroyImmediate(((Component)FieldOf(list, "grid").GetValue(list)).gameObject);
         FieldOf(list, "grid").SetValue(list, list.gameObject.AddComponent<UIGrid>());
         FieldOf(list, "prefabSelectorPlane").SetValue(list, prefab);
+        if (list.transform.parent.GetComponent<UIPanel>() == null) list.transform.parent.gameObject.AddComponent<UIPanel>(); // the grid's clipping panel
     }
 
     // One world page prefab per world, with a stage node for each of its stages.
