@@ -47,6 +47,7 @@ public static partial class Scenes
         p2.obstacles.Add(move);
         PatternBlock p3 = Pattern("Patterns/Pattern3", false);
         ObstacleBlink blink = Obstacle<ObstacleBlink>("Blinker", 3, new Vector2(8f, 0f), new Vector2(0.1f, 0.1f));
+        blink.gameObject.tag = "Untagged"; // only its spike is deadly
         blink.isActiveFirst = true;
         blink.gameobj = new[] { Box("Spike", blink.transform, new Vector2(0f, -3.5f), new Vector2(1.5f, 2f), true, "Ground").gameObject };
         p3.obstacles.Add(blink);

@@ -1,0 +1,129 @@
+// The flight jobs through GameControl: the tutorial, a survival run, a quest stage, pause.
+using System;
+using System.IO;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class FlightTests : GameTest
+{
+    // A new start of the program has no panel moving: the UI kit's static counter from an earlier test is cleared.
+    public FlightTests()
+    {
+        typeof(GameUIManager).GetField("_uianim", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, 0);
+    }
+
+    static GameManager Game => Singleton<GameManager>.Instance;
+    static GameData Data => Singleton<GameData>.Instance;
+
+    // A player's thumb: holds while the plane is low with its nose under 30 degrees, else lets go.
+    static void Fly(Func<bool> done, float seconds = 20f)
+    {
+        for (float t = 0f; t < seconds && !done(); t += 0.05f)
+        {
+            NewPlaneController plane = Game.plane;
+            float pitch = plane == null ? 0f : Mathf.DeltaAngle(0f, plane.transform.eulerAngles.z);
+            bool low = plane != null && plane.transform.position.y + 0.25f * plane.GetComponent<Rigidbody2D>().velocity.y < 0.3f;
+            EngineHost.Execute(low && pitch < 30f ? "press" : "release");
+            EngineHost.Execute("wait 0.05");
+        }
+        EngineHost.Execute("release");
+        Assert.True(done());
+    }
+
+    // The player's save as written to the data folder.
+    static JObject Saved() => JObject.Parse((string)JObject.Parse(File.ReadAllText(Path.Combine(Application.persistentDataPath, "playerprefs.json")))["PlayerSaveData"]);
+
+    static bool Showing<T>() where T : MonoBehaviour
+    {
+        T panel = UnityEngine.Object.FindObjectOfType<T>();
+        return panel != null && panel.gameObject.activeInHierarchy && (bool)typeof(T).GetProperty("IsShowing").GetValue(panel);
+    }
+
+    // The experience panel has counted the team's flight XP up and slid its Next button in.
+    static bool ExperienceCounted()
+    {
+        GameUIResultExperience panel = GameUI<GameUIResultExperience>.Instance;
+        var next = (Transform)typeof(GameUIResultExperience).GetField("tButtonNext", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(panel);
+        return panel.IsShowing && next.localPosition.y > -96f;
+    }
+
+    // A button press once the panels have stopped moving (they drop taps while they move).
+    static void Call(string line, Func<bool> until, float seconds = 10f)
+    {
+        WaitFor(() => !GameUIManager.IsAnimating);
+        EngineHost.Execute("call " + line);
+        try { WaitFor(until, seconds); } catch { Scenes.Show(""); throw; }
+    }
+
+    // A fresh save starts in the tutorial: fly it to its finish, then through its result to the start menu.
+    void FlyTheTutorialToTheMenu()
+    {
+        StartGame();
+        Assert.True(Game.IsTutorial && Game.IsPlaying);
+        Call("GameUIInGame OnBeginGameTapped", () => Game.IsTakeOff);
+        Fly(() => Data.FinishedTutorial, 30f);
+        WaitFor(ExperienceCounted);
+        Call("GameUIResultExperience OnButtonClosePressed", () => Showing<GameUIResult>());
+        Call("GameUIResult OnButtonNextPressed", () => Showing<GameUIStart>() && !Game.IsPlaying);
+    }
+
+    [Fact]
+    public void SurvivalRunEndsInTheResurrectionOfferThenTheResultAndThePayout()
+    {
+        FlyTheTutorialToTheMenu();
+        int wallet = Singleton<PlayerDataManager>.Instance.playerData.Coins;
+        Call("GameUIStart OnButtonStartGamePressed", () => Game.IsPlaying && Game.gameMode == GameMode.Survival);
+        Call("GameUIInGame OnBeginGameTapped", () => Game.IsTakeOff);
+        Fly(() => Game.gameplayData.coinsCollected >= 3);
+        int coins = Game.gameplayData.coinsCollected;
+        WaitFor(() => Game.IsGameOver, 10f);
+        WaitFor(() => Showing<GameUIResurrection>());
+        Call("GameUIResurrection OnButtonClosePressed", ExperienceCounted);
+        Call("GameUIResultExperience OnButtonClosePressed", () => Showing<GameUIResult>());
+        Call("GameUIResult OnButtonNextPressed", () => Showing<GameUIStart>());
+        Assert.Equal(wallet + coins, (int)Singleton<PlayerDataManager>.Instance.playerData.Coins);
+        Assert.True(Game.BestScore > 0);
+        Assert.Equal(wallet + coins, (int)Saved()["Coins"]);
+    }
+
+    [Fact]
+    public void TutorialRunsOnAFreshSaveToItsFinishAndIsKept()
+    {
+        FlyTheTutorialToTheMenu();
+        Assert.Contains((JArray)Saved()["Statuses"], x => (string)x["StatusID"] == "FinishedTutorial" && (bool)x["Value"]);
+    }
+
+    [Fact]
+    public void QuestStageFromTheStageSelectionReachesTheFinishAndRecordsItsStars()
+    {
+        FlyTheTutorialToTheMenu();
+        Call("GameControl StartGameFromStage 1", () => Game.IsPlaying && Game.gameMode == GameMode.Quest);
+        Call("GameUIInGame OnBeginGameTapped", () => Game.IsTakeOff);
+        Fly(() => Showing<GameUIFinish>(), 30f);
+        PlayerStage stage = null, next = null;
+        Assert.True(Data.GetPlayerStage(ref stage, 1) && Data.GetPlayerStage(ref next, 2));
+        Assert.Equal(Data.CalculateStar(Game.stageProperty, Game.Point), stage.Stars);
+        Assert.True(stage.Stars > 0 && next.Stars >= 0);
+        Assert.Contains(((JArray)Saved()["StageList"]), x => (int)x["StageID"] == 1 && (int)x["Stars"] == stage.Stars);
+    }
+
+    [Fact]
+    public void PauseResumeRestartAndExitDoWhatGameControlAsks()
+    {
+        FlyTheTutorialToTheMenu();
+        Call("GameUIStart OnButtonStartGamePressed", () => Game.IsPlaying);
+        Call("GameUIInGame OnBeginGameTapped", () => Game.IsTakeOff);
+        Fly(() => Game.plane.transform.position.x > 5f);
+        Call("GameUIInGame OnButtonPausePressed", () => Showing<GameUIPause>() && Game.IsPaused);
+        float x = Game.plane.transform.position.x;
+        EngineHost.Execute("wait 0.5");
+        Assert.Equal(x, Game.plane.transform.position.x);
+        Call("GameUIPause OnButtonResumePressed", () => !Game.IsPaused && Game.plane.transform.position.x > x);
+        Call("GameUIInGame OnButtonPausePressed", () => Game.IsPaused);
+        Call("GameUIPause OnButtonRestartPressed", () => !Game.IsPaused && Game.IsPlaying && !Game.IsTakeOff && Game.plane.transform.position.x < 1f);
+        Call("GameUIInGame OnButtonPausePressed", () => Game.IsPaused);
+        Call("GameUIPause OnButtonMenuPressed", () => Showing<GameUIStart>() && !Game.IsPlaying);
+    }
+}
