@@ -77,15 +77,15 @@ public class FlightTests : GameTest
         Call("GameUIStart OnButtonStartGamePressed", () => Game.IsPlaying && Game.gameMode == GameMode.Survival);
         Call("GameUIInGame OnBeginGameTapped", () => Game.IsTakeOff);
         Fly(() => Game.gameplayData.coinsCollected >= 3);
-        int coins = Game.gameplayData.coinsCollected;
+        int coins = Game.gameplayData.coinsCollected, stage = Game.stageProperty.StageID;
         WaitFor(() => Game.IsGameOver, 10f);
         WaitFor(() => Showing<GameUIResurrection>());
         Call("GameUIResurrection OnButtonClosePressed", ExperienceCounted);
         Call("GameUIResultExperience OnButtonClosePressed", () => Showing<GameUIResult>());
         Call("GameUIResult OnButtonNextPressed", () => Showing<GameUIStart>());
         Assert.Equal(wallet + coins, (int)Singleton<PlayerDataManager>.Instance.playerData.Coins);
-        Assert.True(Game.BestScore > 0);
         Assert.Equal(wallet + coins, (int)Saved()["Coins"]);
+        Assert.Contains((JArray)Saved()["StageList"], x => (int)x["StageID"] == stage && (int)x["BestScore"] == Game.BestScore && Game.BestScore > 0);
     }
 
     [Fact]
