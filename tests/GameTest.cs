@@ -19,7 +19,7 @@ public abstract class GameTest : IDisposable
     /// <summary>A fresh engine and data folder; the stand-in server on a free local port that the start's setting points at.</summary>
     protected void Begin(bool serverUp = true, string version = "1.0.0.0")
     {
-        EngineHost.Reset();
+        NewProgram();
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(dir, "game"));
         var probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
@@ -41,10 +41,17 @@ public abstract class GameTest : IDisposable
     /// <summary>A new start of the game on the same device (a new install drops its PlayerPrefs), the server going on.</summary>
     protected void Restart(bool keepPrefs)
     {
-        EngineHost.Reset();
+        NewProgram();
         if (!keepPrefs) foreach (string f in Directory.GetFiles(Path.Combine(dir, "game"))) if (!f.EndsWith("device-id")) File.Delete(f);
         Scenes.Register();
         EngineHost.Boot();
+    }
+
+    /// <summary>A new run of the program: the engine reset, and the UI kit's static count of moving panels back at none.</summary>
+    static void NewProgram()
+    {
+        EngineHost.Reset();
+        typeof(GameUIManager).GetField("_uianim", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, 0);
     }
 
     protected static void WaitFor(Func<bool> done, float seconds = 15f)
@@ -64,5 +71,17 @@ public abstract class GameTest : IDisposable
         }
         WaitFor(() => SceneManager.GetActiveScene().buildIndex == 1 && GameControl.Instance != null, 30f);
         EngineHost.Execute("wait 1");
+    }
+
+    /// <summary>Online: a first start whose tutorial is marked finished, then a new start that takes the online save into the main menu.</summary>
+    protected void StartInMainMenu()
+    {
+        StartGame();
+        EngineHost.Execute("call GameControl FinishTutorial");
+        WaitFor(() => File.ReadAllText(Path.Combine(dir, "players.json")).Contains("FinishedTutorial\\\",\\\"Value\\\":true"));
+        Restart(keepPrefs: true);
+        WaitFor(() => Object.FindObjectOfType<GameUIOnlineSave>()?.IsShowing == true && !GameUIManager.IsAnimating, 30f);
+        EngineHost.Execute("call GameUIOnlineSave OnButtonPressed");
+        WaitFor(() => Object.FindObjectOfType<GameUIStart>()?.IsShowing == true && !GameUIManager.IsAnimating, 30f);
     }
 }

@@ -13,6 +13,12 @@ public class NetworkJobTests : GameTest
         return panel != null && (bool)typeof(T).GetProperty("IsShowing").GetValue(panel) && !GameUIManager.IsAnimating;
     }
 
+    static void Call(string line)
+    {
+        WaitFor(() => !GameUIManager.IsAnimating);
+        EngineHost.Execute("call " + line);
+    }
+
     JObject Stored() => JObject.Parse(File.ReadAllText(Path.Combine(Dir, "players.json")));
 
     [Fact]
@@ -69,5 +75,35 @@ public class NetworkJobTests : GameTest
         EngineHost.Execute("wait 1");
         System.Console.SetOut(new StreamWriter(System.Console.OpenStandardOutput()) { AutoFlush = true });
         Assert.Contains("Player name: Pilot7", log.ToString());
+    }
+
+    [Fact]
+    public void LeaderboardTakesANicknameAndShowsTheTournamentBoard()
+    {
+        StartInMainMenu();
+        Call("GameControl LeaderBoard");
+        WaitFor(() => Showing<GameUILeaderBoard>());
+        Call("playerName set_text Pilot7");
+        Call("GameUILeaderBoard OnSubmitNameInputPressed");
+        WaitFor(() => ((JArray)Stored()["Players"][0]["Scores"]).Count == 1);
+        Assert.Equal("Pilot7", (string)Stored()["Players"][0]["Name"]);
+        Call("GameUILeaderBoard OnButtonTournamentsRefreshPressed");
+        WaitFor(() => GameServer.Instance.scoreboardTournamentData.Exists(x => x.isMe && x.name == "Pilot7" && x.rank == 1));
+    }
+
+    [Fact]
+    public void AFinishedTournamentPhaseGivesItsReward()
+    {
+        StartInMainMenu();
+        Call("GameControl LeaderBoard");
+        WaitFor(() => Showing<GameUILeaderBoard>());
+        Call("playerName set_text Pilot7");
+        Call("GameUILeaderBoard OnSubmitNameInputPressed");
+        WaitFor(() => ((JArray)Stored()["Players"][0]["Scores"]).Count == 1);
+        int coins = PlayerDataManager.Instance.playerData.Coins;
+        EngineHost.Execute("console endtournament");
+        Call("GameControl LeaderBoardClose");
+        WaitFor(() => Showing<GameUILeaderboardRewardPopup>());
+        Assert.Equal(coins + DataList.TournamentReward1stPlace, (int)PlayerDataManager.Instance.playerData.Coins);
     }
 }
