@@ -167,7 +167,6 @@ public class GameUIOption : JalnovexBehavior
 
     public void RefreshFlag()
     {
-        // Languages without a case leave the flag sprite unchanged from the last one shown.
         switch (GarnoviaLocalization.CurrentLanguage)
         {
             case LanguageCode.EN:
@@ -195,6 +194,8 @@ public class GameUIOption : JalnovexBehavior
                 _flags.spriteName = "FR";
 				break;
 			}
+            case LanguageCode.ES: _flags.spriteName = "ES"; break;
+            case LanguageCode.RU: _flags.spriteName = "RU"; break;
         }
     }
 

@@ -1,6 +1,8 @@
 // The game scene's menus through the calls their buttons make: shop, recruit with the no-coins
-// popup, selling a plane, music select.
+// popup, selling a plane, music select, language, gift box.
 using System;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -18,8 +20,7 @@ public class MenuTests : GameTest
     static void Call(string line, Func<bool> until)
     {
         EngineHost.Execute("call " + line);
-        WaitFor(until, 5f);
-        EngineHost.Execute("wait 0.3");
+        WaitFor(() => until() && !GameUIManager.IsAnimating, 5f);
     }
 
     // A first start plays the tutorial; finishing it and starting again (offline) opens the main menu.
@@ -77,7 +78,7 @@ public class MenuTests : GameTest
         StartInMenu();
         Call("GameControl PlaneInventory", () => Showing<GameUIPlaneInventory>());
         Call("GameUIPlaneInventory OnButtonRecruitPressed", () => Showing<GameUIRecruitPanel>());
-        Player.Coins = 100;
+        Player.Coins = Singleton<GachaponGiftManager>.Instance.GetGachaponPrize() - 1;
         Call("GameUIRecruitPanel OnButtonBuyStandardPressed", () => Showing<GameUINoCoinsPopUp>());
         Assert.Equal(GameUINoCoinsPopUp.CurrentScreen.Recruit, GameUI<GameUINoCoinsPopUp>.Instance.currentScreen);
         Call("GameUINoCoinsPopUp OnButtonOkayPressed", () => !Showing<GameUINoCoinsPopUp>());
@@ -118,5 +119,35 @@ public class MenuTests : GameTest
         Assert.True(option.OptionBGM);
         Assert.Equal(2, option.OptionBGMID);
         Assert.Equal("Gameplay2", SoundManager.LastBGM);
+    }
+
+    static string[] Texts<T>() where T : Component =>
+        Object.FindObjectOfType<T>().GetComponentsInChildren<UILabel>().Select(l => l.text).ToArray();
+
+    [Fact]
+    public void SwitchingTheLanguageRelabelsTheMenusAndIsKeptAfterARestart()
+    {
+        StartInMenu();
+        Call("GameControl Option", () => Showing<GameUIOption>());
+        Assert.Contains("Music", Texts<GameUIOption>());
+        Call("GameUIOption OnButtonLocalizationPressed", () => Showing<GameUILocalization>());
+        Call("GameUILocalization OnButtonLocalizationES", () => Texts<GameUIOption>().Contains("Música"));
+        Assert.Equal("ES", ((UISprite)typeof(GameUIOption).GetField("_flags", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(GameUI<GameUIOption>.Instance)).spriteName);
+        Call("GameUILocalization OnButtonClosePressed", () => !Showing<GameUILocalization>());
+        RestartOffline();
+        WaitFor(() => Showing<GameUISideMenu>(), 10f);
+        Call("GameControl Option", () => Showing<GameUIOption>());
+        Assert.Contains("Música", Texts<GameUIOption>());
+    }
+
+    [Fact]
+    public void TheGiftBoxPaysTheFirstPrizeInACoinPopup()
+    {
+        StartInMenu();
+        int coins = Player.Coins;
+        Call("GameControl ShowGiftBox", () => Showing<GameUIGiftBoxPopup>());
+        Call("GameUIGiftBoxPopup OnButtonGiftBoxOpenPressed", () => Showing<GameUICoinsRewardPopup>());
+        Assert.Equal(coins + DataList.FirstSessionGiftPrize, (int)Player.Coins);
+        Call("GameControl CloseGiftBoxPopup", () => !Showing<GameUICoinsRewardPopup>());
     }
 }
