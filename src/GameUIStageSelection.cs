@@ -90,14 +90,13 @@ public class GameUIStageSelection : JalnovexBehavior
     /// </summary>
     public void SwitchMode (bool mode)
     {
+        if (isShowingEvent) menuEventPosition = scrollview.horizontalScrollBar.value;
+        else menuQuestPosition = scrollview.horizontalScrollBar.value;
         if (mode)
         {
             isShowingEvent = true;
             panelWorld.SetActive (false);
             panelEventWorld.SetActive (true);
-            // Saved even if already in event mode, in which case the event position is written
-            // into the quest slot.
-            menuQuestPosition = scrollview.horizontalScrollBar.value;
             scrollview.UpdatePosition();
             scrollview.UpdateScrollbars();
             scrollview.horizontalScrollBar.value = menuEventPosition;
@@ -108,7 +107,6 @@ public class GameUIStageSelection : JalnovexBehavior
             isShowingEvent = false;
             panelWorld.SetActive (true);
             panelEventWorld.SetActive (false);
-            menuEventPosition = scrollview.horizontalScrollBar.value;
             scrollview.UpdatePosition ();
             scrollview.UpdateScrollbars ();
             scrollview.horizontalScrollBar.value = menuQuestPosition;
