@@ -132,10 +132,11 @@ public static partial class Scenes
         return false;
     }
 
-    /// <summary>Moves a composed element into the prefabs, out of the scene.</summary>
+    /// <summary>Moves a composed element into the prefabs, out of the scene; its texts' serialized caches empty, not null.</summary>
     static T Template<T>(T element) where T : Component
     {
         element.transform.SetParent(menuTemplates, false);
+        foreach (LocalizationNode node in element.GetComponentsInChildren<LocalizationNode>(true)) node.cacheText ??= "";
         return element;
     }
 

@@ -1,0 +1,99 @@
+// The plane menus through the calls their buttons make: flight team and plane selection, level up and
+// rank up by sacrificing planes, the upgrade effect.
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class PlaneMenuTests : GameTest
+{
+    static PlayerSaveData Player => Singleton<PlayerDataManager>.Instance.playerData;
+
+    static bool Showing<T>() where T : MonoBehaviour
+    {
+        T panel = Object.FindObjectOfType<T>();
+        return panel != null && (bool)typeof(T).GetProperty("IsShowing").GetValue(panel);
+    }
+
+    static void Call(string line, Func<bool> until)
+    {
+        EngineHost.Execute("call " + line);
+        WaitFor(() => until() && !GameUIManager.IsAnimating, 5f);
+    }
+
+    // A first start plays the tutorial; finishing it and starting again (offline) opens the main menu.
+    void StartInMenu()
+    {
+        Begin(serverUp: false);
+        PlayOffline();
+        EngineHost.Execute("wait 1");
+        EngineHost.Execute("call GameControl FinishTutorial");
+        EngineHost.Execute("wait 0.5");
+        Restart(keepPrefs: true);
+        PlayOffline();
+        WaitFor(() => Showing<GameUISideMenu>(), 10f);
+        EngineHost.Execute("wait 0.5");
+    }
+
+    static void PlayOffline()
+    {
+        WaitFor(() => Object.FindObjectOfType<GameControl>() != null || Showing<GameUIOfflinePopup>(), 30f);
+        EngineHost.Execute("wait 1");
+        if (Showing<GameUIOfflinePopup>()) EngineHost.Execute("call GameUIOfflinePopup OnButtonPlayOfflinePressed");
+        WaitFor(() => Object.FindObjectOfType<GameControl>() != null, 30f);
+    }
+
+    // The plane selection list's element for that plane, pressed.
+    static void Pick(PlayerPlane plane, Func<bool> until)
+    {
+        WaitFor(() => Showing<GameUIPlaneSelection>() && !GameUIManager.IsAnimating, 5f);
+        var all = GameUI<GameUIPlaneSelection>.Instance.planeList.GetComponentsInChildren<PlaneSelectorElement>(true);
+        Assert.True(all.Any(e => e.PlaneElement == plane), all.Length + " " + string.Join(",", all.Select(e => e.PlaneElement?.ID + "/" + e.gameObject.activeInHierarchy)) + " want " + plane.ID + " list " + string.Join(",", Player.PlaneList.Select(x => x.ID)));
+        GameUI<GameUIPlaneSelection>.Instance.planeList.GetComponentsInChildren<PlaneSelectorElement>().First(e => e.PlaneElement == plane).OnButtonSelectClick();
+        WaitFor(() => until() && !GameUIManager.IsAnimating, 5f);
+    }
+
+    [Fact]
+    public void FlightTeamLevelUpAndRankUpTakeTheChosenPlanes()
+    {
+        StartInMenu();
+        PlayerPlane main = Player.PlaneList[0];
+        PlayerPlane teamed = new PlayerPlane { PlaneID = main.PlaneID }, twin = new PlayerPlane { PlaneID = main.PlaneID, Rank = main.Rank };
+        Player.PlaneList.AddRange(new[] { teamed, twin });
+        Player.Coins = 100000;
+        Call("GameControl PlaneInventory", () => Showing<GameUIPlaneInventory>());
+        Call("GameUIPlaneInventory OnButtonTeamPressed", () => Showing<GameUIFlightTeam>());
+        GameUI<GameUIFlightTeam>.Instance.GetComponentsInChildren<FlightTeamElement>()[1].OnButtonSelectPressed();
+        Pick(teamed, () => Showing<GameUIFlightTeam>());
+        Assert.Equal(teamed.ID, Player.PlaneTeam[1]);
+        Call("GameUIFlightTeam OnButtonClosePressed", () => Showing<GameUIPlaneInventory>());
+
+        GameUI<GameUIPlaneInventory>.Instance.planeList.GetComponentsInChildren<PlaneInventoryElement>()[0].OnButtonDetailsClick();
+        WaitFor(() => Showing<GameUIPlaneDetails>() && !GameUIManager.IsAnimating);
+        double xp = main.TotalExperienceCollected;
+        Call("GameUIPlaneDetails OnButtonLevelUpPressed", () => Showing<GameUILevelUp>());
+        Object.FindObjectOfType<PlaneLevelSacrificeElement>().OnButtonAddClick();
+        Pick(teamed, () => Showing<GameUILevelUp>());
+        Player.Coins = 0;
+        Call("GameUILevelUp OnButtonLevelUpPressed", () => Showing<GameUINoCoinsPopUp>());
+        Assert.Equal(GameUINoCoinsPopUp.CurrentScreen.LevelUp, GameUI<GameUINoCoinsPopUp>.Instance.currentScreen);
+        Assert.Contains(teamed, Player.PlaneList);
+        Assert.Equal(xp, main.TotalExperienceCollected);
+        Call("GameUINoCoinsPopUp OnButtonOkayPressed", () => !Showing<GameUINoCoinsPopUp>());
+        Player.Coins = 100000;
+        Call("GameUILevelUp OnButtonLevelUpPressed", () => Showing<GameUIPlaneUpgrade>());
+        Assert.True(main.TotalExperienceCollected > xp && Player.Coins < 100000);
+        Assert.DoesNotContain(teamed, Player.PlaneList);
+        Assert.DoesNotContain(teamed.ID, Player.PlaneTeam);
+        Call("GameUIPlaneUpgrade OnButtonClosePressed", () => Showing<GameUIPlaneDetails>());
+
+        int rank = main.Rank;
+        Call("GameUIPlaneDetails OnButtonRankUpPressed", () => Showing<GameUIRankUp>());
+        Object.FindObjectOfType<PlaneRankSacrificeElement>().OnButtonAddClick();
+        Pick(twin, () => Showing<GameUIRankUp>());
+        Call("GameUIRankUp OnButtonRankUpPressed", () => Showing<GameUIPlaneUpgrade>());
+        Assert.Equal(rank + 1, main.Rank);
+        Assert.DoesNotContain(twin, Player.PlaneList);
+    }
+}
