@@ -90,9 +90,12 @@ public class PlaneMenuTests : GameTest
 
         int rank = main.Rank;
         Call("GameUIPlaneDetails OnButtonRankUpPressed", () => Showing<GameUIRankUp>());
+        Call("GameUIRankUp OnButtonRankUpPressed", () => Showing<GameUIRankUp>());
+        Assert.Equal(rank, main.Rank);
         Object.FindObjectOfType<PlaneRankSacrificeElement>().OnButtonAddClick();
         Pick(twin, () => Showing<GameUIRankUp>());
         Call("GameUIRankUp OnButtonRankUpPressed", () => Showing<GameUIPlaneUpgrade>());
+        Assert.Equal(Singleton<GameData>.Instance.planeData.PlaneList.Find(p => p.PlaneID == main.PlaneID).PlaneName, GameUI<GameUIPlaneUpgrade>.Instance.GetComponentInChildren<PlaneUpgradeEffect>().GetComponent<UISprite>().spriteName);
         Assert.Equal(rank + 1, main.Rank);
         Assert.DoesNotContain(twin, Player.PlaneList);
     }
