@@ -347,7 +347,7 @@ public class GachaponGiftManager : Singleton<GachaponGiftManager>
         Singleton<GachaponGiftManager>.Instance.UpdateServerTime();
 
         // The offline timestamp is written only if no server time arrives within two seconds.
-        if (isOfflineGiftTimerOn)
+        if (isOfflineGiftTimerOn || Singleton<ConnectionManager>.Instance.IsOfflineMode)
         {
             UpdateOfflineFreeGiftTimestamp();
         }

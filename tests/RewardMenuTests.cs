@@ -1,0 +1,155 @@
+// The reward menus through the calls their buttons make: premium recruit, the free gem of the day,
+// the gift box timer, achievement claims, missions and the daily login popup.
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class RewardMenuTests : GameTest
+{
+    static PlayerSaveData Player => Singleton<PlayerDataManager>.Instance.playerData;
+    static GachaponGiftManager Gifts => Singleton<GachaponGiftManager>.Instance;
+
+    static bool Showing<T>() where T : MonoBehaviour
+    {
+        T panel = Object.FindObjectOfType<T>();
+        return panel != null && panel.gameObject.activeInHierarchy && (bool)typeof(T).GetProperty("IsShowing").GetValue(panel);
+    }
+
+    static void Call(string line, Func<bool> until, float seconds = 10f)
+    {
+        WaitFor(() => !GameUIManager.IsAnimating);
+        EngineHost.Execute("call " + line);
+        try { WaitFor(() => until() && !GameUIManager.IsAnimating, seconds); } catch { Scenes.Show(""); throw; }
+    }
+
+    // Offline: a first start plays the tutorial; finishing it and starting again opens the main menu.
+    void StartOffline()
+    {
+        Begin(serverUp: false);
+        PlayOffline();
+        EngineHost.Execute("call GameControl FinishTutorial");
+        EngineHost.Execute("wait 0.5");
+        Restart(keepPrefs: true);
+        PlayOffline();
+        WaitFor(() => Showing<GameUISideMenu>() && !GameUIManager.IsAnimating, 10f);
+    }
+
+    static void PlayOffline()
+    {
+        WaitFor(() => Object.FindObjectOfType<GameControl>() != null || Showing<GameUIOfflinePopup>(), 30f);
+        EngineHost.Execute("wait 1");
+        if (Showing<GameUIOfflinePopup>()) EngineHost.Execute("call GameUIOfflinePopup OnButtonPlayOfflinePressed");
+        WaitFor(() => Object.FindObjectOfType<GameControl>() != null, 30f);
+        EngineHost.Execute("wait 1");
+    }
+
+    [Fact]
+    public void PremiumRecruitSendsAPlayerShortOfGemsToTheShopThenDrawsAPlaneForGems()
+    {
+        StartInMainMenu();
+        Call("GameControl PlaneInventory", () => Showing<GameUIPlaneInventory>());
+        Call("GameUIPlaneInventory OnButtonRecruitPressed", () => Showing<GameUIRecruitPanel>());
+        Player.Gems = Gifts.GetGachaponPremiumPrize() - 1;
+        Call("GameUIRecruitPanel OnButtonBuyPremiumPressed", () => Showing<GameUIShop>());
+        Call("GameUIShop OnButtonClosePressed", () => Showing<GameUIRecruitPanel>());
+
+        Player.Gems = 100;
+        int planes = Player.PlaneList.Count;
+        Call("GameUIRecruitPanel OnButtonBuyPremiumPressed", () => Showing<GameUIPlaneDetails>(), 20f);
+        Assert.Equal(planes + 1, Player.PlaneList.Count);
+        Assert.Equal(100 - Gifts.GetGachaponPremiumPrize(), (int)Player.Gems);
+        Assert.True(Singleton<GameData>.Instance.FindPlaneProperty(p => p.PlaneID == Player.PlaneList.Last().PlaneID).MaxStars > 1);
+    }
+
+    [Fact]
+    public void TheFreeGemOfTheDayPaysOneGemAndStartsItsTimerFromTheServerTime()
+    {
+        StartInMainMenu();
+        Call("GameUISideMenu OnButtonShopPressed", () => Showing<GameUIShop>());
+        WaitFor(() => Gifts.getServerTime && Gifts.CanGetFreeGem());
+        int gems = Player.Gems;
+        Call("FreeGemElement OnButtonFreeGemPressed", () => Player.GetFreeGemTimestamp() > 0);
+        Assert.Equal(gems + 1, (int)Player.Gems);
+        Assert.InRange(Player.GetFreeGemTimestamp() - Gifts.GetServerTime(), DataList.FreeGemTime - 5, DataList.FreeGemTime);
+        EngineHost.Execute("wait 0.5");
+        Assert.False(Gifts.CanGetFreeGem());
+    }
+
+    // Online the next box waits for the server time; offline the device clock sets it after two seconds.
+    [Fact]
+    public void OnlineAGiftBoxSetsTheNextGiftTimeFromTheServerTime()
+    {
+        StartInMainMenu();
+        Call("GameControl ShowGiftBox", () => Showing<GameUIGiftBoxPopup>());
+        Call("GameUIGiftBoxPopup OnButtonGiftBoxOpenPressed", () => Showing<GameUICoinsRewardPopup>());
+        WaitFor(() => !Gifts.CanGetGift(), 5f);
+        Assert.InRange(Player.GetGiftTimestamp() - Gifts.GetServerTime(), DataList.GiftTimers[0] - 5, DataList.GiftTimers[0]);
+        Call("GameControl CloseGiftBoxPopup", () => !Showing<GameUICoinsRewardPopup>());
+    }
+
+    [Fact]
+    public void OfflineAGiftBoxSetsTheNextGiftTimeFromTheDeviceClock()
+    {
+        StartOffline();
+        Assert.True(Gifts.CanGetGift());
+        Call("GameControl ShowGiftBox", () => Showing<GameUIGiftBoxPopup>());
+        Call("GameUIGiftBoxPopup OnButtonGiftBoxOpenPressed", () => Showing<GameUICoinsRewardPopup>());
+        WaitFor(() => !Gifts.CanGetGift(), 5f);
+        Assert.InRange(Player.GetGiftTimestamp() - TimeStamp.Now, DataList.GiftTimers[0] - 10, DataList.GiftTimers[0]);
+    }
+
+    // A login on the day after the last one lengthens the streak; its achievement is claimed once from the panel.
+    [Fact]
+    public void ANextDayLoginUnlocksTheStreakAchievementWhoseClaimPaysOnce()
+    {
+        StartOffline();
+        Player.LoginTimeStamp = (TimeStamp.Yesterday + 60).ToString();
+        Singleton<PlayerDataManager>.Instance.Save();
+        Restart(keepPrefs: true);
+        PlayOffline();
+        WaitFor(() => Showing<GameUISideMenu>() && !GameUIManager.IsAnimating, 10f);
+        Assert.False(Showing<GameUIDailyLogin>());
+        Call("GameControl Achievements", () => Showing<GameUIAchievements>());
+        var field = typeof(AchievementElement).GetField("achievement", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+        AchievementElement element = Object.FindObjectsOfType<AchievementElement>().First(e => (field.GetValue(e) as PlayerAchievement)?.AchievementID == "DailyLogin1");
+        PlayerAchievement achievement = (PlayerAchievement)field.GetValue(element);
+        Assert.True(achievement.IsAchieved);
+        int coins = Player.Coins;
+        int reward = Singleton<GameData>.Instance.achievementData.headerProperty.SelectMany(h => h.achievementProperty).First(a => a.achievementID == "DailyLogin1").achievementCoinReward;
+        element.OnButtonClaimRewardPressed();
+        element.OnButtonClaimRewardPressed();
+        Assert.True(achievement.IsClaimed);
+        Assert.Equal(coins + reward, (int)Player.Coins);
+    }
+
+    // The first offer is the coin collection pair; accepting one tracks it, a run that meets it succeeds,
+    // and the banner's reward button pays its coins in the coin popup once.
+    [Fact]
+    public void AMissionIsOfferedAcceptedCompletedAndRewardedOnce()
+    {
+        StartOffline();
+        PlayerStatus easy = Player.Statuses.Find(x => x.StatusID == "PendingMissionIDEasy");
+        Assert.Equal("CollectCoins1", easy.Value.ToString());
+        Call("GameControl SetupMissionAndUpdate CollectCoins1", () => Player.Missions.Exists(m => m.MissionID == "CollectCoins1"));
+        MissionManager missions = Singleton<MissionManager>.Instance;
+        Assert.Contains(missions.eventList, m => m.missionID == "CollectCoins1");
+
+        missions.CheckOnPlayerCrash(null, null, null, new GameplayData { coinsCollected = 60 });
+        missions.CheckAllMissionSuccessful();
+        Assert.False(Player.Missions.Find(m => m.MissionID == "CollectCoins1").IsSuccess);
+        missions.CheckOnPlayerCrash(null, null, null, new GameplayData { coinsCollected = 40 });
+        missions.CheckAllMissionSuccessful();
+        Assert.True(Player.Missions.Find(m => m.MissionID == "CollectCoins1").IsSuccess);
+        Assert.DoesNotContain(missions.eventList, m => m.missionID == "CollectCoins1");
+
+        int coins = Player.Coins;
+        Call("GameControl MissionGetLastReward", () => Showing<GameUICoinsRewardPopup>());
+        Assert.Equal(coins + 50, (int)Player.Coins);
+        Assert.DoesNotContain(Player.Missions, m => m.MissionID == "CollectCoins1");
+        Call("GameControl CloseMissionRewardPopup", () => !Showing<GameUICoinsRewardPopup>());
+        EngineHost.Execute("call GameControl MissionGetLastReward");
+        Assert.Equal(coins + 50, (int)Player.Coins);
+    }
+}
