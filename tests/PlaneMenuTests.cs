@@ -54,6 +54,9 @@ public class PlaneMenuTests : GameTest
         WaitFor(() => until() && !GameUIManager.IsAnimating, 5f);
     }
 
+    static bool DetailsButton(string name) =>
+        ((GameObject)typeof(GameUIPlaneDetails).GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(GameUI<GameUIPlaneDetails>.Instance)).activeSelf;
+
     [Fact]
     public void FlightTeamLevelUpAndRankUpTakeTheChosenPlanes()
     {
@@ -75,6 +78,7 @@ public class PlaneMenuTests : GameTest
         Call("GameUIPlaneDetails OnButtonLevelUpPressed", () => Showing<GameUILevelUp>());
         Object.FindObjectOfType<PlaneLevelSacrificeElement>().OnButtonAddClick();
         Pick(teamed, () => Showing<GameUILevelUp>());
+        int price = GameUI<GameUILevelUp>.Instance.priceInCoins, gain = teamed.TotalExperienceCollected + 500;
         Player.Coins = 0;
         Call("GameUILevelUp OnButtonLevelUpPressed", () => Showing<GameUINoCoinsPopUp>());
         Assert.Equal(GameUINoCoinsPopUp.CurrentScreen.LevelUp, GameUI<GameUINoCoinsPopUp>.Instance.currentScreen);
@@ -83,10 +87,13 @@ public class PlaneMenuTests : GameTest
         Call("GameUINoCoinsPopUp OnButtonOkayPressed", () => !Showing<GameUINoCoinsPopUp>());
         Player.Coins = 100000;
         Call("GameUILevelUp OnButtonLevelUpPressed", () => Showing<GameUIPlaneUpgrade>());
-        Assert.True(main.TotalExperienceCollected > xp && Player.Coins < 100000);
+        Assert.Equal(xp + gain, main.TotalExperienceCollected);
+        Assert.Equal(100000 - price, (int)Player.Coins);
         Assert.DoesNotContain(teamed, Player.PlaneList);
         Assert.DoesNotContain(teamed.ID, Player.PlaneTeam);
+        main.Level = main.LevelCap; // a plane at its level cap offers a rank up instead
         Call("GameUIPlaneUpgrade OnButtonClosePressed", () => Showing<GameUIPlaneDetails>());
+        Assert.True(DetailsButton("buttonRankUp") && !DetailsButton("buttonLevelUp"));
 
         int rank = main.Rank;
         Call("GameUIPlaneDetails OnButtonRankUpPressed", () => Showing<GameUIRankUp>());
