@@ -142,7 +142,7 @@ public class GameUIResurrection : JalnovexBehavior
 		Timer = DataList.ReviveTimer;
 		timerRunning = false;
 		ResetTimer();
-		StopCoroutine(ResurrectionWindowCoroutine);
+		Singleton<GameControl>.Instance.StopCoroutine(ResurrectionWindowCoroutine);
 		
 		if (CanBuyResurrection())
 		{
@@ -174,7 +174,7 @@ public class GameUIResurrection : JalnovexBehavior
 		SoundManager.PlaySFX("Accept");
 		timerRunning = false;
 		Timer = DataList.ReviveTimer;
-		StopCoroutine(ResurrectionWindowCoroutine);
+		Singleton<GameControl>.Instance.StopCoroutine(ResurrectionWindowCoroutine);
 		ResetTimer();
 
 		if (IsVideoAdAvailable())

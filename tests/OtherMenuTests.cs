@@ -1,6 +1,7 @@
 // The remaining game-scene menus through the calls their buttons make: options (notifications, about,
 // EULA), the side menu's badges, the result banners, the world plane reward, the event world, the
-// stage selection's scroll per list, and SecretData's hidden taps.
+// stage selection's scroll per list, SecretData's hidden taps, and the resurrection offer's window
+// on the way to the result experience screen.
 using System;
 using System.IO;
 using System.Linq;
@@ -43,27 +44,6 @@ public class OtherMenuTests : GameTest
     {
         PlayerStatus s = null;
         return Singleton<GameData>.Instance.GetPlayerStatus(ref s, id) && (bool)s.Value;
-    }
-
-    [Fact]
-    public void OptionsTurnNotificationsOffShowTheAboutScreenAndOpenTheEula()
-    {
-        StartInMainMenu();
-        var option = Singleton<GameOption>.Instance.optionProperty;
-        Call("GameUISideMenu OnButtonOptionPressed", () => Showing<GameUIOption>());
-        bool on = option.OptionNotification;
-        string log = Printed(() => Call("GameUIOption OnButtonNotificationPressed", () => option.OptionNotification != on));
-        Assert.Contains("OneSignal: subscription " + (on ? "off" : "on"), log);
-        Assert.Equal(on ? 0 : 1, PlayerPrefs.GetInt("GameOptionNotification"));
-
-        Call("GameUIOption OnButtonAboutPressed", () => Showing<GameUIAbout>());
-        Assert.True(GameUI<GameUIAbout>.Instance.isScrolling);
-        Assert.Contains("1.0.0", ((UILabel)Field(GameUI<GameUIAbout>.Instance, "versionText")).text);
-        EngineHost.Execute("call GameUIAbout OnScrollviewTapped");
-        Assert.False(GameUI<GameUIAbout>.Instance.isScrolling);
-        Assert.Contains("OpenURL: https://docs.example/eula", Printed(() => Call("GameUIAbout OnButtonEulaPressed", () => true)));
-        Call("GameUIAbout OnButtonClosePressed", () => !Showing<GameUIAbout>());
-        Assert.True(Showing<GameUIOption>());
     }
 
     [Fact]
@@ -110,9 +90,26 @@ public class OtherMenuTests : GameTest
     }
 
     [Fact]
-    public void SideMenuBadgesSecretTapsAndResultBanners()
+    public void OptionsSideMenuBadgesSecretTapsAndResultBanners()
     {
         StartInMainMenu();
+        var option = Singleton<GameOption>.Instance.optionProperty;
+        Call("GameUISideMenu OnButtonOptionPressed", () => Showing<GameUIOption>());
+        bool on = option.OptionNotification;
+        string log = Printed(() => Call("GameUIOption OnButtonNotificationPressed", () => option.OptionNotification != on));
+        Assert.Contains("OneSignal: subscription " + (on ? "off" : "on"), log);
+        Assert.Equal(on ? 0 : 1, PlayerPrefs.GetInt("GameOptionNotification"));
+
+        Call("GameUIOption OnButtonAboutPressed", () => Showing<GameUIAbout>());
+        Assert.True(GameUI<GameUIAbout>.Instance.isScrolling);
+        Assert.Contains("1.0.0", ((UILabel)Field(GameUI<GameUIAbout>.Instance, "versionText")).text);
+        EngineHost.Execute("call GameUIAbout OnScrollviewTapped");
+        Assert.False(GameUI<GameUIAbout>.Instance.isScrolling);
+        Assert.Contains("OpenURL: https://docs.example/eula", Printed(() => Call("GameUIAbout OnButtonEulaPressed", () => true)));
+        Call("GameUIAbout OnButtonClosePressed", () => !Showing<GameUIAbout>());
+        Assert.True(Showing<GameUIOption>());
+        Call("GameUIOption OnButtonClosePressed", () => !Showing<GameUIOption>());
+
         GameUISideMenu side = GameUI<GameUISideMenu>.Instance;
         foreach (PlayerPlane p in Player.PlaneList) p.IsNew = false;
         Player.Achievements.ForEach(a => a.IsClaimed = a.IsAchieved);
@@ -123,7 +120,6 @@ public class OtherMenuTests : GameTest
         Assert.True(side.hasShowRankingNotification);
 
         // A hundred taps with music off and sounds on, then one more, give the hidden plane.
-        var option = Singleton<GameOption>.Instance.optionProperty;
         option.OptionBGM = false;
         option.OptionSFX = true;
         SecretData secret = Singleton<SecretData>.Instance;
@@ -149,5 +145,34 @@ public class OtherMenuTests : GameTest
             BannerData data = Singleton<BannerManager>.Instance.bannerData;
             Assert.False(data.feedback || data.facebookLike || data.rateUs);
         }
+    }
+
+    // The experience panel has counted the team's flight XP up and slid its Next button in.
+    static bool ExperienceCounted()
+    {
+        GameUIResultExperience panel = GameUI<GameUIResultExperience>.Instance;
+        return panel.IsShowing && ((Transform)Field(panel, "tButtonNext")).localPosition.y > -96f;
+    }
+
+    [Fact]
+    public void ResurrectionWaitsForThePlayerBackFromTheShopThenTheExperienceLeadsToTheResult()
+    {
+        StartInMainMenu();
+        GameManager game = Singleton<GameManager>.Instance;
+        Player.Gems = 0;
+        Call("GameUIStart OnButtonStartGamePressed", () => game.IsPlaying);
+        Call("GameUIInGame OnBeginGameTapped", () => game.IsTakeOff);
+        EngineHost.Execute("press");
+        WaitFor(() => game.IsGameOver, 20f);
+        EngineHost.Execute("release");
+        WaitFor(() => Showing<GameUIResurrection>() && !GameUIManager.IsAnimating);
+        Call("GameUIResurrection OnButtonResurrectPressed", () => Showing<GameUIShop>());
+        EngineHost.Execute("wait 1.5");
+        Call("GameUIShop OnButtonClosePressed", () => Showing<GameUIResurrection>());
+        EngineHost.Execute("wait 1.5");
+        Assert.True(Showing<GameUIResurrection>());
+        Call("GameUIResurrection OnButtonClosePressed", ExperienceCounted);
+        Call("GameUIResultExperience OnButtonClosePressed", () => Showing<GameUIResult>());
+        Call("GameUIResult OnButtonNextPressed", () => Showing<GameUIStart>() && !game.IsPlaying);
     }
 }
