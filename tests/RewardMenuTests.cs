@@ -64,7 +64,7 @@ public class RewardMenuTests : GameTest
     }
 
     [Fact]
-    public void TheFreeGemOfTheDayPaysOneGemAndStartsItsTimerFromTheServerTime()
+    public void TheFreeGemAndTheGiftBoxStartTheirTimersFromTheServerTime()
     {
         StartInMainMenu();
         Call("GameUISideMenu OnButtonShopPressed", () => Showing<GameUIShop>());
@@ -75,13 +75,9 @@ public class RewardMenuTests : GameTest
         Assert.InRange(Player.GetFreeGemTimestamp() - Gifts.GetServerTime(), DataList.FreeGemTime - 5, DataList.FreeGemTime);
         EngineHost.Execute("wait 0.5");
         Assert.False(Gifts.CanGetFreeGem());
-    }
+        Call("GameUIShop OnButtonClosePressed", () => !Showing<GameUIShop>());
 
-    // Online the next box waits for the server time; offline the device clock sets it after two seconds.
-    [Fact]
-    public void OnlineAGiftBoxSetsTheNextGiftTimeFromTheServerTime()
-    {
-        StartInMainMenu();
+        // The gift box's next time is the server time plus the first delay.
         Call("GameControl ShowGiftBox", () => Showing<GameUIGiftBoxPopup>());
         Call("GameUIGiftBoxPopup OnButtonGiftBoxOpenPressed", () => Showing<GameUICoinsRewardPopup>());
         WaitFor(() => !Gifts.CanGetGift(), 5f);
@@ -89,18 +85,8 @@ public class RewardMenuTests : GameTest
         Call("GameControl CloseGiftBoxPopup", () => !Showing<GameUICoinsRewardPopup>());
     }
 
-    [Fact]
-    public void OfflineAGiftBoxSetsTheNextGiftTimeFromTheDeviceClock()
-    {
-        StartOffline();
-        Assert.True(Gifts.CanGetGift());
-        Call("GameControl ShowGiftBox", () => Showing<GameUIGiftBoxPopup>());
-        Call("GameUIGiftBoxPopup OnButtonGiftBoxOpenPressed", () => Showing<GameUICoinsRewardPopup>());
-        WaitFor(() => !Gifts.CanGetGift(), 5f);
-        Assert.InRange(Player.GetGiftTimestamp() - TimeStamp.Now, DataList.GiftTimers[0] - 10, DataList.GiftTimers[0]);
-    }
-
     // A login on the day after the last one lengthens the streak; its achievement is claimed once from the panel.
+    // No code shows the daily login popup (GameControl.DailyLoginShow has no caller): the streak feeds the achievements only.
     [Fact]
     public void ANextDayLoginUnlocksTheStreakAchievementWhoseClaimPaysOnce()
     {
@@ -124,12 +110,20 @@ public class RewardMenuTests : GameTest
         Assert.Equal(coins + reward, (int)Player.Coins);
     }
 
-    // The first offer is the coin collection pair; accepting one tracks it, a run that meets it succeeds,
+    // Offline the device clock sets the next gift time two seconds after a box opens.
+    // The first mission offer is the coin collection pair; accepting one tracks it, a run that meets it succeeds,
     // and the banner's reward button pays its coins in the coin popup once.
     [Fact]
-    public void AMissionIsOfferedAcceptedCompletedAndRewardedOnce()
+    public void OfflineTheGiftBoxTimesItsNextBoxAndAMissionIsOfferedAcceptedCompletedAndRewarded()
     {
         StartOffline();
+        Assert.True(Gifts.CanGetGift());
+        Call("GameControl ShowGiftBox", () => Showing<GameUIGiftBoxPopup>());
+        Call("GameUIGiftBoxPopup OnButtonGiftBoxOpenPressed", () => Showing<GameUICoinsRewardPopup>());
+        WaitFor(() => !Gifts.CanGetGift(), 5f);
+        Assert.InRange(Player.GetGiftTimestamp() - TimeStamp.Now, DataList.GiftTimers[0] - 10, DataList.GiftTimers[0]);
+        Call("GameControl CloseGiftBoxPopup", () => !Showing<GameUICoinsRewardPopup>());
+
         PlayerStatus easy = Player.Statuses.Find(x => x.StatusID == "PendingMissionIDEasy");
         Assert.Equal("CollectCoins1", easy.Value.ToString());
         Call("GameControl SetupMissionAndUpdate CollectCoins1", () => Player.Missions.Exists(m => m.MissionID == "CollectCoins1"));
