@@ -66,10 +66,12 @@ public class PlaneMenuTests : GameTest
         Player.PlaneList.AddRange(new[] { teamed, twin });
         Player.Coins = 100000;
         Call("GameControl PlaneInventory", () => Showing<GameUIPlaneInventory>());
+        Assert.Equal(Player.PlaneList, GameUI<GameUIPlaneInventory>.Instance.planeList.GetComponentsInChildren<PlaneInventoryElement>().Select(e => e.PlaneElement));
         Call("GameUIPlaneInventory OnButtonTeamPressed", () => Showing<GameUIFlightTeam>());
         GameUI<GameUIFlightTeam>.Instance.GetComponentsInChildren<FlightTeamElement>()[1].OnButtonSelectPressed();
         Pick(teamed, () => Showing<GameUIFlightTeam>());
         Assert.Equal(teamed.ID, Player.PlaneTeam[1]);
+        Assert.Same(teamed, GameUI<GameUIFlightTeam>.Instance.GetComponentsInChildren<FlightTeamElement>()[1].PlaneElement);
         Call("GameUIFlightTeam OnButtonClosePressed", () => Showing<GameUIPlaneInventory>());
 
         GameUI<GameUIPlaneInventory>.Instance.planeList.GetComponentsInChildren<PlaneInventoryElement>()[0].OnButtonDetailsClick();
