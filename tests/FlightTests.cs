@@ -8,12 +8,6 @@ using Xunit;
 
 public class FlightTests : GameTest
 {
-    // A new start of the program has no panel moving: the UI kit's static counter from an earlier test is cleared.
-    public FlightTests()
-    {
-        typeof(GameUIManager).GetField("_uianim", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, 0);
-    }
-
     static GameManager Game => Singleton<GameManager>.Instance;
     static GameData Data => Singleton<GameData>.Instance;
 
@@ -35,26 +29,12 @@ public class FlightTests : GameTest
     // The player's save as written to the data folder.
     static JObject Saved() => JObject.Parse((string)JObject.Parse(File.ReadAllText(Path.Combine(Application.persistentDataPath, "playerprefs.json")))["PlayerSaveData"]);
 
-    static bool Showing<T>() where T : MonoBehaviour
-    {
-        T panel = UnityEngine.Object.FindObjectOfType<T>();
-        return panel != null && panel.gameObject.activeInHierarchy && (bool)typeof(T).GetProperty("IsShowing").GetValue(panel);
-    }
-
     // The experience panel has counted the team's flight XP up and slid its Next button in.
     static bool ExperienceCounted()
     {
         GameUIResultExperience panel = GameUI<GameUIResultExperience>.Instance;
         var next = (Transform)typeof(GameUIResultExperience).GetField("tButtonNext", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(panel);
         return panel.IsShowing && next.localPosition.y > -96f;
-    }
-
-    // A button press once the panels have stopped moving (they drop taps while they move).
-    static void Call(string line, Func<bool> until, float seconds = 10f)
-    {
-        WaitFor(() => !GameUIManager.IsAnimating);
-        EngineHost.Execute("call " + line);
-        try { WaitFor(until, seconds); } catch { Scenes.Show(""); throw; }
     }
 
     // A fresh save starts in the tutorial: fly it to its finish, then through its result to the start menu.

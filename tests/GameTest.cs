@@ -84,4 +84,42 @@ public abstract class GameTest : IDisposable
         EngineHost.Execute("call GameUIOnlineSave OnButtonPressed");
         WaitFor(() => Object.FindObjectOfType<GameUIStart>()?.IsShowing == true && !GameUIManager.IsAnimating, 30f);
     }
+
+    protected static PlayerSaveData Player => Singleton<PlayerDataManager>.Instance.playerData;
+
+    protected static bool Showing<T>() where T : MonoBehaviour
+    {
+        T panel = Object.FindObjectOfType<T>();
+        return panel != null && panel.gameObject.activeInHierarchy && (bool)typeof(T).GetProperty("IsShowing").GetValue(panel);
+    }
+
+    /// <summary>A button press once no panel moves (panels drop taps while they move), then a wait until it took effect.</summary>
+    protected static void Call(string line, Func<bool> until, float seconds = 10f)
+    {
+        WaitFor(() => !GameUIManager.IsAnimating);
+        EngineHost.Execute("call " + line);
+        try { WaitFor(() => until() && !GameUIManager.IsAnimating, seconds); } catch { Scenes.Show(""); throw; }
+    }
+
+    /// <summary>The offline popup asks once a process; the game scene follows.</summary>
+    protected static void PlayOffline()
+    {
+        WaitFor(() => Object.FindObjectOfType<GameControl>() != null || Showing<GameUIOfflinePopup>(), 30f);
+        EngineHost.Execute("wait 1");
+        if (Showing<GameUIOfflinePopup>()) EngineHost.Execute("call GameUIOfflinePopup OnButtonPlayOfflinePressed");
+        WaitFor(() => Object.FindObjectOfType<GameControl>() != null, 30f);
+        EngineHost.Execute("wait 1");
+    }
+
+    /// <summary>Offline: a first start plays the tutorial; finishing it and starting again opens the main menu.</summary>
+    protected void StartInMenuOffline()
+    {
+        Begin(serverUp: false);
+        PlayOffline();
+        EngineHost.Execute("call GameControl FinishTutorial");
+        EngineHost.Execute("wait 0.5");
+        Restart(keepPrefs: true);
+        PlayOffline();
+        WaitFor(() => Showing<GameUISideMenu>() && !GameUIManager.IsAnimating, 10f);
+    }
 }

@@ -9,52 +9,16 @@ using Object = UnityEngine.Object;
 
 public class MenuTests : GameTest
 {
-    static PlayerSaveData Player => Singleton<PlayerDataManager>.Instance.playerData;
-
-    static bool Showing<T>() where T : MonoBehaviour
-    {
-        T panel = Object.FindObjectOfType<T>();
-        return panel != null && (bool)typeof(T).GetProperty("IsShowing").GetValue(panel);
-    }
-
-    static void Call(string line, Func<bool> until)
-    {
-        EngineHost.Execute("call " + line);
-        WaitFor(() => until() && !GameUIManager.IsAnimating, 5f);
-    }
-
-    // A first start plays the tutorial; finishing it and starting again (offline) opens the main menu.
-    void StartInMenu()
-    {
-        Begin(serverUp: false);
-        PlayOffline();
-        EngineHost.Execute("wait 1");
-        EngineHost.Execute("call GameControl FinishTutorial");
-        EngineHost.Execute("wait 0.5");
-        RestartOffline();
-        WaitFor(() => Showing<GameUISideMenu>(), 10f);
-        EngineHost.Execute("wait 0.5");
-    }
-
     void RestartOffline()
     {
         Restart(keepPrefs: true);
         PlayOffline();
     }
 
-    // The offline popup asks once a process; the game scene follows.
-    static void PlayOffline()
-    {
-        WaitFor(() => Object.FindObjectOfType<GameControl>() != null || Showing<GameUIOfflinePopup>(), 30f);
-        EngineHost.Execute("wait 1");
-        if (Showing<GameUIOfflinePopup>()) EngineHost.Execute("call GameUIOfflinePopup OnButtonPlayOfflinePressed");
-        WaitFor(() => Object.FindObjectOfType<GameControl>() != null, 30f);
-    }
-
     [Fact]
     public void ShopOpensAndClosesFromTheSideMenu()
     {
-        StartInMenu();
+        StartInMenuOffline();
         Call("GameUISideMenu OnButtonShopPressed", () => Showing<GameUIShop>());
         Assert.False(Showing<GameUIStart>());
         Call("GameUIShop OnButtonClosePressed", () => !Showing<GameUIShop>());
@@ -64,7 +28,7 @@ public class MenuTests : GameTest
     [Fact]
     public void BuyingGemsWithoutPaymentGrantsNothing()
     {
-        StartInMenu();
+        StartInMenuOffline();
         Call("GameControl Shop", () => Showing<GameUIShop>());
         int gems = Player.Gems;
         GameUI<GameUIShop>.Instance.OnButtonPurchasePressed(GameUI<GameUIShop>.Instance.products[0]);
@@ -75,7 +39,7 @@ public class MenuTests : GameTest
     [Fact]
     public void RecruitWithoutCoinsShowsTheNoCoinsPopupThenDrawsAPlane()
     {
-        StartInMenu();
+        StartInMenuOffline();
         Call("GameControl PlaneInventory", () => Showing<GameUIPlaneInventory>());
         Call("GameUIPlaneInventory OnButtonRecruitPressed", () => Showing<GameUIRecruitPanel>());
         Player.Coins = Singleton<GachaponGiftManager>.Instance.GetGachaponPrize() - 1;
@@ -93,7 +57,7 @@ public class MenuTests : GameTest
     [Fact]
     public void SellingAPlaneFromItsDetailsPaysItsPrice()
     {
-        StartInMenu();
+        StartInMenuOffline();
         Player.PlaneList.Add(new PlayerPlane { PlaneID = Player.PlaneList[0].PlaneID });
         int coins = Player.Coins;
         PlayerPlane sold = Player.PlaneList[Player.PlaneList.Count - 1];
@@ -110,7 +74,7 @@ public class MenuTests : GameTest
     [Fact]
     public void MusicSelectTurnsTheChosenTrackOn()
     {
-        StartInMenu();
+        StartInMenuOffline();
         var option = Singleton<GameOption>.Instance.optionProperty;
         Call("GameControl Option", () => Showing<GameUIOption>());
         if (option.OptionBGM) Call("GameUIOption OnButtonBGMPressed", () => !option.OptionBGM);
@@ -127,7 +91,7 @@ public class MenuTests : GameTest
     [Fact]
     public void SwitchingTheLanguageRelabelsTheMenusAndIsKeptAfterARestart()
     {
-        StartInMenu();
+        StartInMenuOffline();
         Call("GameControl Option", () => Showing<GameUIOption>());
         Assert.Contains("Music", Texts<GameUIOption>());
         Call("GameUIOption OnButtonLocalizationPressed", () => Showing<GameUILocalization>());
@@ -143,7 +107,7 @@ public class MenuTests : GameTest
     [Fact]
     public void TheGiftBoxPaysTheFirstPrizeInACoinPopup()
     {
-        StartInMenu();
+        StartInMenuOffline();
         int coins = Player.Coins;
         Call("GameControl ShowGiftBox", () => Showing<GameUIGiftBoxPopup>());
         Call("GameUIGiftBoxPopup OnButtonGiftBoxOpenPressed", () => Showing<GameUICoinsRewardPopup>());

@@ -7,12 +7,6 @@ using Xunit;
 
 public class NetworkJobTests : GameTest
 {
-    static bool Showing<T>() where T : MonoBehaviour
-    {
-        T panel = Object.FindObjectOfType<T>();
-        return panel != null && (bool)typeof(T).GetProperty("IsShowing").GetValue(panel) && !GameUIManager.IsAnimating;
-    }
-
     static void Call(string line)
     {
         WaitFor(() => !GameUIManager.IsAnimating);
@@ -38,7 +32,7 @@ public class NetworkJobTests : GameTest
         WaitFor(() => SceneManager.GetActiveScene().buildIndex == 1, 30f);
         Restart(keepPrefs: false);
         WaitFor(() => Showing<GameUIOnlineSave>(), 30f);
-        EngineHost.Execute("call GameUIOnlineSave OnButtonPressed");
+        Call("GameUIOnlineSave OnButtonPressed");
         WaitFor(() => SceneManager.GetActiveScene().buildIndex == 1, 15f);
         Assert.Equal(1, PlayerPrefs.GetInt("FreshInstall"));
     }
@@ -48,9 +42,9 @@ public class NetworkJobTests : GameTest
     {
         Begin(serverUp: false);
         WaitFor(() => Showing<GameUIOfflinePopup>(), 30f);
-        EngineHost.Execute("call GameUIOfflinePopup OnButtonTryAgainPressed");
+        Call("GameUIOfflinePopup OnButtonTryAgainPressed");
         WaitFor(() => Showing<GameUIOfflinePopup>(), 15f);
-        EngineHost.Execute("call GameUIOfflinePopup OnButtonPlayOfflinePressed");
+        Call("GameUIOfflinePopup OnButtonPlayOfflinePressed");
         WaitFor(() => SceneManager.GetActiveScene().buildIndex == 1, 15f);
         Assert.True(ConnectionManager.Instance.IsOfflineMode);
     }

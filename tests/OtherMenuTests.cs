@@ -12,21 +12,6 @@ using Object = UnityEngine.Object;
 
 public class OtherMenuTests : GameTest
 {
-    static PlayerSaveData Player => Singleton<PlayerDataManager>.Instance.playerData;
-
-    static bool Showing<T>() where T : MonoBehaviour
-    {
-        T panel = Object.FindObjectOfType<T>();
-        return panel != null && (bool)typeof(T).GetProperty("IsShowing").GetValue(panel);
-    }
-
-    static void Call(string line, Func<bool> until)
-    {
-        WaitFor(() => !GameUIManager.IsAnimating, 5f);
-        EngineHost.Execute("call " + line);
-        WaitFor(() => until() && !GameUIManager.IsAnimating, 5f);
-    }
-
     static object Field(object target, string name) =>
         target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
 

@@ -8,42 +8,6 @@ using Object = UnityEngine.Object;
 
 public class PlaneMenuTests : GameTest
 {
-    static PlayerSaveData Player => Singleton<PlayerDataManager>.Instance.playerData;
-
-    static bool Showing<T>() where T : MonoBehaviour
-    {
-        T panel = Object.FindObjectOfType<T>();
-        return panel != null && (bool)typeof(T).GetProperty("IsShowing").GetValue(panel);
-    }
-
-    static void Call(string line, Func<bool> until)
-    {
-        EngineHost.Execute("call " + line);
-        WaitFor(() => until() && !GameUIManager.IsAnimating, 5f);
-    }
-
-    // A first start plays the tutorial; finishing it and starting again (offline) opens the main menu.
-    void StartInMenu()
-    {
-        Begin(serverUp: false);
-        PlayOffline();
-        EngineHost.Execute("wait 1");
-        EngineHost.Execute("call GameControl FinishTutorial");
-        EngineHost.Execute("wait 0.5");
-        Restart(keepPrefs: true);
-        PlayOffline();
-        WaitFor(() => Showing<GameUISideMenu>(), 10f);
-        EngineHost.Execute("wait 0.5");
-    }
-
-    static void PlayOffline()
-    {
-        WaitFor(() => Object.FindObjectOfType<GameControl>() != null || Showing<GameUIOfflinePopup>(), 30f);
-        EngineHost.Execute("wait 1");
-        if (Showing<GameUIOfflinePopup>()) EngineHost.Execute("call GameUIOfflinePopup OnButtonPlayOfflinePressed");
-        WaitFor(() => Object.FindObjectOfType<GameControl>() != null, 30f);
-    }
-
     // The plane selection list's element for that plane, pressed.
     static void Pick(PlayerPlane plane, Func<bool> until)
     {
@@ -60,7 +24,7 @@ public class PlaneMenuTests : GameTest
     [Fact]
     public void FlightTeamLevelUpAndRankUpTakeTheChosenPlanes()
     {
-        StartInMenu();
+        StartInMenuOffline();
         PlayerPlane main = Player.PlaneList[0];
         PlayerPlane teamed = new PlayerPlane { PlaneID = main.PlaneID }, twin = new PlayerPlane { PlaneID = main.PlaneID, Rank = main.Rank };
         Player.PlaneList.AddRange(new[] { teamed, twin });

@@ -8,42 +8,7 @@ using Object = UnityEngine.Object;
 
 public class RewardMenuTests : GameTest
 {
-    static PlayerSaveData Player => Singleton<PlayerDataManager>.Instance.playerData;
     static GachaponGiftManager Gifts => Singleton<GachaponGiftManager>.Instance;
-
-    static bool Showing<T>() where T : MonoBehaviour
-    {
-        T panel = Object.FindObjectOfType<T>();
-        return panel != null && panel.gameObject.activeInHierarchy && (bool)typeof(T).GetProperty("IsShowing").GetValue(panel);
-    }
-
-    static void Call(string line, Func<bool> until, float seconds = 10f)
-    {
-        WaitFor(() => !GameUIManager.IsAnimating);
-        EngineHost.Execute("call " + line);
-        try { WaitFor(() => until() && !GameUIManager.IsAnimating, seconds); } catch { Scenes.Show(""); throw; }
-    }
-
-    // Offline: a first start plays the tutorial; finishing it and starting again opens the main menu.
-    void StartOffline()
-    {
-        Begin(serverUp: false);
-        PlayOffline();
-        EngineHost.Execute("call GameControl FinishTutorial");
-        EngineHost.Execute("wait 0.5");
-        Restart(keepPrefs: true);
-        PlayOffline();
-        WaitFor(() => Showing<GameUISideMenu>() && !GameUIManager.IsAnimating, 10f);
-    }
-
-    static void PlayOffline()
-    {
-        WaitFor(() => Object.FindObjectOfType<GameControl>() != null || Showing<GameUIOfflinePopup>(), 30f);
-        EngineHost.Execute("wait 1");
-        if (Showing<GameUIOfflinePopup>()) EngineHost.Execute("call GameUIOfflinePopup OnButtonPlayOfflinePressed");
-        WaitFor(() => Object.FindObjectOfType<GameControl>() != null, 30f);
-        EngineHost.Execute("wait 1");
-    }
 
     [Fact]
     public void PremiumRecruitSendsAPlayerShortOfGemsToTheShopThenDrawsAPlaneForGems()
@@ -90,7 +55,7 @@ public class RewardMenuTests : GameTest
     [Fact]
     public void ANextDayLoginUnlocksTheStreakAchievementWhoseClaimPaysOnce()
     {
-        StartOffline();
+        StartInMenuOffline();
         Player.LoginTimeStamp = (TimeStamp.Yesterday + 60).ToString();
         Singleton<PlayerDataManager>.Instance.Save();
         Restart(keepPrefs: true);
@@ -116,7 +81,7 @@ public class RewardMenuTests : GameTest
     [Fact]
     public void OfflineTheGiftBoxTimesItsNextBoxAndAMissionIsOfferedAcceptedCompletedAndRewarded()
     {
-        StartOffline();
+        StartInMenuOffline();
         Assert.True(Gifts.CanGetGift());
         Call("GameControl ShowGiftBox", () => Showing<GameUIGiftBoxPopup>());
         Call("GameUIGiftBoxPopup OnButtonGiftBoxOpenPressed", () => Showing<GameUICoinsRewardPopup>());

@@ -150,6 +150,7 @@ namespace UnityEngine
 				op.activate = () => pendingScene = index;
 				if (op.Advance()) sceneOps.RemoveAt(0);
 			}
+			RunStarts(); // scripts switched on during Update start before their first LateUpdate
 			Broadcast("LateUpdate", null, true);
 			RunCoroutines(2);
 			RunDestroyQueue();
