@@ -675,6 +675,7 @@ public class GameManager : Singleton<GameManager>
         }
 
         Singleton<GameData>.Instance.SetStageCleared(stageProperty, gameplayData.pointCollected, gameplayData.distance);
+        GameUI<GameUIStageSelection>.Instance.toggleUpdate = true;
         Singleton<GameControl>.Instance.EnterFinish();
         Singleton<PlayerDataManager>.Instance.Save();
 

@@ -75,11 +75,24 @@ public class FlightTests : GameTest
         Assert.Contains((JArray)Saved()["Statuses"], x => (string)x["StatusID"] == "FinishedTutorial" && (bool)x["Value"]);
     }
 
+    // The stage map's node of that stage, pressed once no panel moves.
+    static void PressNode(int stageID)
+    {
+        WaitFor(() => Showing<GameUIStageSelection>() && !GameUIManager.IsAnimating);
+        var id = typeof(WorldStageSelection).GetField("stageID", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+        System.Linq.Enumerable.First(UnityEngine.Object.FindObjectsOfType<WorldStageSelection>(), n => (int)id.GetValue(n) == stageID).OnButtonNodePressed();
+        EngineHost.Execute("wait 0.5");
+    }
+
     [Fact]
-    public void QuestStageFromTheStageSelectionReachesTheFinishAndRecordsItsStars()
+    public void QuestStageFromTheMapReachesTheFinishRecordsItsStarsAndOpensTheNextStageOnTheMap()
     {
         FlyTheTutorialToTheMenu();
-        Call("GameControl StartGameFromStage 1", () => Game.IsPlaying && Game.gameMode == GameMode.Quest);
+        Call("GameUISideMenu OnButtonWorldPressed", () => Showing<GameUIStageSelection>());
+        PressNode(2);
+        Assert.False(Game.IsPlaying); // still locked
+        PressNode(1);
+        WaitFor(() => Game.IsPlaying && Game.gameMode == GameMode.Quest);
         Call("GameUIInGame OnBeginGameTapped", () => Game.IsTakeOff);
         Fly(() => Showing<GameUIFinish>(), 30f);
         PlayerStage stage = null, next = null;
@@ -87,6 +100,9 @@ public class FlightTests : GameTest
         Assert.Equal(Data.CalculateStar(Game.stageProperty, Game.Point), stage.Stars);
         Assert.True(stage.Stars > 0 && next.Stars >= 0);
         Assert.Contains(((JArray)Saved()["StageList"]), x => (int)x["StageID"] == 1 && (int)x["Stars"] == stage.Stars);
+        Call("GameUIFinish OnButtonBackToWorldMapPressed", () => Showing<GameUIStageSelection>() && !Game.IsPlaying, 15f);
+        PressNode(2);
+        WaitFor(() => Game.IsPlaying && Game.stageProperty.StageID == 2);
     }
 
     [Fact]
