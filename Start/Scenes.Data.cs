@@ -24,6 +24,8 @@ public static partial class Scenes
 
     static partial void GameCore()
     {
+        // The game scene's script execution order: AchievementManager's Start loads the thresholds before GameData's Start checks the login.
+        Make<AchievementManager>("AchievementManager");
         GameData data = Make<GameData>("GameData");
         data.worldData = Resources.Load<WorldData>("Data/WorldData");
         data.stageData = Resources.Load<StageData>("Data/StageData");

@@ -23,7 +23,6 @@ public static partial class Scenes
         Make<SecretData>("SecretData");
         Make<BannerManager>("BannerManager");
         Make<MissionManager>("MissionManager");
-        Make<AchievementManager>("AchievementManager");
         Make<LuviCommandConsole>("LuviCommandConsole");
         if (Object.FindObjectOfType<JalnovexUpdate>() == null)
         {

@@ -50,17 +50,23 @@ public class RewardMenuTests : GameTest
         Call("GameControl CloseGiftBoxPopup", () => !Showing<GameUICoinsRewardPopup>());
     }
 
-    // A login on the day after the last one lengthens the streak; its achievement is claimed once from the panel.
+    // A login on the day after the last one lengthens the streak; the data's first threshold (3 days) unlocks its achievement,
+    // which is claimed once from the panel.
     // No code shows the daily login popup (GameControl.DailyLoginShow has no caller): the streak feeds the achievements only.
     [Fact]
-    public void ANextDayLoginUnlocksTheStreakAchievementWhoseClaimPaysOnce()
+    public void TheThirdLoginDayInARowUnlocksTheStreakAchievementWhoseClaimPaysOnce()
     {
         StartInMenuOffline();
-        Player.LoginTimeStamp = (TimeStamp.Yesterday + 60).ToString();
-        Singleton<PlayerDataManager>.Instance.Save();
-        Restart(keepPrefs: true);
-        PlayOffline();
-        WaitFor(() => Showing<GameUISideMenu>() && !GameUIManager.IsAnimating, 10f);
+        PlayerAchievement unlocked = null;
+        for (int streak = 2; streak <= 3; streak++)
+        {
+            Assert.False(Singleton<GameData>.Instance.GetPlayerAchievement(ref unlocked, "DailyLogin1") && unlocked.IsAchieved, "unlocked at a streak of " + (streak - 1));
+            Player.LoginTimeStamp = (TimeStamp.Yesterday + 60).ToString();
+            Singleton<PlayerDataManager>.Instance.Save();
+            Restart(keepPrefs: true);
+            PlayOffline();
+            WaitFor(() => Showing<GameUISideMenu>() && !GameUIManager.IsAnimating, 10f);
+        }
         Assert.False(Showing<GameUIDailyLogin>());
         Call("GameControl Achievements", () => Showing<GameUIAchievements>());
         var field = typeof(AchievementElement).GetField("achievement", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
