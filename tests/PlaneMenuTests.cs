@@ -72,4 +72,15 @@ public class PlaneMenuTests : GameTest
         Assert.Equal(rank + 1, main.Rank);
         Assert.DoesNotContain(twin, Player.PlaneList);
     }
+
+    // A typed call reaches any card of a list by its place: the second inventory card opens the second plane.
+    [Fact]
+    public void TheSecondInventoryCardOpensTheSecondPlane()
+    {
+        StartInMenuOffline();
+        EngineHost.Execute("console addplane 1");
+        Call("GameControl PlaneInventory", () => Showing<GameUIPlaneInventory>());
+        Call("PlaneInventoryElement#2 OnButtonDetailsClick", () => Showing<GameUIPlaneDetails>());
+        Assert.Same(Player.PlaneList[1], GameUI<GameUIPlaneDetails>.Instance.plane);
+    }
 }

@@ -271,16 +271,21 @@ namespace UnityEngine
 		}
 
 		// The components to search: those of the GameObject of that name, else the components of that type (and theirs), active ones first.
+		// `name#N` takes the Nth of those objects alone, in the order they were made (a list's cards in the order it shows them).
 		static List<Component> FindTargets(string who)
 		{
 			List<Component> list = new List<Component>();
+			int hash = who.LastIndexOf('#'), place = 0, seen = 0;
+			if (hash > 0 && int.TryParse(who.Substring(hash + 1), out place) && place > 0) who = who.Substring(0, hash);
 			foreach (bool active in new[] { true, false })
 				foreach (GameObject g in LiveGameObjects())
 				{
 					if (g.activeInHierarchy != active) continue;
+					List<Component> typed = g.components.FindAll(c => c.GetType().Name == who && !c.destroyed);
+					if (g.name != who && typed.Count == 0) continue;
+					if (place > 0 && ++seen != place) continue;
 					if (g.name == who) list.AddRange(g.components);
-					foreach (Component c in g.components)
-						if (c.GetType().Name == who && !c.destroyed) { list.Add(c); list.AddRange(g.components); }
+					foreach (Component c in typed) { list.Add(c); list.AddRange(g.components); }
 				}
 			list.RemoveAll(c => c.destroyed);
 			return list;
