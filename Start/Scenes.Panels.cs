@@ -47,32 +47,41 @@ public static partial class Scenes
         // Main menu.
         Menu<GameUISideMenu>(ui);
         Menu<GameUIStart>(ui);
-        StageSelection(Menu<GameUIStageSelection>(ui));
+        GameUIStageSelection stages = Menu<GameUIStageSelection>(ui);
+        StageSelection(stages);
+        Nest(stages, "buttonSwitchMode:LCK_SwitchMode", "panelWorld:worldList", "panelEventWorld:worldEventList");
+        Hide(stages, "buttonSwitchMode"); // until an event world is set up
         Menu<GameUIOption>(ui);
         Menu<GameUIMusicSelect>(ui);
         Menu<GameUILocalization>(ui);
         Menu<GameUIAbout>(ui);
         Menu<GameUIDailyLogin>(ui);
-        Shop(Menu<GameUIShop>(ui));
+        GameUIShop shop = Menu<GameUIShop>(ui);
+        Shop(shop);
+        Nest(shop.GetComponentInChildren<FreeGemElement>(true), "labelGetGift:LCK_CLAIM_FREE_GIFT");
         Menu<GameUINoCoinsPopUp>(ui);
         GameUIAchievements achievements = Menu<GameUIAchievements>(ui);
         object achievementList = FieldOf(achievements, "achievementList").GetValue(achievements);
-        FieldOf(achievementList, "group").SetValue(achievementList, Template(Make<AchievementSet>("AchievementSet", menuTemplates)));
+        Swap(achievementList, "group", Template(Make<AchievementSet>("AchievementSet", menuTemplates)));
         AchievementElement tier = Template(Make<AchievementElement>("AchievementElement", menuTemplates));
-        FieldOf(achievementList, "prefab").SetValue(achievementList, tier);
+        Swap(achievementList, "prefab", tier);
         // The reward amount shows with its claim button, the claimed text with its mark.
-        ((Component)FieldOf(tier, "rewardAmout").GetValue(tier)).transform.SetParent(((GameObject)FieldOf(tier, "getReward").GetValue(tier)).transform, false);
-        ((Component)FieldOf(tier, "LCK_RewardClaimed").GetValue(tier)).transform.SetParent(((GameObject)FieldOf(tier, "rewardClaimed").GetValue(tier)).transform, false);
-        Menu<GameUIAchievementPopup>(ui);
+        Nest(tier, "getReward:rewardAmout", "rewardClaimed:LCK_RewardClaimed");
+        AchievementPopup(Menu<GameUIAchievementPopup>(ui));
         GameUILeaderBoard leaderboard = Menu<GameUILeaderBoard>(ui);
         foreach (LeaderBoardList list in leaderboard.GetComponentsInChildren<LeaderBoardList>(true))
-            FieldOf(list, "prefabElem").SetValue(list, Template(Make<LeaderBoardElement>("LeaderBoardElement", menuTemplates)));
-        Menu<GameUILeaderboardRewardPopup>(ui);
+            Swap(list, "prefabElem", Template(Make<LeaderBoardElement>("LeaderBoardElement", menuTemplates)));
+        Nest(leaderboard, "groupTournament:groupTournamentList,groupTournamentTimer,groupTournamentRefresh",
+            "groupFriends:groupFriendsList,groupFriendsFacebook,groupFriendsRefresh,inviteFriends_Button",
+            "groupTournamentList:tournamentsList", "groupFriendsList:friendsList", "groupTournamentTimer:LCK_TournamentsEnd,countDownTimer",
+            "groupOfflineLabel:LCK_OfflineLabel", "groupFriendsFacebook:LCK_LoginLabel", "groupNameInput:LCK_TitleNickname,playerName,errorDesc,LCK_NameErrorOutput,LCK_Submit");
+        Hide(leaderboard, "groupNameInput"); // until a player with no nickname opens the board online
+        Nest(Menu<GameUILeaderboardRewardPopup>(ui), "Reward1stPlace:LCK_1stPlace", "Reward2ndPlace:LCK_2ndPlace", "Reward3rdPlace:LCK_3rdPlace");
 
         // Planes.
         GridList(Menu<GameUIPlaneInventory>(ui).planeList, Template(Make<PlaneInventoryElement>("PlaneInventoryElement", menuTemplates)).gameObject);
         GridList(Menu<GameUIPlaneSelection>(ui).planeList, Template(Make<PlaneSelectorElement>("PlaneSelectorElement", menuTemplates)).gameObject);
-        Menu<GameUIPlaneDetails>(ui);
+        Nest(Menu<GameUIPlaneDetails>(ui), "buttonLevelUp:LCK_LevelUp", "buttonRankUp:LCK_RankUp", "buttonSell:LCK_Sell", "buttonOkay:LCK_Okay", "maxLevel:LCK_Max");
         Menu<GameUIFlightTeam>(ui, 4);
         Menu<GameUILevelUp>(ui);
         Menu<GameUIRankUp>(ui);
@@ -92,10 +101,14 @@ public static partial class Scenes
         Menu<GameUIPause>(ui);
         Menu<GameUIResurrection>(ui);
         Menu<GameUIResult>(ui);
-        Menu<GameUIResultExperience>(ui, 4);
+        foreach (ResultTeamElement team in Menu<GameUIResultExperience>(ui, 4).GetComponentsInChildren<ResultTeamElement>(true))
+        {
+            Nest(team, "levelUpPopUp:LCK_LevelUp");
+            Hide(team, "levelUpPopUp"); // until a level up
+        }
         Menu<GameUIFinish>(ui);
         Banner(Menu<GameUIBanner>(ui));
-        Menu<GameUITutorial>(ui);
+        Nest(Menu<GameUITutorial>(ui), "TapToTakeoff:LCK_Tap_To_Takeoff");
         Menu<GameUIHowToPlay>(ui);
         Menu<GameUIHowToPlay2D>(ui);
     }
@@ -139,6 +152,34 @@ public static partial class Scenes
         return element;
     }
 
+    /// <summary>Puts objects inside the one that the panel's code turns on and off for them, as the prefab nests them:
+    /// "group:field,field", where group may be a field of a field ("groupCoinsCollected.groupUI").</summary>
+    static void Nest(Component owner, params string[] parts)
+    {
+        foreach (string part in parts)
+        {
+            string[] kv = part.Split(':');
+            object group = owner;
+            foreach (string name in kv[0].Split('.')) group = FieldOf(group, name).GetValue(group);
+            foreach (string name in kv[1].Split(','))
+                ObjectOf(FieldOf(owner, name).GetValue(owner)).transform.SetParent(ObjectOf(group).transform, false);
+        }
+    }
+
+    static void Hide(Component owner, params string[] fields)
+    {
+        foreach (string name in fields) ObjectOf(FieldOf(owner, name).GetValue(owner)).SetActive(false);
+    }
+
+    static GameObject ObjectOf(object o) => o as GameObject ?? ((Component)o).gameObject;
+
+    /// <summary>Points a field at another object (a prefab, most often); the one composed for it leaves the scene.</summary>
+    static void Swap(object owner, string field, Object value)
+    {
+        if (FieldOf(owner, field).GetValue(owner) is Object old && old != null) Object.DestroyImmediate(ObjectOf(old));
+        FieldOf(owner, field).SetValue(owner, value);
+    }
+
     static FieldInfo FieldOf(object target, string name)
     {
         for (Type t = target.GetType(); t != null; t = t.BaseType)
@@ -152,9 +193,8 @@ public static partial class Scenes
     // The plane lists clear their grid and add cards under themselves: the grid is on the list's own object.
     static void GridList(Component list, GameObject prefab)
     {
-        Object.DestroyImmediate(((Component)FieldOf(list, "grid").GetValue(list)).gameObject);
-        FieldOf(list, "grid").SetValue(list, list.gameObject.AddComponent<UIGrid>());
-        FieldOf(list, "prefabSelectorPlane").SetValue(list, prefab);
+        Swap(list, "grid", list.gameObject.AddComponent<UIGrid>());
+        Swap(list, "prefabSelectorPlane", prefab);
         if (list.transform.parent.GetComponent<UIPanel>() == null) list.transform.parent.gameObject.AddComponent<UIPanel>(); // the grid's clipping panel
     }
 
@@ -162,10 +202,7 @@ public static partial class Scenes
     static void StageSelection(GameUIStageSelection stages)
     {
         foreach (Component list in new Component[] { stages.worldList, stages.worldEventList })
-        {
-            Object.DestroyImmediate(((Component)FieldOf(list, "grid").GetValue(list)).gameObject);
-            FieldOf(list, "grid").SetValue(list, list.gameObject.AddComponent<UIGrid>());
-        }
+            Swap(list, "grid", list.gameObject.AddComponent<UIGrid>());
         foreach (WorldSelectorElement e in stages.worldElemList) Object.DestroyImmediate(e.gameObject);
         stages.worldElemList.Clear();
         foreach (NewWorldProperty world in Resources.Load<WorldData>("Data/WorldData").WorldList)
@@ -204,23 +241,24 @@ public static partial class Scenes
             "groupGameplayMissionComplete:LCK_Mission_Complete,labelMissionReward,spriteMissionReward", "groupGameplayHangar:LCK_Gachapon_WinAPrize",
             "groupGameplayCoinsToGo:LCK_Gachapon_CoinToGo", "groupGameplayWatchAds:LCK_AdsReady", "groupGameplayOutOfAds:LCK_OutOfAds",
             "groupRateUsBar:LCK_RateUs", "groupFacebookLikeBar:LCK_FacebookLike", "groupFeedback:LCK_FeedbackUs" };
-        foreach (string part in parts)
-        {
-            string[] kv = part.Split(':');
-            var element = (BannerElement)FieldOf(banner, kv[0]).GetValue(banner);
-            Transform group = ((GameObject)FieldOf(element, "groupUI").GetValue(element)).transform;
-            foreach (string name in kv[1].Split(','))
-                ((Component)FieldOf(banner, name).GetValue(banner)).transform.SetParent(group, false);
-        }
+        Nest(banner, Array.ConvertAll(parts, p => p.Replace(":", ".groupUI:")));
+    }
+
+    // The popup's two slides rest below its clipped strip; the one that plays slides up into it.
+    static void AchievementPopup(GameUIAchievementPopup popup)
+    {
+        Nest(popup, "tGroupAchievement:LCK_achieveHeader,LCK_achieveText", "tGroupUnlockPlane:LCK_unlockPlaneHeader,LCK_unlockPlaneText");
+        ((GameObject)FieldOf(popup, "groupUI").GetValue(popup)).AddComponent<UIPanel>().baseClipRegion = new Vector4(0f, 0f, 1000f, 60f);
+        foreach (string slide in new[] { "tGroupAchievement", "tGroupUnlockPlane" })
+            ((Transform)FieldOf(popup, slide).GetValue(popup)).localPosition = new Vector3(0f, -50f, 0f);
     }
 
     // The upgrade effect sweeps the plane's own sprite, drawn from an atlas that holds every plane.
     static void PlaneUpgrade(GameUIPlaneUpgrade upgrade)
     {
         var sprite = (UISprite)FieldOf(upgrade, "planeSprite").GetValue(upgrade);
-        Object.DestroyImmediate(((Component)FieldOf(upgrade, "upgradeEffect").GetValue(upgrade)).gameObject);
         var effect = sprite.gameObject.AddComponent<PlaneUpgradeEffect>();
-        FieldOf(upgrade, "upgradeEffect").SetValue(upgrade, effect);
+        Swap(upgrade, "upgradeEffect", effect);
         UIAtlas atlas = new GameObject("PlaneAtlas").AddComponent<UIAtlas>();
         atlas.transform.SetParent(menuTemplates, false);
         atlas.spriteMaterial = effect.originalPlaneMaterial = new Material { mainTexture = new Texture2D(512, 512) };

@@ -30,7 +30,7 @@ public static partial class Scenes
             var lines = new List<string>();
             foreach (UILabel label in p.GetComponentsInChildren<UILabel>(true))
             {
-                if (!label.gameObject.activeInHierarchy || !label.enabled || label.finalAlpha <= 0f || string.IsNullOrEmpty(label.text)) continue;
+                if (!label.gameObject.activeInHierarchy || !label.enabled || label.finalAlpha <= 0f || string.IsNullOrEmpty(label.text) || Clipped(label.transform)) continue;
                 if (PanelOf(label.transform, owners) != p.gameObject) continue; // a nested panel prints its own labels
                 lines.Add("  " + label.text.Replace("\r", "").Replace("\n", " | "));
             }
@@ -53,6 +53,18 @@ public static partial class Scenes
         if (!t.Name.StartsWith("GameUI") || t.IsGenericType) return false;
         var showing = t.GetProperty("IsShowing");
         return showing == null || showing.PropertyType != typeof(bool) || (bool)showing.GetValue(mb);
+    }
+
+    // A clipping panel (one whose clip region has a size) hides what lies outside its region.
+    static bool Clipped(Transform t)
+    {
+        foreach (UIPanel panel in t.GetComponentsInParent<UIPanel>(true))
+        {
+            Vector4 clip = panel.baseClipRegion;
+            Vector3 pos = NGUITools.RelativePosition(t, panel.transform) - (Vector3)panel.clipOffset;
+            if (clip.z > 0f && (Mathf.Abs(pos.x - clip.x) > clip.z / 2f || Mathf.Abs(pos.y - clip.y) > clip.w / 2f)) return true;
+        }
+        return false;
     }
 
     static GameObject PanelOf(Transform t, HashSet<GameObject> owners)

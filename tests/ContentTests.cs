@@ -14,15 +14,14 @@ public class ContentTests : GameTest
         Assert.Equal(4, worlds.Count);
         Assert.All(worlds.SelectMany(w => w.StageLevelID), id => Assert.NotNull(data.FindStageProperty(x => x.StageID == id)));
 
-        // Clearing stage 1 with every point gives three stars and opens stage 2; stage 3 stays locked (-1 stars).
+        // Clearing stage 1 with every point gives three stars and opens stage 2; stage 3 stays locked.
         data.SetStageCleared(data.FindStageProperty(x => x.StageID == 1), 3, 120);
         PlayerStage stage = null;
         Assert.True(data.GetPlayerStage(ref stage, 1));
         Assert.Equal(3, stage.Stars);
         Assert.True(data.GetPlayerStage(ref stage, 2));
         Assert.Equal(0, stage.Stars);
-        Assert.True(data.GetPlayerStage(ref stage, 3));
-        Assert.Equal(-1, stage.Stars);
+        Assert.False(data.GetPlayerStage(ref stage, 3) && stage.Stars >= 0); // the stage map records it as locked when it first shows
         Assert.Equal(3, (int)PlayerDataManager.Instance.playerData.Stars);
     }
 

@@ -32,7 +32,7 @@ public class OtherMenuTests : GameTest
     }
 
     [Fact]
-    public void TheEventWorldOpensInItsOwnListAndEachListKeepsItsScroll()
+    public void TheEventWorldOpensInItsOwnListShownAloneAndEachListKeepsItsScroll()
     {
         StartInMainMenu();
         Assert.True(Singleton<LoadingManager>.Instance.Event["1"]);
@@ -41,10 +41,11 @@ public class OtherMenuTests : GameTest
         GameUIStageSelection stages = GameUI<GameUIStageSelection>.Instance;
         Call("GameControl GameModeSwitch", () => stages.IsShowing);
         Assert.True(((GameObject)Field(stages, "buttonSwitchMode")).activeSelf);
+        Assert.True(stages.worldList.gameObject.activeInHierarchy && !stages.worldEventList.gameObject.activeInHierarchy);
         UIProgressBar bar = ((UIScrollView)Field(stages, "scrollview")).horizontalScrollBar;
         bar.value = 0.6f;
         Call("GameUIStageSelection OnButtonSwitchModePressed", () => stages.isShowingEvent);
-        Assert.True(((GameObject)Field(stages, "panelEventWorld")).activeSelf);
+        Assert.True(stages.worldEventList.gameObject.activeInHierarchy && !stages.worldList.gameObject.activeInHierarchy);
         Assert.Contains(stages.worldEventList.GetComponentsInChildren<WorldSelectorElement>(), e => e.worldID == 20001);
         bar.value = 0.3f;
         Call("GameUIStageSelection OnButtonSwitchModePressed", () => !stages.isShowingEvent);
