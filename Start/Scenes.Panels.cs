@@ -80,14 +80,16 @@ public static partial class Scenes
 
         // Planes.
         GridList(Menu<GameUIPlaneInventory>(ui).planeList, Template(Make<PlaneInventoryElement>("PlaneInventoryElement", menuTemplates)).gameObject);
-        GridList(Menu<GameUIPlaneSelection>(ui).planeList, Template(Make<PlaneSelectorElement>("PlaneSelectorElement", menuTemplates)).gameObject);
+        PlaneSelectorElement card = Template(Make<PlaneSelectorElement>("PlaneSelectorElement", menuTemplates));
+        Nest(card, "buttonSelect:LCK_planeSelect", "buttonSelected:LCK_planeSelected");
+        GridList(Menu<GameUIPlaneSelection>(ui).planeList, card.gameObject);
         Nest(Menu<GameUIPlaneDetails>(ui), "buttonLevelUp:LCK_LevelUp", "buttonRankUp:LCK_RankUp", "buttonSell:LCK_Sell", "buttonOkay:LCK_Okay", "maxLevel:LCK_Max");
         Menu<GameUIFlightTeam>(ui, 4);
         Menu<GameUILevelUp>(ui);
         Menu<GameUIRankUp>(ui);
         PlaneUpgrade(Menu<GameUIPlaneUpgrade>(ui));
         Menu<GameUIPlaneSellConfirmation>(ui);
-        Menu<GameUIPlaneRewardPopup>(ui);
+        Nest(Menu<GameUIPlaneRewardPopup>(ui), "buttonTakePlane:LCK_TakePlane", "buttonTryAgain:LCK_TryAgain", "buttonContinue:LCK_Continue");
         Menu<GameUIRecruitPanel>(ui);
         GameUIGachaponRecruit recruit = Menu<GameUIGachaponRecruit>(ui);
         foreach (string hangar in new[] { "premiumHangar", "standardHangar" })
@@ -99,8 +101,8 @@ public static partial class Scenes
         // Runs and their results (the gameplay part may have composed the in-run panels already).
         Menu<GameUIInGame>(ui);
         Menu<GameUIPause>(ui);
-        Menu<GameUIResurrection>(ui);
-        Menu<GameUIResult>(ui);
+        Nest(Menu<GameUIResurrection>(ui), "tButtonWatchVideo:LCK_Watch");
+        Nest(Menu<GameUIResult>(ui), "objBestScore:LCK_BestScore", "objNewRecord:LCK_NewRecord");
         foreach (ResultTeamElement team in Menu<GameUIResultExperience>(ui, 4).GetComponentsInChildren<ResultTeamElement>(true))
         {
             Nest(team, "levelUpPopUp:LCK_LevelUp");
