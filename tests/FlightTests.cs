@@ -1,6 +1,7 @@
 // The flight jobs through GameControl: the tutorial, a survival run, a quest stage, pause.
 using System;
 using System.IO;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -33,7 +34,7 @@ public class FlightTests : GameTest
     static bool ExperienceCounted()
     {
         GameUIResultExperience panel = GameUI<GameUIResultExperience>.Instance;
-        var next = (Transform)typeof(GameUIResultExperience).GetField("tButtonNext", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(panel);
+        var next = (Transform)Field(panel, "tButtonNext");
         return panel.IsShowing && next.localPosition.y > -96f;
     }
 
@@ -79,8 +80,7 @@ public class FlightTests : GameTest
     static void PressNode(int stageID)
     {
         WaitFor(() => Showing<GameUIStageSelection>() && !GameUIManager.IsAnimating);
-        var id = typeof(WorldStageSelection).GetField("stageID", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-        System.Linq.Enumerable.First(UnityEngine.Object.FindObjectsOfType<WorldStageSelection>(), n => (int)id.GetValue(n) == stageID).OnButtonNodePressed();
+        UnityEngine.Object.FindObjectsOfType<WorldStageSelection>().First(n => (int)Field(n, "stageID") == stageID).OnButtonNodePressed();
         EngineHost.Execute("wait 0.5");
     }
 

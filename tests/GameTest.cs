@@ -85,6 +85,10 @@ public abstract class GameTest : IDisposable
         WaitFor(() => Object.FindObjectOfType<GameUIStart>()?.IsShowing == true && !GameUIManager.IsAnimating, 30f);
     }
 
+    /// <summary>An inspector field of the object, public or private.</summary>
+    protected static object Field(object target, string name) =>
+        target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(target);
+
     protected static PlayerSaveData Player => Singleton<PlayerDataManager>.Instance.playerData;
 
     protected static bool Showing<T>() where T : MonoBehaviour

@@ -2,7 +2,6 @@
 // popup, selling a plane, music select, language, gift box.
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -96,7 +95,7 @@ public class MenuTests : GameTest
         Assert.Contains("Music", Texts<GameUIOption>());
         Call("GameUIOption OnButtonLocalizationPressed", () => Showing<GameUILocalization>());
         Call("GameUILocalization OnButtonLocalizationES", () => Texts<GameUIOption>().Contains("Música"));
-        Assert.Equal("ES", ((UISprite)typeof(GameUIOption).GetField("_flags", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(GameUI<GameUIOption>.Instance)).spriteName);
+        Assert.Equal("ES", ((UISprite)Field(GameUI<GameUIOption>.Instance, "_flags")).spriteName);
         Call("GameUILocalization OnButtonClosePressed", () => !Showing<GameUILocalization>());
         RestartOffline();
         WaitFor(() => Showing<GameUISideMenu>(), 10f);

@@ -5,16 +5,12 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
 public class OtherMenuTests : GameTest
 {
-    static object Field(object target, string name) =>
-        target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
-
     // What the game printed while the action ran (the engine's Application.OpenURL logs the URL).
     static string Printed(Action action)
     {

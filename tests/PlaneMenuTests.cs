@@ -19,7 +19,7 @@ public class PlaneMenuTests : GameTest
     }
 
     static bool DetailsButton(string name) =>
-        ((GameObject)typeof(GameUIPlaneDetails).GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(GameUI<GameUIPlaneDetails>.Instance)).activeSelf;
+        ((GameObject)Field(GameUI<GameUIPlaneDetails>.Instance, name)).activeSelf;
 
     [Fact]
     public void FlightTeamLevelUpAndRankUpTakeTheChosenPlanes()

@@ -69,9 +69,8 @@ public class RewardMenuTests : GameTest
         }
         Assert.False(Showing<GameUIDailyLogin>());
         Call("GameControl Achievements", () => Showing<GameUIAchievements>());
-        var field = typeof(AchievementElement).GetField("achievement", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-        AchievementElement element = Object.FindObjectsOfType<AchievementElement>().First(e => (field.GetValue(e) as PlayerAchievement)?.AchievementID == "DailyLogin1");
-        PlayerAchievement achievement = (PlayerAchievement)field.GetValue(element);
+        AchievementElement element = Object.FindObjectsOfType<AchievementElement>().First(e => (Field(e, "achievement") as PlayerAchievement)?.AchievementID == "DailyLogin1");
+        PlayerAchievement achievement = (PlayerAchievement)Field(element, "achievement");
         Assert.True(achievement.IsAchieved);
         int coins = Player.Coins;
         int reward = Singleton<GameData>.Instance.achievementData.headerProperty.SelectMany(h => h.achievementProperty).First(a => a.achievementID == "DailyLogin1").achievementCoinReward;
