@@ -38,7 +38,7 @@ public static partial class Scenes
         // Backdrops, system popups and the currency bar.
         Menu<GameUIBackground>(ui);
         Menu<GameUISystemBackground>(ui);
-        Menu<GameUICurrency>(ui);
+        Nest(Menu<GameUICurrency>(ui), "groupIngame:labelIngameCoins");
         Menu<GameUILoader>(ui);
         Menu<GameUILoadingModal>(ui);
         Menu<GameUIAlert>(ui);
@@ -99,7 +99,8 @@ public static partial class Scenes
         Menu<GameUICoinsRewardPopup>(ui);
 
         // Runs and their results (the gameplay part may have composed the in-run panels already).
-        Menu<GameUIInGame>(ui);
+        Nest(Menu<GameUIInGame>(ui), "groupPoint:item,spriteItems", "groupScore:LCK_Score,currentScore", "groupBestScore:scoreBest",
+            "groupBestDistanceLeft:distanceBestLeft", "groupGoalDistanceLeft:distanceGoalLeft", "groupFuel:fuel");
         Menu<GameUIPause>(ui);
         Nest(Menu<GameUIResurrection>(ui), "tButtonWatchVideo:LCK_Watch");
         Nest(Menu<GameUIResult>(ui), "objBestScore:LCK_BestScore", "objNewRecord:LCK_NewRecord");

@@ -238,6 +238,8 @@ public class GameManager : Singleton<GameManager>
         plane.IsOnControl = true;
         plane.Launch();
         ingameText.Hide();
+        if (IsTutorial)
+            GameUI<GameUITutorial>.Instance.Hide();
         AchievementManager.Instance.UpdatePlay(1);
         if (worldProperty.WorldAbility != null)
             worldProperty.WorldAbility.OnGameStart();
@@ -431,6 +433,7 @@ public class GameManager : Singleton<GameManager>
         gameUIInGame.GoalDistanceLeft(Mathf.Max(0f, levelManager.PatternDistance - gameplayData.distance));
         gameUIInGame.BestDistanceLeft(Mathf.Max(0f, BestDistance - gameplayData.distance));
         gameUIInGame.Fuel(plane.GetFuelPercentage());
+        GameUI<GameUICurrency>.Instance.RefreshIngame(gameplayData.coinsCollected);
     }
 
     public void SetPlayerTag(string key, object value)

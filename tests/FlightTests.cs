@@ -27,6 +27,15 @@ public class FlightTests : GameTest
         Assert.True(done());
     }
 
+    // What the typed `show` lists for the panels whose names hold the filter.
+    static string Shown(string filter)
+    {
+        TextWriter console = Console.Out, shown = new StringWriter();
+        Console.SetOut(shown);
+        try { Scenes.Show(filter); } finally { Console.SetOut(console); }
+        return shown.ToString().Replace(Environment.NewLine, "\n");
+    }
+
     // The player's save as written to the data folder.
     static JObject Saved() => JObject.Parse((string)JObject.Parse(File.ReadAllText(Path.Combine(Application.persistentDataPath, "playerprefs.json")))["PlayerSaveData"]);
 
@@ -43,11 +52,15 @@ public class FlightTests : GameTest
     {
         StartGame();
         Assert.True(Game.IsTutorial && Game.IsPlaying);
+        string prompt = "\n  " + GarnoviaLocalization.Get("TUTORIAL_TAKEOFF") + "\n";
+        Assert.Contains(prompt, Shown("GameUITutorial"));
         Call("GameUIInGame OnBeginGameTapped", () => Game.IsTakeOff);
+        Assert.DoesNotContain(prompt, Shown("GameUITutorial"));
         Fly(() => Data.FinishedTutorial, 30f);
         WaitFor(ExperienceCounted);
         Call("GameUIResultExperience OnButtonClosePressed", () => Showing<GameUIResult>());
         Call("GameUIResult OnButtonNextPressed", () => Showing<GameUIStart>() && !Game.IsPlaying);
+        Assert.DoesNotContain(prompt, Shown(""));
     }
 
     [Fact]
@@ -61,6 +74,11 @@ public class FlightTests : GameTest
         int coins = Game.gameplayData.coinsCollected, stage = Game.stageProperty.StageID;
         WaitFor(() => Game.IsGameOver, 10f);
         WaitFor(() => Showing<GameUIResurrection>());
+        string hud = Shown("GameUIInGame");
+        Assert.Contains("\n  " + GarnoviaLocalization.Get("INGAME_SCORE") + "\n", hud);
+        Assert.DoesNotContain(" / ", hud); // the quest's point counter
+        Assert.False(((UILabel)Field(GameUI<GameUIInGame>.Instance, "distanceGoalLeft")).gameObject.activeInHierarchy);
+        Assert.Contains("[GameUICurrency] GameUICurrency\n  " + coins + "\n", Shown("GameUICurrency"));
         Call("GameUIResurrection OnButtonClosePressed", ExperienceCounted);
         Call("GameUIResultExperience OnButtonClosePressed", () => Showing<GameUIResult>());
         Call("GameUIResult OnButtonNextPressed", () => Showing<GameUIStart>());
@@ -93,6 +111,10 @@ public class FlightTests : GameTest
         Assert.False(Game.IsPlaying); // still locked
         PressNode(1);
         WaitFor(() => Game.IsPlaying && Game.gameMode == GameMode.Quest);
+        string hud = Shown("GameUIInGame");
+        Assert.Contains("\n  0 / ", hud);
+        Assert.Contains("\n  " + ((UILabel)Field(GameUI<GameUIInGame>.Instance, "distanceGoalLeft")).text + "\n", hud);
+        Assert.DoesNotContain(GarnoviaLocalization.Get("INGAME_SCORE"), hud);
         Call("GameUIInGame OnBeginGameTapped", () => Game.IsTakeOff);
         Fly(() => Showing<GameUIFinish>(), 30f);
         PlayerStage stage = null, next = null;
