@@ -28,13 +28,7 @@ public class FlightTests : GameTest
     }
 
     // What the typed `show` lists for the panels whose names hold the filter.
-    static string Shown(string filter)
-    {
-        TextWriter console = Console.Out, shown = new StringWriter();
-        Console.SetOut(shown);
-        try { Scenes.Show(filter); } finally { Console.SetOut(console); }
-        return shown.ToString().Replace(Environment.NewLine, "\n");
-    }
+    static string Shown(string filter) => Printed(() => Scenes.Show(filter)).Replace(Environment.NewLine, "\n");
 
     // The player's save as written to the data folder.
     static JObject Saved() => JObject.Parse((string)JObject.Parse(File.ReadAllText(Path.Combine(Application.persistentDataPath, "playerprefs.json")))["PlayerSaveData"]);

@@ -85,6 +85,16 @@ public abstract class GameTest : IDisposable
         WaitFor(() => Object.FindObjectOfType<GameUIStart>()?.IsShowing == true && !GameUIManager.IsAnimating, 30f);
     }
 
+    /// <summary>What the game printed while the action ran (the engine's Application.OpenURL logs the URL, `show` lists the panels).</summary>
+    protected static string Printed(Action action)
+    {
+        TextWriter old = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        try { action(); } finally { Console.SetOut(old); }
+        return log.ToString();
+    }
+
     /// <summary>An inspector field of the object, public or private.</summary>
     protected static object Field(object target, string name) =>
         target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(target);

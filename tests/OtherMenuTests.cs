@@ -3,7 +3,6 @@
 // stage selection's scroll per list, SecretData's hidden taps, and the resurrection offer's window
 // on the way to the result experience screen.
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -11,16 +10,6 @@ using Object = UnityEngine.Object;
 
 public class OtherMenuTests : GameTest
 {
-    // What the game printed while the action ran (the engine's Application.OpenURL logs the URL).
-    static string Printed(Action action)
-    {
-        TextWriter old = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try { action(); } finally { Console.SetOut(old); }
-        return log.ToString();
-    }
-
     static bool Status(string id)
     {
         PlayerStatus s = null;
