@@ -26,6 +26,8 @@ public class ArkNet : MonoBehaviour
             connection = new TCPConnection(ipv4, ipv6, port, taskqueue);
         }
 
+        connection.OnMessageReceived -= HandleOnReceivedMessage;
+        connection.OnTimeOut -= HandleOnTimeOut;
         connection.OnMessageReceived += HandleOnReceivedMessage;
         connection.OnTimeOut += HandleOnTimeOut;
     }
