@@ -39,8 +39,8 @@ public class BannerElement : JalnovexBehavior
 			return;
 
 		IsShowing = false;
-		// Callbacks are stored in fields that the sequence reads, so a later Show or Hide replaces
-		// them.
+		// Callbacks are stored in fields; each sequence keeps its own copy when it is built, so a
+		// later Show or Hide does not change the callbacks of one already running.
 		animationCallback = callback;
 		onCompleteCallback = onComplete;
 		TweenHide(delay);
@@ -63,9 +63,10 @@ public class BannerElement : JalnovexBehavior
 		// a small bounce.
 		sequence.Insert(0, tLayer.DOLocalMove(new Vector3(16, 0, 0), 0.1f, true));
 		sequence.Insert(0.1f, tLayer.DOLocalMove(new Vector3(0, 0, 0), 0.1f, true));
-		if (animationCallback != null)
+		System.Action showCallback = animationCallback;
+		if (showCallback != null)
 			sequence.AppendCallback(delegate {
-				animationCallback();
+				showCallback();
 			});
 		sequence.AppendCallback(delegate {
 			GameUIManager.StopAnimate();
@@ -88,9 +89,11 @@ public class BannerElement : JalnovexBehavior
 		sequence.Insert(0, tLayer.DOLocalMove(new Vector3(32, 0, 0), 0.1f, true));
 		sequence.Insert(0.1f, tLayer.DOLocalMove(new Vector3(480, 0, 0), 0.1f, true));
 
-		if (animationCallback != null)
+		System.Action hideCallback = animationCallback;
+		System.Action completeCallback = onCompleteCallback;
+		if (hideCallback != null)
 			sequence.AppendCallback(delegate {
-				animationCallback();
+				hideCallback();
 			});
 		sequence.AppendCallback(delegate {
 			groupUI.SetActive(false);
@@ -103,10 +106,10 @@ public class BannerElement : JalnovexBehavior
 		sequence.PlayForward();
 		// OnComplete is attached only when onComplete is given, and it runs after the sequence's
 		// own final callbacks.
-		if (onCompleteCallback != null)
+		if (completeCallback != null)
 			sequence.OnComplete(delegate ()
 			{
-				onCompleteCallback();
+				completeCallback();
 			});
 	}
 }
