@@ -52,7 +52,7 @@ public class FlurryAnalytics : MonoBehaviour {
 	//initialize Flurry analytics
 	public void Initialize(){
 		FlurryAndroid.setContinueSessionMillis(session);
-		FlurryAndroid.setLogEnabled(true);
+		FlurryAndroid.setLogEnabled(enableLog);
 		FlurryAndroid.onStartSession(androidFlurryAnalyticAPIKey, false, false);
 	}
 	// This function is called whenever a pause event happens.
