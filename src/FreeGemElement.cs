@@ -47,7 +47,6 @@ public class FreeGemElement : JalnovexBehavior
 		GameServer.Instance.GetServerTime();
 		GachaponGiftManager.Instance.UpdateServerTime();
 		UpdateGemTimestamp();
-        GameAnalyticsManager.Instance.ShopTapDailyBonus();
     }
 
     private void UpdateGemTimestamp()
