@@ -414,7 +414,7 @@ public class GameAnalyticsManager : Singleton<GameAnalyticsManager> {
 	{
 		Dictionary<string, string> dict = new Dictionary<string, string>() {
 			{"device_id", DeviceID},
-			{"coins", plane.PlaneNameKey}
+			{"plane", plane.PlaneNameKey}
 		};
 		JalnovexFlurryAnalytics.SubmitData("RESULT_SCREEN_TRIGGER_RECEIVE_PLANE", dict);
 	}
