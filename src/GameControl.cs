@@ -765,8 +765,7 @@ public class GameControl : Singleton<GameControl>
         // runs. Both paths put the handler back once the loader has finished.
         lastAndroidAction = AndroidManager.Instance.actionEscapeButton;
         CustomAndroidAction(null);
-        // If the SDK is not initialized, the back button stays blocked, because nothing here
-        // restores lastAndroidAction.
+        // If the SDK is not initialized, the saved handler is put back straight away.
         if (FB.IsInitialized)
         {
             if (FB.IsLoggedIn)
@@ -802,6 +801,10 @@ public class GameControl : Singleton<GameControl>
                     });
                 });
             }
+        }
+        else
+        {
+            AndroidManager.Instance.actionEscapeButton = lastAndroidAction;
         }
     }
 
