@@ -224,8 +224,11 @@ public class GameData : Singleton<GameData>
 
 			Singleton<GameAnalyticsManager>.Instance.ResultTriggerLeaderboard ();
 
-			Singleton<GameServer>.Instance.LatestScoreOnLeaderboard = score;
-				Singleton<GameServer>.Instance.UpdateScore (score, UpdatePlayerScoreLeaderboardUDIDCallback);
+				Singleton<GameServer>.Instance.UpdateScore (score, state => {
+					if (state == GameServerState.UpdateComplete && Singleton<GameServer>.Instance.LatestScoreOnLeaderboard < score)
+						Singleton<GameServer>.Instance.LatestScoreOnLeaderboard = score;
+					UpdatePlayerScoreLeaderboardUDIDCallback (state);
+				});
 		}
 	}
 
