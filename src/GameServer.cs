@@ -1887,6 +1887,7 @@ public class GameServer : Singleton<GameServer>
                 else
                 {
                     getTournamentCallback(null);
+                    return;
                 }
                 getTournamentCallback(list);
             }
@@ -1959,6 +1960,7 @@ public class GameServer : Singleton<GameServer>
                 else
                 {
                     leaderboardStateCallback(GameServerState.UnknowException);
+                    return;
                 }
                 // Pads to 7 rows with isNull entries. For example, 3 real rows get 4 placeholders,
                 // while 9 rows are left as they are.
@@ -2024,6 +2026,7 @@ public class GameServer : Singleton<GameServer>
                 else
                 {
                     leaderboardStateCallback(GameServerState.UnknowException);
+                    return;
                 }
                 while (scoreboardTournamentData.Count < 7)
                 {
@@ -2106,10 +2109,12 @@ public class GameServer : Singleton<GameServer>
                 else if ((int)obj[0] == 204)
                 {
                     leaderboardStateCallback(GameServerState.NoPlayerFound);
+                    return;
                 }
                 else
                 {
                     leaderboardStateCallback(GameServerState.UnknowException);
+                    return;
                 }
                 // Padded to 7 rows in the same way as the tournament board.
                 while (scoreboardFriendsData.Count < 7)
