@@ -133,9 +133,10 @@ public class GameUIAlert : JalnovexBehavior
 		// Lifts 32 units, then rises to 240, 0.4 s in total.
 		sequence.Append(tGroup.DOLocalMove (new Vector3 (0, 32, 0), 0.2f, true));
 		sequence.Append(tGroup.DOLocalMove (new Vector3 (0, 240, 0), 0.2f, true));
-		if (animationCallback != null)
+		System.Action hideCallback = animationCallback;
+		if (hideCallback != null)
 			sequence.AppendCallback (delegate {
-				animationCallback ();
+				hideCallback ();
 			});
 		// The collider is turned off with the panel so it stops catching input once hidden.
 		sequence.AppendCallback(delegate {
