@@ -58,8 +58,8 @@ public class GameUICurrency : JalnovexBehavior {
     }
 
     /// <summary>
-    /// Both hide methods share animationCallback, so hiding both layouts at once leaves the later
-    /// callback stored in the field.
+    /// Both hide methods share animationCallback; each tween copies it when it is built, so hiding
+    /// both layouts at once runs each callback once.
     /// </summary>
     public void HideIngame (Action callback = null) {
         if (!IsShowingIngame) return;
@@ -117,7 +117,8 @@ public class GameUICurrency : JalnovexBehavior {
 
         sequence.Append(tGroupNormal.DOLocalMove(new Vector3(0, 24, 0), 0.2f, true));
 
-        if (animationCallback != null) sequence.AppendCallback(() => animationCallback());
+        Action callback = animationCallback;
+        if (callback != null) sequence.AppendCallback(() => callback());
         sequence.AppendCallback(() => groupNormal.SetActive(false));
         sequence.AppendCallback(() => GameUIManager.StopAnimate());
 
@@ -143,7 +144,8 @@ public class GameUICurrency : JalnovexBehavior {
 
         sequence.Append(tGroupIngame.DOLocalMove(new Vector3(0, 24, 0), 0.2f, true));
 
-        if (animationCallback != null) sequence.AppendCallback(() => animationCallback());
+        Action callback = animationCallback;
+        if (callback != null) sequence.AppendCallback(() => callback());
         sequence.AppendCallback(() => groupIngame.SetActive(false));
         sequence.AppendCallback(() => GameUIManager.StopAnimate());
 
