@@ -93,8 +93,6 @@ public class GameUIInGame : JalnovexBehavior
 			return;
 		
 		// The flag flips before the tween starts, so a second Show during the slide-in is ignored.
-		// The callback field is shared by all six Show/Hide methods, so a call that starts before
-		// another sequence builds overwrites that pending callback.
 		IsShowing = true;
 		animationCallback = callback;
 		TweenShow();
@@ -397,11 +395,12 @@ public class GameUIInGame : JalnovexBehavior
 		seq.Join(tGroupTopRight.DOLocalMove(new Vector3(4, -12, 0), 0.2f, true));
 		seq.Join(tGroupBottomRight.DOLocalMove(new Vector3(0, 0, 0), 0.2f, true));
 
-		// The callback is checked while the sequence is built, but the field is read only when the
-		// step fires. A later Show or Hide call can replace it in between.
-		if (animationCallback != null)
+		// The callback is copied while the sequence is built, so a later Show or Hide call that
+		// replaces the field does not change what this step runs.
+		Action cb = animationCallback;
+		if (cb != null)
 			seq.AppendCallback(delegate() {
-				animationCallback();
+				cb();
 			});
 		
 		// StopAnimate is always last, so input guarded by IsAnimating stays blocked until the
@@ -430,9 +429,10 @@ public class GameUIInGame : JalnovexBehavior
 		
 		// In Hide, the callback runs before the groups are deactivated. Callers still see the
 		// panels, off-screen but active.
-		if (animationCallback != null)
+		Action cb = animationCallback;
+		if (cb != null)
 			seq.AppendCallback(delegate() {
-				animationCallback();
+				cb();
 			});
 		
 		seq.AppendCallback(delegate () {
@@ -468,9 +468,10 @@ public class GameUIInGame : JalnovexBehavior
 		// show
 		seq.Append(tGroupBottomLeft.DOLocalMove(new Vector3(0, 0, 0), 0.2f, true));
 		
-		if (animationCallback != null)
+		Action cb = animationCallback;
+		if (cb != null)
 			seq.AppendCallback(delegate() {
-				animationCallback();
+				cb();
 			});
 		
 		seq.AppendCallback(delegate() {
@@ -491,9 +492,10 @@ public class GameUIInGame : JalnovexBehavior
 
 		seq.Append(tGroupBottomLeft.DOLocalMove(new Vector3(0, -96, 0), 0.2f, true));
 		
-		if (animationCallback != null)
+		Action cb = animationCallback;
+		if (cb != null)
 			seq.AppendCallback(delegate() {
-				animationCallback();
+				cb();
 			});
 		
 		seq.AppendCallback(delegate () {
@@ -523,9 +525,10 @@ public class GameUIInGame : JalnovexBehavior
 		// show
 		seq.Append(tGroupBottomLeftFuel.DOLocalMove(new Vector3(0, 0, 0), 0.2f, true));
 		
-		if (animationCallback != null)
+		Action cb = animationCallback;
+		if (cb != null)
 			seq.AppendCallback(delegate() {
-				animationCallback();
+				cb();
 			});
 		
 		seq.AppendCallback(delegate() {
@@ -546,9 +549,10 @@ public class GameUIInGame : JalnovexBehavior
 		
 		seq.Append(tGroupBottomLeftFuel.DOLocalMove(new Vector3(0, -96, 0), 0.2f, true));
 		
-		if (animationCallback != null)
+		Action cb = animationCallback;
+		if (cb != null)
 			seq.AppendCallback(delegate() {
-				animationCallback();
+				cb();
 			});
 		
 		seq.AppendCallback(delegate () {
