@@ -148,7 +148,7 @@ public class GameUILeaderBoard : JalnovexBehavior
 	/// </summary>
 	public void Refresh()
     {
-        // Get time from server only once.
+        // Get time from server, one request at a time.
         if (toggleGetCountdown)
         {
             toggleGetCountdown = false;
@@ -355,12 +355,11 @@ public class GameUILeaderBoard : JalnovexBehavior
 
     /// <summary>
     /// A negative tick means the countdown request failed. The timer is hidden and a retry is
-    /// offered, and the old countdown stays in place.
+    /// offered, and the old countdown stays in place. A countdown that arrives lets the next one
+    /// be fetched.
     /// </summary>
     private void UpdateCountdownCallback(long tick)
     {
-        grouploadingModal.SetActive(false);
-        isLoading = false;
         if (tick < 0)
         {
             groupTournamentList.SetActive(false);
@@ -368,6 +367,7 @@ public class GameUILeaderBoard : JalnovexBehavior
             groupTournamentRefresh.SetActive(true);
             return;
         }
+        toggleGetCountdown = true;
         // lastStartup and countdonwTick are stored together. Update measures elapsed time from
         // this moment.
         this.lastStartup = Time.realtimeSinceStartup;
@@ -516,6 +516,7 @@ public class GameUILeaderBoard : JalnovexBehavior
         SoundManager.PlaySFX("Accept");
 
         toggleRefreshTournaments = true;
+        toggleGetCountdown = true;
         Refresh();
     }
 
