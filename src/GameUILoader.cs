@@ -63,7 +63,8 @@ public class GameUILoader : JalnovexBehavior
         // Rises 16 units and settles back for a bounce after the drop.
         s.Append(tGroup.DOLocalMove(new Vector3(0f, 16f, 0f), 0.1f, true));
         s.Append(tGroup.DOLocalMove(new Vector3(0f, 0f, 0f), 0.1f, true));
-        if (animationCallback != null) s.AppendCallback(() => animationCallback());
+        System.Action showCallback = animationCallback;
+        if (showCallback != null) s.AppendCallback(() => showCallback());
         s.AppendCallback(() => GameUIManager.StopAnimate());
         s.PlayForward();
     }
