@@ -51,7 +51,8 @@ public class GameUILoadingModal : JalnovexBehavior
 		s.Append(tGroup.DOLocalMove(new Vector3(-32f, -32f, 0f), 0.2f, true));
 		// The caller's callback runs after the slide completes and before the animation lock is
 		// released.
-		if (animationCallback != null) s.AppendCallback(() => animationCallback());
+		System.Action showCallback = animationCallback;
+		if (showCallback != null) s.AppendCallback(() => showCallback());
 		s.AppendCallback(() => GameUIManager.StopAnimate());
 		s.PlayForward();
 	}
