@@ -291,13 +291,6 @@ public class GameUIResultExperience : JalnovexBehavior
 		Sequence sequence = DOTween.Sequence();
 		sequence.Insert(0.0f, tButtonNext.DOLocalMove(new Vector3(0.0f, -95.0f, 0.0f), 0.2f, true));
 		
-		if (animationCallback != null)
-		{
-			sequence.AppendCallback(delegate
-			{
-				animationCallback();
-			});
-		}
 		sequence.AppendCallback(delegate
 										{
 			GameUIManager.StopAnimate();
