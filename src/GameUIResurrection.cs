@@ -197,6 +197,8 @@ public class GameUIResurrection : JalnovexBehavior
 			return;
 		}
 		SoundManager.PlaySFX("Accept");
+		timerRunning = false;
+		ResetTimer();
 		Singleton<GameControl>.Instance.ExitFromResurrection();
 	}
 	
