@@ -70,8 +70,6 @@ public class GameUISideMenu : JalnovexBehavior
         if (!IsShowing)
             return;
         IsShowing = false;
-        // Only one pending callback is kept; a Hide issued before Show finishes replaces the Show
-        // callback before that sequence invokes it.
         animationCallback = callback;
         TweenHide();
     }
@@ -234,8 +232,9 @@ public class GameUISideMenu : JalnovexBehavior
         sequence.Insert(0.2f, tButtonOption.DOLocalMove(new Vector3(-20, 20, 0), 0.1f, true));
         // The caller's callback runs after the last button lands and before StopAnimate, so
         // IsAnimating is still true inside it.
-        if (animationCallback != null)
-            sequence.AppendCallback(() => { animationCallback.Invoke(); });
+        Action showCallback = animationCallback;
+        if (showCallback != null)
+            sequence.AppendCallback(() => { showCallback.Invoke(); });
         sequence.AppendCallback(() => { GameUIManager.StopAnimate(); });
         sequence.PlayForward();
     }
@@ -258,8 +257,9 @@ public class GameUISideMenu : JalnovexBehavior
         sequence.Insert(0.1f, tButtonAchievement.DOLocalMove(new Vector3(20, 92, 0), 0.1f, true));
         sequence.Insert(0.15f, tButtonShop.DOLocalMove(new Vector3(20, 56, 0), 0.1f, true));
         sequence.Insert(0.2f, tButtonOption.DOLocalMove(new Vector3(20, 20, 0), 0.1f, true));
-        if (animationCallback != null)
-            sequence.AppendCallback(() => { animationCallback.Invoke(); });
+        Action hideCallback = animationCallback;
+        if (hideCallback != null)
+            sequence.AppendCallback(() => { hideCallback.Invoke(); });
         sequence.AppendCallback(() =>
         {
             groupUIBottomLeft.SetActive(false);
