@@ -35,8 +35,6 @@ public class GarnoviaAndroidPluginAdaptor : MonoBehaviour
 		// Only one pending callback is kept; a second check before the reply replaces the first.
 		automaticTimeSettingCallbackDelegate = _callback;
 
-		activity = new AndroidJavaClass(classPackage);
-
         // The GameObject name is passed so the plugin can send its reply back to this object by
         // method name.
         activity.CallStatic("IsAutomaticTimeSetting", new object[]{GetContext(), name});
@@ -46,8 +44,6 @@ public class GarnoviaAndroidPluginAdaptor : MonoBehaviour
 	{
 		timeSettingChangedCallbackDelegate = _callback;
 
-		activity = new AndroidJavaClass(classPackage);
-
 		// Changes are reported through TimeSettingChangedCallback's target,
 		// TimeSettingManuallyChanged, until StopCheckTimeSettingChanged runs.
 		activity.CallStatic("SetTimeSettingChangesCallback", new object[]{GetContext(), name});
@@ -55,8 +51,6 @@ public class GarnoviaAndroidPluginAdaptor : MonoBehaviour
 
 	public void StopCheckTimeSettingChanged()
 	{
-		activity = new AndroidJavaClass(classPackage);
-		
 		activity.CallStatic("RemoveTimeSettingChangesCallback", new object[]{GetContext(), name});
 	}
 
@@ -65,8 +59,6 @@ public class GarnoviaAndroidPluginAdaptor : MonoBehaviour
     /// </summary>
 	public void SetPendingNotificationBySeconds(int _requestCode, int _seconds, string _title, string _text, bool _isRetention)
     {
-		activity = new AndroidJavaClass(classPackage);
-
         // The retention flag is sent as 1 or 0 rather than a bool, as the plugin's parameter list
         // expects.
         activity.CallStatic("SetPendingNotificationBySeconds", 
@@ -78,8 +70,6 @@ public class GarnoviaAndroidPluginAdaptor : MonoBehaviour
 	/// </summary>
 	public void ClearPendingNotification(int _requestCode)
 	{
-		activity = new AndroidJavaClass(classPackage);
-		
 		activity.CallStatic("ClearPendingNotification", new object[]{GetContext(), _requestCode});
 	}
 
@@ -117,9 +107,14 @@ public class GarnoviaAndroidPluginAdaptor : MonoBehaviour
     /// <returns>The context.</returns>
 	public AndroidJavaObject GetContext()
 	{
-		AndroidJavaObject context = null;
-		AndroidJavaClass UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		context = UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+		AndroidJavaObject context = currentActivity;
+		if(context == null)
+		{
+			using(AndroidJavaClass UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+			{
+				context = currentActivity = UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+			}
+		}
 
 		return context;
 	}
