@@ -74,17 +74,17 @@ public class GarnoviaAntiCheat : MonoBehaviour
         {
             case DeviceLockLevel.None:
                 {
-                    ObscuredPrefs.DeviceLockLevel.None.ToString();
+                    ObscuredPrefs.lockToDevice = ObscuredPrefs.DeviceLockLevel.None;
                     break;
                 }
             case DeviceLockLevel.Soft:
                 {
-                    ObscuredPrefs.DeviceLockLevel.Soft.ToString();
+                    ObscuredPrefs.lockToDevice = ObscuredPrefs.DeviceLockLevel.Soft;
                     break;
                 }
             case DeviceLockLevel.Strict:
                 {
-                    ObscuredPrefs.DeviceLockLevel.Strict.ToString();
+                    ObscuredPrefs.lockToDevice = ObscuredPrefs.DeviceLockLevel.Strict;
                     break;
                 }
         }

@@ -7,6 +7,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
     {
         public enum DeviceLockLevel { None, Soft, Strict }
 
+        public static DeviceLockLevel lockToDevice;
         public static Action onPossibleForeignSavesDetected;
         static string cryptoKey = "e806f6";
 
