@@ -132,7 +132,8 @@ public class GarnoviaEveryplay : MonoBehaviour {
 		  thumbnailTextures[i] = new Texture2D(thumbnailWidth, (int)(thumbnailWidth / aspectRatio), textureFormat, false, false);
 		 
 		  thumbnailTextures[i].Apply(false, true);
-		  Everyplay.SetThumbnailTargetTexture(thumbnailTextures[i]);
+		  if(i == 0)
+		    Everyplay.SetThumbnailTargetTexture(thumbnailTextures[i]);
 		}
 		
 		thumbnailScale = new Vector2(thumbnailWidth / (float)Mathf.NextPowerOfTwo(thumbnailWidth), (thumbnailWidth / aspectRatio) / (float)Mathf.NextPowerOfTwo((int)(thumbnailWidth / aspectRatio)));
@@ -157,7 +158,14 @@ public class GarnoviaEveryplay : MonoBehaviour {
 	
 	void OnThumbnailReady(int id, bool portrait){
 #if !UNITY_STANDALONE
-		currentThumbnailTextureIndex = id;
+		for(int i = 0; i < thumbnailTextures.Length; i++)
+		{
+		  if(thumbnailTextures[i].GetNativeTextureID() == id)
+		  {
+		    currentThumbnailTextureIndex = i;
+		    Everyplay.SetThumbnailTargetTexture(thumbnailTextures[(i + 1) % thumbnailTextures.Length]);
+		  }
+		}
 		
 		target.mainTexture = thumbnailTextures[currentThumbnailTextureIndex];
 #endif
@@ -165,6 +173,7 @@ public class GarnoviaEveryplay : MonoBehaviour {
 	
 	void OnDestroy(){
 #if !UNITY_STANDALONE
+		if(thumbnailTextures != null)
 		for(int i = 0; i < thumbnailCount; i++)
 		{
 		  DestroyImmediate(thumbnailTextures[i]);

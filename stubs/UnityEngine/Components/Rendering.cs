@@ -12,6 +12,9 @@ namespace UnityEngine
         public virtual int width { get; set; }
         public virtual int height { get; set; }
         public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
+
+        // The GPU's id for the texture; here the object's own id.
+        public int GetNativeTextureID() { return GetInstanceID(); }
     }
 
     public partial class Texture2D : Texture
