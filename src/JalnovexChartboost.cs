@@ -156,7 +156,10 @@ public class JalnovexChartboost : MonoBehaviour
     /// </summary>
     private void Start()
     {
-        Initialize();
+        if (_instance == this)
+        {
+            Initialize();
+        }
     }
 
     ////////////////////////////////////////////////////////////////////////////////////
@@ -604,6 +607,9 @@ public class JalnovexChartboost : MonoBehaviour
         ChartboostSDK.Chartboost.didCompleteRewardedVideo -= OnVideoRewardComplete;
         isInit = false;
         // Clearing the singleton lets the next Instance read create a fresh GameObject.
-        _instance = null;
+        if (_instance == this)
+        {
+            _instance = null;
+        }
     }
 }
