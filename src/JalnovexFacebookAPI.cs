@@ -180,7 +180,10 @@ public class JalnovexFacebookAPI : MonoBehaviour
                         }
                         else
                         {
-                            shareActionCallback(false);
+                            if (shareActionCallback != null)
+                            {
+                                shareActionCallback(false);
+                            }
                         }
                     });
                 }
@@ -202,7 +205,10 @@ public class JalnovexFacebookAPI : MonoBehaviour
                     }
                     else
                     {
-                        shareActionCallback(false);
+                        if (shareActionCallback != null)
+                        {
+                            shareActionCallback(false);
+                        }
                     }
                 });
             }
