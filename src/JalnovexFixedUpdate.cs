@@ -32,6 +32,7 @@ public class JalnovexFixedUpdate : MonoBehaviour {
 
 	public void Remove (IJalnovexFixedUpdate obj) {
 		if (list.Contains (obj)) {
+			if (list.IndexOf (obj) <= index) index --;
 			list.Remove (obj);
 		}
 	}
