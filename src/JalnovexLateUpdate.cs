@@ -34,6 +34,9 @@ public class JalnovexLateUpdate : MonoBehaviour {
 
 	public void Remove (IJalnovexLateUpdate obj) {
 		if (list.Contains (obj)) {
+			if (list.IndexOf (obj) <= index) {
+				index --;
+			}
 			list.Remove (obj);
 		}
 	}
