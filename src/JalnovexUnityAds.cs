@@ -85,6 +85,8 @@ public class JalnovexUnityAds : Singleton<JalnovexUnityAds>
             if (callback != null) {
                 callback(false);
             }
+
+            return;
         }
 
         // Only a ready placement is shown; otherwise the caller hears false right away and the
@@ -131,6 +133,8 @@ public class JalnovexUnityAds : Singleton<JalnovexUnityAds>
             if (callback != null) {
                 callback(false);
             }
+
+            return;
         }
 
         if (Advertisement.IsReady (keyZoneVideoAds)) {
@@ -147,11 +151,11 @@ public class JalnovexUnityAds : Singleton<JalnovexUnityAds>
     }
 
     /// <summary>
-    /// Called by the SDK when the video closes; a Skipped result reaches the stored callback as
-    /// false.
+    /// Called by the SDK when the video closes; a Skipped or Failed result reaches the stored
+    /// callback as false.
     /// </summary>
     void VideoAdsCallback(ShowResult result) {
-        if (result == ShowResult.Finished || result == ShowResult.Failed) {
+        if (result == ShowResult.Finished) {
             if (videoAdsCallback != null) {
                 videoAdsCallback(true);
             }
