@@ -32,8 +32,12 @@ public class JalnovexUpdate : MonoBehaviour {
 	}
 
 	public void Remove (IJalnovexUpdate obj) {
-		if (list.Contains (obj)) {
-			list.Remove (obj);
+		int i = list.IndexOf (obj);
+		if (i >= 0) {
+			list.RemoveAt (i);
+			if (i <= index) {
+				index --;
+			}
 		}
 	}
 }
