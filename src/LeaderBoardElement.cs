@@ -25,6 +25,8 @@ public class LeaderBoardElement : JalnovexBehavior
     [SerializeField] private Color colorSelf;
     [SerializeField] private UISprite background;
 
+    private string pictureUrl;
+
     public void Set (LeaderboardScore elem, bool isFacebook = false)
     {
         // Null entries hide both the row fields and the dot; isNull is checked before isDot, so it
@@ -109,11 +111,12 @@ public class LeaderBoardElement : JalnovexBehavior
     {
         string google = "https://graph.facebook.com/" + fbUserId + "/picture?type=square";
         profilePicture.gameObject.SetActive(true);
+        pictureUrl = google;
         // The picture is assigned when the download completes; on failure the previous texture
         // stays, which may be another player's on a reused row.
         Singleton<JalnovexFacebookAPI>.Instance.GetPictureProfileFromURLAsync(google, (isSuccess, texture) =>
         {
-            if (isSuccess && texture != null)
+            if (isSuccess && texture != null && pictureUrl == google)
             {
                 profilePicture.mainTexture = (Texture)texture;
             }
