@@ -114,7 +114,7 @@ public class LoadingManager : Singleton<LoadingManager>
     {
         // While a request is in flight, a second caller's callback is dropped and never invoked.
         if (IsCheckingEvent) return;
-        if (IsEventChecked && callback != null) callback(true);
+        if (IsEventChecked && callback != null) { callback(true); return; }
 
         IsCheckingEvent = true;
         checkEventCallback = callback;
