@@ -213,9 +213,9 @@ public class LuviCommandConsole: MonoBehaviour
                 {
                     Debug.Log("Meter(s) " + cmd[1] + " Added.");
                     Vector3 newPos = GameManager.Instance.plane.transform.position;
-                    // This sets the plane's x position to the amount rather than adding to it; 500
-                    // moves the plane to x = 500 whatever its current position.
-                    newPos.x = amount;
+                    // This adds the amount to the plane's current x position; 500 moves the plane
+                    // 500 further along from wherever it is.
+                    newPos.x += amount;
                     GameManager.Instance.plane.transform.position = newPos;
 
                     GameUI<GameUICurrency>.Instance.Refresh();
@@ -335,9 +335,10 @@ public class LuviCommandConsole: MonoBehaviour
                     }
                 }
 
-                // Stars is set to 0 for every quest stage, including ones that already had stars,
-                // so this also wipes earned stars back to zero.
-                playerStage.Stars = 0;
+                // Stars is set to 0 only for locked quest stages, so stages that already had stars
+                // keep them.
+                if (playerStage.Stars < 0)
+                    playerStage.Stars = 0;
             }
             );
 

@@ -116,6 +116,9 @@ public class FlightTests : GameTest
         Assert.Equal(Data.CalculateStar(Game.stageProperty, Game.Point), stage.Stars);
         Assert.True(stage.Stars > 0 && next.Stars >= 0);
         Assert.Contains(((JArray)Saved()["StageList"]), x => (int)x["StageID"] == 1 && (int)x["Stars"] == stage.Stars);
+        int stars = stage.Stars;
+        EngineHost.Execute("console unlockallstage"); // opens the locked stages and keeps the stars earned
+        Assert.Equal(stars, stage.Stars);
         Call("GameUIFinish OnButtonBackToWorldMapPressed", () => Showing<GameUIStageSelection>() && !Game.IsPlaying, 15f);
         PressNode(2);
         WaitFor(() => Game.IsPlaying && Game.stageProperty.StageID == 2);
