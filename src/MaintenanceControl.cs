@@ -67,6 +67,8 @@ public class MaintenanceControl : MonoBehaviour
 		{
 			if(Time.time - waitStartTime > waitingTime)
 			{
+				www.Dispose();
+
 				actionCallback(false);
 
 				isLoading = false;
@@ -75,7 +77,7 @@ public class MaintenanceControl : MonoBehaviour
 				yield break;
 			}
 
-			yield return www;
+			yield return null;
 		}
 
 		if(string.IsNullOrEmpty(www.error) && !string.IsNullOrEmpty(www.text))
@@ -83,6 +85,7 @@ public class MaintenanceControl : MonoBehaviour
 			// Removes whitespace-only lines with their newlines, then trims the end, so "1\n\n"
 			// becomes "1".
 			response = Regex.Replace(www.text, @"^\s*$\n", string.Empty, RegexOptions.Multiline).TrimEnd();
+			www.Dispose();
 
 			// isMaintenance only turns on; a later response of "0" does not clear it.
 			isMaintenance = isMaintenance || (response == "1");
@@ -95,6 +98,7 @@ public class MaintenanceControl : MonoBehaviour
 		}
 		else
 		{
+			www.Dispose();
 			actionCallback(false);
 			isLoadSuccess = false;
 			isLoading = false;
