@@ -70,13 +70,14 @@ public class NetworkAbility : MonoBehaviour {
 
     IEnumerator Ping () {
         Ping ping = new Ping (pingAddress);
+        Action<bool> callback = actionCallback;
 
         float waitStartTime = Time.time;
         while(!ping.isDone) {
             // After waitingTime seconds it stops waiting, frees the ping and reports false.
             if(Time.time - waitStartTime > waitingTime) {
                 isNetworkAvailable = false;
-                actionCallback (false);
+                callback (false);
                 ping.DestroyPing ();
 
                 yield break;
@@ -88,10 +89,10 @@ public class NetworkAbility : MonoBehaviour {
         // Ping.time holds the round trip in milliseconds, so only a positive time counts as
         // reachable; here the callback runs before the flag is set.
         if (ping.time > 0) {
-            actionCallback (true);
+            callback (true);
             isNetworkAvailable = true;
         } else {
-            actionCallback (false);
+            callback (false);
             isNetworkAvailable = false;
         }
 
