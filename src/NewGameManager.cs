@@ -552,6 +552,8 @@ public class NewGameManager : Singleton<NewGameManager>
 			}
 			else
 			{
+				GarnoviaEveryplay.Instance.StopRecording();
+
 				Singleton<GameControl>.Instance.Result();
 			}
 			
