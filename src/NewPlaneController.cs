@@ -249,6 +249,11 @@ public class NewPlaneController : JalnovexBehavior, IJalnovexFixedUpdate, IJalno
 		if (invulnerableCoroutine != null)
 		{
 			StopCoroutine(invulnerableCoroutine);
+			if (duration <= 0)
+			{
+				IsInvulnerable = false;
+				planeLayer.color = normalColor;
+			}
 		}
 		if (duration > 0)
 		{
