@@ -16,6 +16,7 @@ public class ObstacleBlink : ObstacleAttribute
 
 	public override void ResetObstacle()
 	{
+		time = 0f;
 		if (isActiveFirst)
 		{
 			IsVisible = true;
