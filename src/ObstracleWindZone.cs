@@ -28,7 +28,7 @@ public class ObstracleWindZone : MonoBehaviour
 	void OnTriggerStay2D (Collider2D other)
 	{
 
-		if (!player.deadInvisible) {
+		if (player && !player.deadInvisible) {
 			if (other.CompareTag ("Player")) {
 				playerRigi.AddForce (direc);
 			}
