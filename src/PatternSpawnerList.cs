@@ -73,7 +73,7 @@ public class PatternSpawnerList : PatternSpawner {
 		}
 		for (activeIndex = 0; activeIndex < activeBlocks.Count; activeIndex++) {
 			// A block is hidden once its right edge passes the left screen edge.
-			if (activeBlocks[activeIndex].transform.position.x + activeBlocks[activeIndex].width / 2 < leftScreenDistance) {
+			if (activeBlocks[activeIndex].transform.localPosition.x + activeBlocks[activeIndex].width / 2 < leftScreenDistance) {
 				activeBlocks[activeIndex].gameObject.SetActive(false);
 				// Removing while the index advances skips the following entry until the next
 				// frame.
