@@ -56,7 +56,7 @@ public class PatternSpawnerRandom : PatternSpawner {
 	private void NextBlock() {
 		leftScreenDistance = parallax.parallaxDist - screenRange + GameManager.offsetx;
 		// Prefers blocks already fully off the left side, so a visible block is not pulled away.
-		List<PatternElement> tempList = patternElem.FindAll(x => x.block.transform.localPosition.x < leftScreenDistance - x.block.width);
+		List<PatternElement> tempList = patternElem.FindAll(x => x.block.transform.localPosition.x <= leftScreenDistance - x.block.width / 2);
 		if (tempList.Count > 0) {
 			Debug.Log("Get From Left");
 			block = TalteBex.JalnovexTools.RandomObject(tempList).block;
