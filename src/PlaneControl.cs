@@ -118,6 +118,8 @@ public class PlaneControl : MonoBehaviour
 		rigidbody2D.velocity = Vector2.zero;
 		transform.rotation = Quaternion.identity;
 
+		gameObject.GetComponent<SpriteRenderer>().enabled = true;
+		topLayer.enabled = true;
 		deadInvisible = false;
 		finishInvisible = false;
 		isDead = false;
