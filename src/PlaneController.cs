@@ -67,6 +67,7 @@ public class PlaneController : JalnovexBehavior
 	private bool 	isOnRunway;
 	private bool 	isFreeze;
 	private bool 	isAutoPolot;
+	private bool 	isPressQueued;
 
 	private Coroutine	invulnerableCoroutine;
 	private Quaternion	velocityQuaternion;
@@ -294,6 +295,14 @@ public class PlaneController : JalnovexBehavior
 	//=============================
 	// LateUpdate
 	//=============================
+	void Update()
+	{
+		if (Input.GetMouseButtonDown(0) == true)
+		{
+			isPressQueued = true;
+		}
+	}
+
 	void LateUpdate()
 	{
 		if (IsCrashed == true || IsOnControl == false)
@@ -384,6 +393,8 @@ public class PlaneController : JalnovexBehavior
 
 	void UpdatePlayerControl()
 	{
+		bool isNewPress = isPressQueued;
+		isPressQueued = false;
 		if (isFreeze == true)
 		{
 			Fall();
@@ -404,7 +415,7 @@ public class PlaneController : JalnovexBehavior
 			{
 				PlayPlaneSound();
 			}
-			if (planeSound.loop == false && Input.GetMouseButtonDown(0) == true) 
+			if (planeSound.loop == false && isNewPress == true) 
 			{
 				PlayPlaneSound();
 			}
