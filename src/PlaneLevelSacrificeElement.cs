@@ -32,6 +32,7 @@ public class PlaneLevelSacrificeElement : PlaneSlotElement
 		if (this.PlaneElement != null)
 		{
 			this.emptySlotSprite.gameObject.SetActive(false);
+			this.planeSprite.gameObject.SetActive(true);
 			this.planeProperty = Singleton<GameData>.Instance.planeData.PlaneList.Find((NewPlaneProperty x) => x.PlaneID == this.PlaneElement.PlaneID);
 			this.planeSprite.spriteName = this.planeProperty.PlaneName;
 			this.LCK_LevelShort.text = this.LCK_LevelShort.ProcessLocalizedString(this.LCK_LevelShort.cacheText, new string[]
@@ -47,8 +48,16 @@ public class PlaneLevelSacrificeElement : PlaneSlotElement
 		}
 		else
 		{
-			// Emptying the slot does not hide the previous plane's sprite, level, power or stars.
+			// Emptying the slot hides the previous plane's sprite, level, power and stars.
 			this.emptySlotSprite.gameObject.SetActive(true);
+			this.planeSprite.gameObject.SetActive(false);
+			this.LCK_LevelShort.text = string.Empty;
+			this.planePixelPower.text = string.Empty;
+			for (int i = 0; i < this.planeMaxRank.Count; i++)
+			{
+				this.planeMaxRank[i].gameObject.SetActive(false);
+				this.planeRank[i].gameObject.SetActive(false);
+			}
 		}
 	}
 

@@ -42,7 +42,12 @@ public class PlaneMenuTests : GameTest
         WaitFor(() => Showing<GameUIPlaneDetails>() && !GameUIManager.IsAnimating);
         double xp = main.TotalExperienceCollected;
         Call("GameUIPlaneDetails OnButtonLevelUpPressed", () => Showing<GameUILevelUp>());
-        Object.FindObjectOfType<PlaneLevelSacrificeElement>().OnButtonAddClick();
+        PlaneLevelSacrificeElement slot = Object.FindObjectOfType<PlaneLevelSacrificeElement>();
+        slot.OnButtonAddClick();
+        Pick(teamed, () => Showing<GameUILevelUp>());
+        slot.OnButtonAddClick(); // a filled slot empties, and shows no plane
+        Assert.False(((UISprite)Field(slot, "planeSprite")).gameObject.activeSelf);
+        slot.OnButtonAddClick();
         Pick(teamed, () => Showing<GameUILevelUp>());
         int price = GameUI<GameUILevelUp>.Instance.priceInCoins, gain = teamed.TotalExperienceCollected + 500;
         Player.Coins = 0;
