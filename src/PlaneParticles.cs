@@ -32,7 +32,7 @@ public class PlaneParticles : MonoBehaviour
 		transform.rotation = playerPosition.rotation;
 	}
 	void UpdateToPlayer(){
-		transform.localPosition = playerPosition.position;
+		transform.position = playerPosition.position;
 		transform.rotation = playerPosition.rotation;
 	}
 	
