@@ -28,7 +28,7 @@ public class PlaneSelectorList : MonoBehaviour
 		LuviKunG.LuviTools.DestroyChild(this.grid.transform);
 		for (int i = 0; i < availablePlanes.Count; i++)
 		{
-			GameObject gameObject = this.InstantiateAsChild(this.prefabSelectorPlane.gameObject, base.gameObject.transform, Vector3.zero, Quaternion.identity);
+			GameObject gameObject = this.InstantiateAsChild(this.prefabSelectorPlane.gameObject, this.grid.transform, Vector3.zero, Quaternion.identity);
 			gameObject.transform.localScale = Vector3.one;
 			PlaneSelectorElement component = gameObject.GetComponent<PlaneSelectorElement>();
 			// A null inUsePlanes or selectedPlanes means no plane has that flag. Matching is by
