@@ -66,6 +66,8 @@ public class PlaneUpgradeEffect : MonoBehaviour {
 	void Lerp(){
 
 		if(currentDuration < 1f){
+			if(currentDuration == 0f)
+				sprite.atlas.spriteMaterial = effectMaterial;
 			// transitionSpeed 0.5 gives a two-second sweep from top to bottom of the sprite.
 			currentDuration += Time.deltaTime * transitionSpeed;
 
