@@ -16,6 +16,7 @@ public class PoolSpawnManager : JalnovexBehavior
 	public bool isInitialized;
 
 	int currentIndex;
+	Dictionary<int, Coroutine> pullBacks = new Dictionary<int, Coroutine>();
 
 	GameObject activeGroup;
 	GameObject inactiveGroup;
@@ -92,6 +93,16 @@ public class PoolSpawnManager : JalnovexBehavior
 		// so on.
 		currentIndex = Repeat(currentIndex + 1);
 
+		Coroutine pending;
+		if(pullBacks.TryGetValue(currentIndex, out pending))
+		{
+			if(pending != null)
+			{
+				StopCoroutine(pending);
+			}
+			pullBacks.Remove(currentIndex);
+		}
+
 		poolList[currentIndex].SetActive(true);
 		poolList[currentIndex].transform.parent = activeGroup.transform;
 		
@@ -105,7 +116,7 @@ public class PoolSpawnManager : JalnovexBehavior
 		// leaves it out until DestroyPool.
 		if(destroySecond > 0)
 		{
-			StartCoroutine(PullBack(currentIndex, destroySecond));
+			pullBacks[currentIndex] = StartCoroutine(PullBack(currentIndex, destroySecond));
 		}
 
 		return poolList[currentIndex];
