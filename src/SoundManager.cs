@@ -143,6 +143,7 @@ public class SoundManager : MonoBehaviour {
 			if(clip.name == name){
 				// Volume goes back to 1 here and in UnpauseBGM because a faded pause leaves it
 				// near zero.
+				Instance.StopAllCoroutines();
 				Instance.sourceBGM.volume = 1f;
 				Instance.sourceBGM.clip = clip;
 				Instance.sourceBGM.time = 0.0f;
@@ -176,6 +177,7 @@ public class SoundManager : MonoBehaviour {
         if (!optionProperty.OptionBGM)
             return;
         
+		Instance.StopAllCoroutines();
 		Instance.sourceBGM.volume = 1f;
 		Instance.sourceBGM.Play();
 	}
