@@ -44,11 +44,17 @@ public class TCPRequest
 		{
 			HasFailed = true;
 			isDone = true;
+			requestHandler.OnMessageProcessed -= HandleOnReceivedMessage;
 			return;
 		}
 		requestHandler.OnMessageProcessed -= HandleOnReceivedMessage;
 		JToken value;
 		JResult.TryGetValue("r", out value);
+		if (value == null)
+		{
+			isDone = true;
+			return;
+		}
 		if (value.Type == JTokenType.Object)
 		{
 			JObjResult = (JObject)value;
