@@ -39,8 +39,8 @@ public static class Tweaks
 	/// </summary>
 	public static void EncryptHash(Hashtable table) 
 	{
-		// Any exception ends the walk silently, including the NullReferenceException that a null
-		// value raises at GetType. Entries converted before it stay encrypted and the rest stay
+		// Any exception ends the walk silently. Null values are kept as they are. Entries
+		// converted before an exception stay encrypted and the rest stay
 		// raw.
 		try {
 			// The keys are copied first because the loop removes and re-adds entries, which would
@@ -48,6 +48,8 @@ public static class Tweaks
 			var ary = new System.Collections.ArrayList(table.Keys);
 			for (int i = 0; i < ary.Count; i++) 
 			{
+				if (table[ary[i]] == null)
+					continue;
 				if (table[ary[i]].GetType() == typeof(Hashtable)) 
 				{
 			
@@ -83,7 +85,11 @@ public static class Tweaks
 		var result = new ArrayList();
 		foreach(var element in list)
 		{
-			if (element.GetType() == typeof(Hashtable)) 
+			if (element == null || element.GetType() == typeof(string))
+			{
+				result.Add(element);
+			}
+			else if (element.GetType() == typeof(Hashtable)) 
 			{
 				// The Hashtable is encrypted in place, so the result holds the same object.
 				EncryptHash((Hashtable)element);
