@@ -38,6 +38,7 @@ public class VersionCheck : MonoBehaviour
 		// Cleared first so that a rerun reads as pending until it finishes. If the request fails,
 		// the coroutine exits early and this stays false.
 		hasVersionBeenChecked = false;
+		isVersionValid = false;
 
 		// Get client version
 		TextAsset ta = Resources.Load<TextAsset>("BuildSettings");
