@@ -9,7 +9,7 @@ public class WorldAbilityChristmas : WorldAbility
 	{
 		if (Singleton<GameManager>.Instance.stageProperty.StageID == 20006)
 		{
-			if (Singleton<PlayerDataManager>.Instance.playerData.PlaneList.Exists(x => x.PlaneID == 1001) && Singleton<LoadingManager>.Instance.Event.ContainsKey("1") && Singleton<LoadingManager>.Instance.Event["1"])
+			if (!Singleton<PlayerDataManager>.Instance.playerData.PlaneList.Exists(x => x.PlaneID == 1001) && Singleton<LoadingManager>.Instance.Event.ContainsKey("1") && Singleton<LoadingManager>.Instance.Event["1"])
 			{
 				NewPlaneProperty plane = Singleton<GameData>.Instance.FindPlaneProperty(x => x.PlaneID == 1001);
 				// Plane 1001 is added as new, then the badge, popup and save follow.
