@@ -28,10 +28,12 @@ public class WorldSelectorEventList : MonoBehaviour
 		// Rebuilding from a new list keeps selectorList and the children of the grid in step.
 		selectorList.Clear();
 		
-		// Old elements are destroyed before the new ones are built; Destroy runs at frame end, so
-		// the grid still counts them until then.
-		foreach (Transform child in grid.transform)
+		// Old elements are detached and destroyed before the new ones are built; Destroy runs at frame end,
+		// so they are detached first to keep the grid from counting them.
+		for (int i = grid.transform.childCount - 1; i >= 0; i--)
 		{
+			Transform child = grid.transform.GetChild(i);
+			child.parent = null;
 			Destroy(child.gameObject);
 		}
 		
