@@ -129,9 +129,10 @@ public class GameUIAbout : MonoBehaviour
 		sequence.Append(tGroup.DOLocalMove(new Vector3(-16, 0, 0), 0.2f, true));
 		sequence.Append(tGroup.DOLocalMove(new Vector3(-16, 16, 0), 0.1f, true));
 		sequence.Append(tGroup.DOLocalMove(new Vector3(-16, 0, 0), 0.1f, true));
-		if (animationCallback != null)
+		Action showCallback = animationCallback;
+		if (showCallback != null)
 			sequence.AppendCallback(delegate {
-				animationCallback();
+				showCallback();
 			});
 		sequence.AppendCallback(delegate {
 			GameUIManager.StopAnimate();
@@ -154,9 +155,10 @@ public class GameUIAbout : MonoBehaviour
 
 		sequence.Append(tGroup.DOLocalMove(new Vector3(-16, 32, 0), 0.2f, true));
 		sequence.Append(tGroup.DOLocalMove(new Vector3(-16, 240, 0), 0.2f, true));
-		if (animationCallback != null)
+		Action hideCallback = animationCallback;
+		if (hideCallback != null)
 			sequence.AppendCallback(delegate {
-				animationCallback();
+				hideCallback();
 			});
 		sequence.AppendCallback(delegate {
 			groupUI.SetActive(false);

@@ -119,9 +119,10 @@ public class GameUIAchievements : JalnovexBehavior
 		});
 		sequence.Append(tGroup.DOLocalMove (new Vector3 (-16, -6, 0), 0.2f, true));
 		// The callback runs after the move finishes but before input is unblocked.
-		if (animationCallback != null)
+		System.Action showCallback = animationCallback;
+		if (showCallback != null)
 			sequence.AppendCallback (delegate {
-				animationCallback ();
+				showCallback ();
 			});
 		sequence.AppendCallback (delegate {
 			GameUIManager.StopAnimate ();
@@ -140,9 +141,10 @@ public class GameUIAchievements : JalnovexBehavior
 
 		sequence.Append(tGroup.DOLocalMove (new Vector3 (-480, -6, 0), 0.2f, true));
 		// The callback runs while the panel is still active; it is deactivated only afterwards.
-		if (animationCallback != null)
+		System.Action hideCallback = animationCallback;
+		if (hideCallback != null)
 			sequence.AppendCallback (delegate {
-				animationCallback ();
+				hideCallback ();
 			});
 		sequence.AppendCallback(delegate {
 			groupUI.SetActive(false);

@@ -113,9 +113,10 @@ public class GameUIAlert : JalnovexBehavior
 		sequence.Append(tGroup.DOLocalMove (new Vector3 (0, 0, 0), 0.2f, true));
 		sequence.Append(tGroup.DOLocalMove (new Vector3 (0, 32, 0), 0.1f, true));
 		sequence.Append(tGroup.DOLocalMove (new Vector3 (0, 0, 0), 0.1f, true));
-		if (animationCallback != null)
+		System.Action showCallback = animationCallback;
+		if (showCallback != null)
 			sequence.AppendCallback (delegate {
-				animationCallback ();
+				showCallback ();
 			});
 		sequence.AppendCallback (delegate {
 			GameUIManager.StopAnimate ();

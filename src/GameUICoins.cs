@@ -81,9 +81,10 @@ public class GameUICoins : JalnovexBehavior
 		tGroup.localPosition = new Vector3(0f, 24f, 0f);
 		sequence.AppendCallback(() => groupUI.SetActive(true));
 		sequence.Append(tGroup.DOLocalMove(new Vector3(0f, 0f, 0f), 0.2f, true));
-		if (animationCallback != null)
+		System.Action showCallback = animationCallback;
+		if (showCallback != null)
 		{
-			sequence.AppendCallback(() => animationCallback());
+			sequence.AppendCallback(() => showCallback());
 		}
 		sequence.AppendCallback(() => GameUIManager.StopAnimate());
 		sequence.PlayForward();
@@ -94,9 +95,10 @@ public class GameUICoins : JalnovexBehavior
 		Sequence sequence = DOTween.Sequence();
 		tGroup.localPosition = new Vector3(0f, 0f, 0f);
 		sequence.Append(tGroup.DOLocalMove(new Vector3(0f, 24f, 0f), 0.2f, true));
-		if (animationCallback != null)
+		System.Action hideCallback = animationCallback;
+		if (hideCallback != null)
 		{
-			sequence.AppendCallback(() => animationCallback());
+			sequence.AppendCallback(() => hideCallback());
 		}
 		// The group is deactivated only after the slide ends, so the panel stays visible while it
 		// moves out.

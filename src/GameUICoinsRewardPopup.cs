@@ -95,11 +95,12 @@ public class GameUICoinsRewardPopup : JalnovexBehavior {
 
 		// The caller's callback runs after the bounce settles but before StopAnimate, so buttons
 		// still ignore taps while it runs.
-		if (animationCallback != null)
+		System.Action showCallback = animationCallback;
+		if (showCallback != null)
 		{
 			tween.AppendCallback(() =>
 			                     {
-				animationCallback();
+				showCallback();
 			});
 		}
 		
@@ -125,11 +126,12 @@ public class GameUICoinsRewardPopup : JalnovexBehavior {
 		// The group moves off below the screen before it is deactivated, so the panel is never
 		// seen vanishing in place.
 		tween.Append(tGroup.DOLocalMove(new Vector3(0f, -240f, 0f), 0.2f, true));
-		if (animationCallback != null)
+		System.Action hideCallback = animationCallback;
+		if (hideCallback != null)
 		{
 			tween.AppendCallback(() =>
 			                     {
-				animationCallback();
+				hideCallback();
 			});
 		}
 		tween.AppendCallback(() =>

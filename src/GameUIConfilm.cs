@@ -87,7 +87,8 @@ public class GameUIConfilm : JalnovexBehavior {
         sequence.Append(tGroup.DOLocalMove(new Vector3(0, 32, 0), 0.1f, true));
         sequence.Append(tGroup.DOLocalMove(new Vector3(0, 0, 0), 0.1f, true));
 
-        if (animationCallback != null) sequence.AppendCallback(() => animationCallback());
+        Action showCallback = animationCallback;
+        if (showCallback != null) sequence.AppendCallback(() => showCallback());
         sequence.AppendCallback(() => GameUIManager.StopAnimate());
 
         sequence.PlayForward();
@@ -103,7 +104,8 @@ public class GameUIConfilm : JalnovexBehavior {
 
         // The hide callback runs while the panel is still active, just before the groups are
         // switched off.
-        if (animationCallback != null) sequence.AppendCallback(() => animationCallback());
+        Action hideCallback = animationCallback;
+        if (hideCallback != null) sequence.AppendCallback(() => hideCallback());
         sequence.AppendCallback(() => groupUI.SetActive(false));
         sequence.AppendCallback(() => groupCollider.SetActive(false));
         sequence.AppendCallback(() => GameUIManager.StopAnimate());

@@ -72,7 +72,8 @@ public class GameUIDailyLogin : JalnovexBehavior {
         sequence.Append(tGroup.DOLocalMove(new Vector3(0, 16, 0), 0.1f, true));
         sequence.Append(tGroup.DOLocalMove(new Vector3(0, 0, 0), 0.1f, true));
 
-        if (animationCallback != null) sequence.AppendCallback(() => animationCallback());
+        Action showCallback = animationCallback;
+        if (showCallback != null) sequence.AppendCallback(() => showCallback());
         sequence.AppendCallback(() => GameUIManager.StopAnimate());
 
         sequence.PlayForward();
@@ -88,7 +89,8 @@ public class GameUIDailyLogin : JalnovexBehavior {
         sequence.Append(tGroup.DOLocalMove(new Vector3(0, 32, 0), 0.2f, true));
         sequence.Append(tGroup.DOLocalMove(new Vector3(0, 240, 0), 0.2f, true));
 
-        if (animationCallback != null) sequence.AppendCallback(() => animationCallback());
+        Action hideCallback = animationCallback;
+        if (hideCallback != null) sequence.AppendCallback(() => hideCallback());
         sequence.AppendCallback(() => groupUI.SetActive(false));
         sequence.AppendCallback(() => GameUIManager.StopAnimate());
 

@@ -72,9 +72,10 @@ public class GameUIEveryplay : JalnovexBehavior
 		// each move, so the whole show lasts 0.4 s before the callbacks run.
 		sequence.Append(tGroup.DOLocalMove(new Vector3(0f, 16f, 0f), 0.1f, true));
 		sequence.Append(tGroup.DOLocalMove(new Vector3(0f, 0f, 0f), 0.1f, true));
-		if (animationCallback != null)
+		System.Action showCallback = animationCallback;
+		if (showCallback != null)
 		{
-			sequence.AppendCallback(() => animationCallback());
+			sequence.AppendCallback(() => showCallback());
 		}
 		sequence.AppendCallback(() => GameUIManager.StopAnimate());
 		sequence.PlayForward();
@@ -88,9 +89,10 @@ public class GameUIEveryplay : JalnovexBehavior
 		// Hide first lifts the panel 8 units and then carries it to 64, taking 0.2 s for each
 		// step; the group is deactivated only when both moves finish.
 		sequence.Append(tGroup.DOLocalMove(new Vector3(0f, 64f, 0f), 0.2f, true));
-		if (animationCallback != null)
+		System.Action hideCallback = animationCallback;
+		if (hideCallback != null)
 		{
-			sequence.AppendCallback(() => animationCallback());
+			sequence.AppendCallback(() => hideCallback());
 		}
 		sequence.AppendCallback(() => groupUI.SetActive(false));
 		sequence.AppendCallback(() => GameUIManager.StopAnimate());

@@ -181,9 +181,10 @@ public class GameUIFinish : JalnovexBehavior {
 
 		// Appended after the inserts, this runs at the end of the longest tween. That is at 0.5s,
 		// where share (0.1+0.4) and achievement (0.4+0.1) finish together.
-		if (animationCallback != null) {
+		System.Action showCallback = animationCallback;
+		if (showCallback != null) {
 			s.AppendCallback(() => {
-				animationCallback();
+				showCallback();
 			});
 		}
 		// StopAnimate must stay last so that buttons stay locked until the user callback has run.
@@ -218,9 +219,10 @@ public class GameUIFinish : JalnovexBehavior {
 
 		// The callback fires at 0.4s, before the groups are deactivated, so it still sees the
 		// panel as active.
-		if (animationCallback != null) {
+		System.Action hideCallback = animationCallback;
+		if (hideCallback != null) {
 			s.AppendCallback(() => {
-				animationCallback();
+				hideCallback();
 			});
 		}
 

@@ -184,9 +184,10 @@ public class GameUIFlightTeam : JalnovexBehavior {
 		s.Insert(0, tButtonClose.DOLocalMove(new Vector3(-25, -25, 0), 0.25f, true));
 		s.Insert(0, tButtonBack.DOLocalMove(new Vector3(0, -95, 0), 0.25f, true));
 
-		if (animationCallback != null) {
+		System.Action showCallback = animationCallback;
+		if (showCallback != null) {
 			s.AppendCallback(() => {
-				animationCallback();
+				showCallback();
 			});
 		}
 		s.AppendCallback(() => {
@@ -212,9 +213,10 @@ public class GameUIFlightTeam : JalnovexBehavior {
 		s.Insert(0, tButtonClose.DOLocalMove(new Vector3(25, -25, 0), 0.25f, true));
 		s.Insert(0, tButtonBack.DOLocalMove(new Vector3(0, -150, 0), 0.25f, true));
 
-		if (animationCallback != null) {
+		System.Action hideCallback = animationCallback;
+		if (hideCallback != null) {
 			s.AppendCallback(() => {
-				animationCallback();
+				hideCallback();
 			});
 		}
 

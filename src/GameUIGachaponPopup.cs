@@ -118,9 +118,10 @@ public class GameUIGachaponPopup : MonoBehaviour {
 		myTween.Insert(0f, tButtonPaid.DOLocalMove(new Vector3(0f, -96f, 0f), 0.2f));
 		myTween.Insert(0f, tButtonClose.DOLocalMove(new Vector3(-20f, -42f, 0f), 0.2f));
 		// Callback.
-		if (animationCallback != null) {
+		System.Action showCallback = animationCallback;
+		if (showCallback != null) {
 			myTween.AppendCallback(delegate() { 
-				animationCallback(); 
+				showCallback(); 
 			});
 		}
 		myTween.AppendCallback(delegate() { 
@@ -148,9 +149,10 @@ public class GameUIGachaponPopup : MonoBehaviour {
 		myTween.Insert(0f, tButtonPaid.DOLocalMove(new Vector3(-480f, -96f, 0f), 0.2f));
 		myTween.Insert(0f, tButtonClose.DOLocalMove(new Vector3(20f, -42f, 0f), 0.2f));
 		// Callback.
-		if (animationCallback != null) {
+		System.Action hideCallback = animationCallback;
+		if (hideCallback != null) {
 			myTween.AppendCallback(delegate() { 
-				animationCallback(); 
+				hideCallback(); 
 			});
 		}	
 		myTween.AppendCallback(delegate() {
@@ -186,9 +188,10 @@ public class GameUIGachaponPopup : MonoBehaviour {
 		myTween.Insert(0f, tButtonPaid.DOLocalMove(new Vector3(-480f, -96f, 0f), 0.2f));
 		myTween.Insert(0f, tButtonClose.DOLocalMove(new Vector3(20f, -42f, 0f), 0.2f));
 		// Callback.
-		if (animationCallback != null) {
+		System.Action openCallback = animationCallback;
+		if (openCallback != null) {
 			myTween.AppendCallback(delegate() { 
-				animationCallback(); 
+				openCallback(); 
 			});
 		}	
 		myTween.AppendCallback(delegate() {

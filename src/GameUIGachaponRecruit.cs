@@ -101,9 +101,10 @@ public class GameUIGachaponRecruit : JalnovexBehavior {
 		myTween.Insert(0f, tHangar.DOLocalMove(new Vector3(0f, 32f, 0f), 0.2f));
 		myTween.Insert(0.2f, tHangar.DOLocalMove(new Vector3(0f, 0f, 0f), 0.2f));
 		// Callback.
-		if (animationCallback != null) {
+		System.Action showCallback = animationCallback;
+		if (showCallback != null) {
 			myTween.AppendCallback(delegate() { 
-				animationCallback(); 
+				showCallback(); 
 			});
 		}
 		myTween.AppendCallback(delegate() { 
@@ -129,9 +130,10 @@ public class GameUIGachaponRecruit : JalnovexBehavior {
 		myTween.Insert(0f, tHangar.DOLocalMove(new Vector3(0f, 32f, 0f), 0.2f));
 		myTween.Insert(0.2f, tHangar.DOLocalMove(new Vector3(0f, -240f, 0f), 0.2f));
 		// Callback.
-		if (animationCallback != null) {
+		System.Action hideCallback = animationCallback;
+		if (hideCallback != null) {
 			myTween.AppendCallback(delegate() { 
-				animationCallback(); 
+				hideCallback(); 
 			});
 		}	
 		myTween.AppendCallback(delegate() {
@@ -158,9 +160,10 @@ public class GameUIGachaponRecruit : JalnovexBehavior {
 		myTween.AppendCallback(PlaySoundOpening);
 		myTween.Insert(0f, tHangarPlane.DOLocalMove(new Vector3(64f, -32f, 0f), 2.2f).SetEase(Ease.InOutCubic));
 		// Callback.
-		if (animationCallback != null) {
+		System.Action openCallback = animationCallback;
+		if (openCallback != null) {
 			myTween.AppendCallback(delegate() { 
-				animationCallback(); 
+				openCallback(); 
 			});
 		}	
 		myTween.AppendCallback(delegate() {

@@ -103,9 +103,10 @@ public class GameUIGiftBoxPopup : JalnovexBehavior {
 			objOpenBox.SetActive(true);
 			} 
 		);
-		if (animationCallback != null) {
+		System.Action showCallback = animationCallback;
+		if (showCallback != null) {
 			myTween.AppendCallback(delegate() { 
-				animationCallback(); 
+				showCallback(); 
 			});
 		}
 		myTween.AppendCallback(delegate() { 
@@ -139,9 +140,10 @@ public class GameUIGiftBoxPopup : JalnovexBehavior {
 		myTween.Insert(1.5f, tBoxTop.DOLocalMove(new Vector3(0f, 32f, 0f), 0.8f).SetEase(Ease.OutCirc));
 		// Appended callbacks come after the sequence end at 2.3s, which is 1.5s plus 0.8s, so the
 		// caller sees the box fully open.
-		if (animationCallback != null) {
+		System.Action openCallback = animationCallback;
+		if (openCallback != null) {
 			myTween.AppendCallback(delegate() { 
-				animationCallback(); 
+				openCallback(); 
 			});
 		}
 		myTween.AppendCallback(delegate() {

@@ -612,7 +612,8 @@ public class GameUILeaderBoard : JalnovexBehavior
         // The dim background is shown only when Show was asked for it. Hide always turns it off.
         sequence.AppendCallback(() => groupUIBackground.SetActive(isShowBackground));
         sequence.Append(tGroup.DOLocalMove(new Vector3(-16, -6, 0f), 0.2f, true));
-        if (animationCallback != null) sequence.AppendCallback(() => animationCallback());
+        System.Action showCallback = animationCallback;
+        if (showCallback != null) sequence.AppendCallback(() => showCallback());
         sequence.AppendCallback(() => GameUIManager.StopAnimate());
             
         sequence.PlayForward();
@@ -629,7 +630,8 @@ public class GameUILeaderBoard : JalnovexBehavior
         tGroup.localPosition = new Vector3(-16, -6, 0f);
 
         sequence.Append(tGroup.DOLocalMove(new Vector3(-480, -6, 0f), 0.2f, true));
-        if (animationCallback != null) sequence.AppendCallback(() => animationCallback());
+        System.Action hideCallback = animationCallback;
+        if (hideCallback != null) sequence.AppendCallback(() => hideCallback());
         sequence.AppendCallback(() => groupUI.SetActive(false));
         sequence.AppendCallback(() => groupUIBackground.SetActive(false));
         sequence.AppendCallback(() => GameUIManager.StopAnimate());

@@ -143,7 +143,8 @@ public class GameUILeaderboardRewardPopup : MonoBehaviour
 
         sequence.AppendCallback(() => groupUI.SetActive(true));
         sequence.Append(tGroupReward.DOLocalMove(new Vector3(-16, -6, 0f), 0.2f, true));
-        if (animationCallback != null) sequence.AppendCallback(() => animationCallback());
+        System.Action showCallback = animationCallback;
+        if (showCallback != null) sequence.AppendCallback(() => showCallback());
         sequence.AppendCallback(() => GameUIManager.StopAnimate());
             
         sequence.PlayForward();
@@ -158,7 +159,8 @@ public class GameUILeaderboardRewardPopup : MonoBehaviour
         tGroupReward.localPosition = new Vector3(-16, -6, 0f);
 
         sequence.Append(tGroupReward.DOLocalMove(new Vector3(-16, 240, 0f), 0.2f, true));
-        if (animationCallback != null) sequence.AppendCallback(() => animationCallback());
+        System.Action hideCallback = animationCallback;
+        if (hideCallback != null) sequence.AppendCallback(() => hideCallback());
         sequence.AppendCallback(() => groupUI.SetActive(false));
         sequence.AppendCallback(() => GameUIManager.StopAnimate());
 

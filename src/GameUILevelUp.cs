@@ -211,7 +211,8 @@ public class GameUILevelUp : JalnovexBehavior
 		s.Insert(0f, tButtonClose.DOLocalMove(new Vector3(-25f, -40f, 0f), 0.25f, true));
 		// The caller's callback runs after the slide-in finishes and before the UI is marked as no
 		// longer animating.
-		if (animationCallback != null) s.AppendCallback(() => animationCallback());
+		System.Action showCallback = animationCallback;
+		if (showCallback != null) s.AppendCallback(() => showCallback());
 		s.AppendCallback(() => GameUIManager.StopAnimate());
 		s.PlayForward();
 	}
@@ -229,7 +230,8 @@ public class GameUILevelUp : JalnovexBehavior
 		s.Insert(0f, tButtonClose.DOLocalMove(new Vector3(25f, -40f, 0f), 0.25f, true));
 		// On hide the callback runs before the groups are switched off, while they are still
 		// active.
-		if (animationCallback != null) s.AppendCallback(() => animationCallback());
+		System.Action hideCallback = animationCallback;
+		if (hideCallback != null) s.AppendCallback(() => hideCallback());
 		s.AppendCallback(() => groupCenter.SetActive(false));
 		s.AppendCallback(() => groupTopRight.SetActive(false));
 		s.AppendCallback(() => GameUIManager.StopAnimate());

@@ -77,7 +77,8 @@ public class GameUILoader : JalnovexBehavior
         tGroup.localPosition = new Vector3(0f, 0f, 0f);
         s.Append(tGroup.DOLocalMove(new Vector3(0f, 240f, 0f), 0.2f, true));
         // The callback runs before the overlay and its collider are switched off.
-        if (animationCallback != null) s.AppendCallback(() => animationCallback());
+        System.Action hideCallback = animationCallback;
+        if (hideCallback != null) s.AppendCallback(() => hideCallback());
         s.AppendCallback(() => groupUI.SetActive(false));
         s.AppendCallback(() => groupCollider.SetActive(false));
         s.AppendCallback(() => GameUIManager.StopAnimate());

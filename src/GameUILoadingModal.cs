@@ -65,7 +65,8 @@ public class GameUILoadingModal : JalnovexBehavior
 		tGroup.localPosition = new Vector3(-32f, -32f, 0f);
 		s.Append(tGroup.DOLocalMove(new Vector3(32f, -32f, 0f), 0.2f, true));
 		// On hide the callback runs while groupUI is still active.
-		if (animationCallback != null) s.AppendCallback(() => animationCallback());
+		System.Action hideCallback = animationCallback;
+		if (hideCallback != null) s.AppendCallback(() => hideCallback());
 		s.AppendCallback(() => groupUI.SetActive(false));
 		s.AppendCallback(() => GameUIManager.StopAnimate());
 		s.PlayForward();

@@ -194,7 +194,8 @@ public class GameUILocalization : JalnovexBehavior
 		// Overshoots 16 units upward and settles back at 0 for a bounce.
 		s.Append(tGroup.DOLocalMove(new Vector3(-16f, 16f, 0f), 0.1f, true));
 		s.Append(tGroup.DOLocalMove(new Vector3(-16f, 0f, 0f), 0.1f, true));
-		if (animationCallback != null) s.AppendCallback(() => animationCallback());
+		System.Action showCallback = animationCallback;
+		if (showCallback != null) s.AppendCallback(() => showCallback());
 		s.AppendCallback(() => GameUIManager.StopAnimate());
 		s.PlayForward();
 	}
@@ -209,7 +210,8 @@ public class GameUILocalization : JalnovexBehavior
 		// the drop-in's first move.
 		s.Append(tGroup.DOLocalMove(new Vector3(-16f, 32f, 0f), 0.2f, true));
 		s.Append(tGroup.DOLocalMove(new Vector3(-16f, 240f, 0f), 0.2f, true));
-		if (animationCallback != null) s.AppendCallback(() => animationCallback());
+		System.Action hideCallback = animationCallback;
+		if (hideCallback != null) s.AppendCallback(() => hideCallback());
 		s.AppendCallback(() => groupUI.SetActive(false));
 		s.AppendCallback(() => GameUIManager.StopAnimate());
 		s.PlayForward();

@@ -107,8 +107,9 @@ public class GameUIMusicSelect : JalnovexBehavior
 		sequence.AppendCallback(() => groupUI.SetActive(true));
 		sequence.Append(tGroup.DOLocalMove(Vector3.zero, 0.2f));
 
-		if (animationCallback != null)
-			sequence.AppendCallback(() => animationCallback());
+		Action showCallback = animationCallback;
+		if (showCallback != null)
+			sequence.AppendCallback(() => showCallback());
 
 		sequence.AppendCallback(() => GameUIManager.StopAnimate());
 		sequence.PlayForward();
@@ -123,8 +124,9 @@ public class GameUIMusicSelect : JalnovexBehavior
 		sequence.Append(tGroup.DOLocalMove(new Vector3(0, 240, 0), 0.2f));
 		sequence.AppendCallback(() => groupUI.SetActive(false));
 
-		if (animationCallback != null)
-			sequence.AppendCallback(() => animationCallback());
+		Action hideCallback = animationCallback;
+		if (hideCallback != null)
+			sequence.AppendCallback(() => hideCallback());
 
 		sequence.AppendCallback(() => GameUIManager.StopAnimate());
 		sequence.PlayForward();

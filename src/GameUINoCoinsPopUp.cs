@@ -98,8 +98,9 @@ public class GameUINoCoinsPopUp : JalnovexBehavior
 		sequence.AppendCallback(() => groupUI.SetActive(true));
 		sequence.Append(tGroup.DOLocalMove(Vector3.zero, 0.2f));
 
-		if (animationCallback != null)
-			sequence.AppendCallback(() => animationCallback());
+		Action showCallback = animationCallback;
+		if (showCallback != null)
+			sequence.AppendCallback(() => showCallback());
 
 		sequence.AppendCallback(() => GameUIManager.StopAnimate());
 		sequence.PlayForward();
@@ -113,8 +114,9 @@ public class GameUINoCoinsPopUp : JalnovexBehavior
 
 		sequence.Append(tGroup.DOLocalMove(new Vector3(0, 200, 0), 0.2f));
 
-		if (animationCallback != null)
-			sequence.AppendCallback(() => animationCallback());
+		Action hideCallback = animationCallback;
+		if (hideCallback != null)
+			sequence.AppendCallback(() => hideCallback());
 
 		sequence.AppendCallback(() => groupUI.SetActive(false));
 		sequence.AppendCallback(() => GameUIManager.StopAnimate());

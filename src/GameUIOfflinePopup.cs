@@ -85,8 +85,9 @@ public class GameUIOfflinePopup : JalnovexBehavior
 		sequence.Append (tGroup.DOLocalMove (new Vector3 (0, 0, 0), 0.2f, true));
 		sequence.Append (tGroup.DOLocalMove (new Vector3 (0, 32, 0), 0.1f, true));
 		sequence.Append (tGroup.DOLocalMove (new Vector3 (0, 0, 0), 0.1f, true));
-		if (animationCallback != null)
-			sequence.AppendCallback (() => animationCallback ());
+		System.Action showCallback = animationCallback;
+		if (showCallback != null)
+			sequence.AppendCallback (() => showCallback ());
 		sequence.AppendCallback (() => GameUIManager.StopAnimate ());
 		sequence.PlayForward ();
 	}
@@ -104,8 +105,9 @@ public class GameUIOfflinePopup : JalnovexBehavior
 		// The panel is gone and the animation lock released before the caller goes on, so the
 		// restarted loading may show another panel at once.
 		sequence.AppendCallback (() => GameUIManager.StopAnimate ());
-		if (animationCallback != null)
-			sequence.AppendCallback (() => animationCallback ());
+		System.Action hideCallback = animationCallback;
+		if (hideCallback != null)
+			sequence.AppendCallback (() => hideCallback ());
 		sequence.PlayForward ();
 	}
 }

@@ -94,8 +94,9 @@ public class GameUIOnlineSave : JalnovexBehavior
 		sequence.AppendCallback (() => groupUI.SetActive (false));
 		sequence.AppendCallback (() => groupCollider.SetActive (false));
 		sequence.AppendCallback (() => GameUIManager.StopAnimate ());
-		if (animationCallback != null)
-			sequence.AppendCallback (() => animationCallback ());
+		System.Action hideCallback = animationCallback;
+		if (hideCallback != null)
+			sequence.AppendCallback (() => hideCallback ());
 		sequence.PlayForward ();
 	}
 }

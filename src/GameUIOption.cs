@@ -454,11 +454,12 @@ public class GameUIOption : JalnovexBehavior
 
         // The caller's callback runs after the slide finishes but before the animating lock is
         // released.
-        if (animationCallback != null)
+        Action showCallback = animationCallback;
+        if (showCallback != null)
         {
             seqAnimateShow.AppendCallback(() =>
             {
-                animationCallback();
+                showCallback();
             });
         }
 
@@ -482,11 +483,12 @@ public class GameUIOption : JalnovexBehavior
 
         seqAnimateHide.Append(tGroup.DOLocalMove(new Vector3(-480, -6, 0), 0.2f, true));
 
-        if (animationCallback != null)
+        Action hideCallback = animationCallback;
+        if (hideCallback != null)
         {
             seqAnimateHide.AppendCallback(() =>
             {
-                animationCallback();
+                hideCallback();
             });
         }
 

@@ -280,11 +280,12 @@ public class GameUIPause : JalnovexBehavior
         seqAnimateShow.Join(tGroupButtonResume.DOLocalMove(new Vector3(0, -52, 0), 0.2f, true));
         seqAnimateShow.Join(tGroupTopLeft.DOLocalMove(new Vector3(0f, 0), 0.2f, true));
 
-        if (animationCallback != null)
+        System.Action showCallback = animationCallback;
+        if (showCallback != null)
         {
             seqAnimateShow.AppendCallback(() =>
             {
-                animationCallback();
+                showCallback();
             });
         }
 
@@ -316,11 +317,12 @@ public class GameUIPause : JalnovexBehavior
         seqAnimateHide.Join(tGroupButtonResume.DOLocalMove(new Vector3(480, -52, 0), 0.2f, true));
         seqAnimateHide.Join(tGroupTopLeft.DOLocalMove(new Vector3(-128, 0, 0), 0.2f, true));
 
-        if (animationCallback != null)
+        System.Action hideCallback = animationCallback;
+        if (hideCallback != null)
         {
             seqAnimateHide.AppendCallback(() =>
             {
-                animationCallback();
+                hideCallback();
             });
         }
 
@@ -365,11 +367,12 @@ public class GameUIPause : JalnovexBehavior
         seqAnimateShow.Append(tGroupHeader.DOLocalMove(new Vector3(0, 48, 0), 0.2f, true));
         seqAnimateShow.Join(tGroupButtonResume.DOLocalMove(new Vector3(0, -52, 0), 0.2f, true));
 
-        if (animationCallback != null)
+        System.Action showCallback = animationCallback;
+        if (showCallback != null)
         {
             seqAnimateShow.AppendCallback(() =>
             {
-                animationCallback();
+                showCallback();
             });
         }
 
@@ -398,11 +401,12 @@ public class GameUIPause : JalnovexBehavior
         seqAnimateHide.Append(tGroupHeader.DOLocalMove(new Vector3(-480, 48, 0), 0.2f, true));
         seqAnimateHide.Join(tGroupButtonResume.DOLocalMove(new Vector3(480, -52, 0), 0.2f, true));
 
-        if (animationCallback != null)
+        System.Action hideCallback = animationCallback;
+        if (hideCallback != null)
         {
             seqAnimateHide.AppendCallback(() =>
             {
-                animationCallback();
+                hideCallback();
             });
         }
 

@@ -297,7 +297,8 @@ public class GameUIPlaneDetails : JalnovexBehavior
 
         mySequence.AppendCallback(() => { groupDetails.SetActive(true); });
         mySequence.Append(tGroupDetails.DOLocalMove(new Vector3(0f, -6f, 0f), 0.3f, true));
-        if (animationCallback != null) mySequence.AppendCallback(() => { animationCallback(); });
+        Action showCallback = animationCallback;
+        if (showCallback != null) mySequence.AppendCallback(() => { showCallback(); });
         // StopAnimate comes last so the callback runs while input is still blocked.
         mySequence.AppendCallback(() => { GameUIManager.StopAnimate(); });
 
@@ -318,7 +319,8 @@ public class GameUIPlaneDetails : JalnovexBehavior
         mySequence.Append(tGroupDetails.DOLocalMove(new Vector3(0f, 14f, 0f), 0.1f, true));
         mySequence.Append(tGroupDetails.DOLocalMove(new Vector3(0f, -6f, 0f), 0.1f, true));
 
-        if (animationCallback != null) mySequence.AppendCallback(() => { animationCallback(); });
+        Action showCallback = animationCallback;
+        if (showCallback != null) mySequence.AppendCallback(() => { showCallback(); });
         mySequence.AppendCallback( () => { GameUIManager.StopAnimate(); } );
 
         mySequence.PlayForward();
@@ -334,7 +336,8 @@ public class GameUIPlaneDetails : JalnovexBehavior
 
         // The callback runs before the group is deactivated, so it still sees the panel active.
         mySequence.Append(tGroupDetails.DOLocalMove(new Vector3(-480f, -6f, 0f), 0.3f, true));
-        if (animationCallback != null) mySequence.AppendCallback(() => { animationCallback(); });
+        Action hideCallback = animationCallback;
+        if (hideCallback != null) mySequence.AppendCallback(() => { hideCallback(); });
         mySequence.AppendCallback(() => { groupDetails.SetActive(false); });
         mySequence.AppendCallback( () => { GameUIManager.StopAnimate(); } );
 

@@ -103,7 +103,8 @@ public class GameUIPlaneInventory : JalnovexBehavior
         // together.
         mySequence.Append(tGroupInventory.DOLocalMove(new Vector3(-16f, -6f, 0f), 0.2f, true));
 
-        if (animationCallback != null) mySequence.AppendCallback(() => { animationCallback(); });
+        Action showCallback = animationCallback;
+        if (showCallback != null) mySequence.AppendCallback(() => { showCallback(); });
         mySequence.AppendCallback( () => { GameUIManager.StopAnimate(); } );
 
         mySequence.PlayForward();
@@ -118,7 +119,8 @@ public class GameUIPlaneInventory : JalnovexBehavior
         mySequence.Append(tGroupInventory.DOLocalMove(new Vector3(-480f, -6f, 0f), 0.2f, true));
         // The callback runs before deactivation, so follow-up UI can open while this panel is
         // still visible.
-        if (animationCallback != null) mySequence.AppendCallback(() => { animationCallback(); });
+        Action hideCallback = animationCallback;
+        if (hideCallback != null) mySequence.AppendCallback(() => { hideCallback(); });
         mySequence.AppendCallback(() => { groupInventory.SetActive(false); });
         mySequence.AppendCallback( () => { GameUIManager.StopAnimate(); } );
         mySequence.PlayForward();

@@ -138,7 +138,8 @@ public class GameUIPlaneRewardPopup : MonoBehaviour
         mySequence.Append(tGroup.DOLocalMove(new Vector3(0f, 16f, 0f), 0.1f, true));
         mySequence.Append(tGroup.DOLocalMove(new Vector3(0f, 0f, 0f), 0.1f, true));
 
-        if (animationCallback != null) mySequence.AppendCallback(() => { animationCallback(); });
+        Action showCallback = animationCallback;
+        if (showCallback != null) mySequence.AppendCallback(() => { showCallback(); });
         mySequence.AppendCallback( () => { GameUIManager.StopAnimate(); } );
 
         mySequence.PlayForward();
@@ -157,7 +158,8 @@ public class GameUIPlaneRewardPopup : MonoBehaviour
         mySequence.Append(tGroup.DOLocalMove(new Vector3(0f, 240f, 0f), 0.2f, true));
 
         // The callback fires before groupUI is deactivated and before input is unblocked.
-        if (animationCallback != null) mySequence.AppendCallback(() => { animationCallback(); });
+        Action hideCallback = animationCallback;
+        if (hideCallback != null) mySequence.AppendCallback(() => { hideCallback(); });
         mySequence.AppendCallback(() => { groupUI.SetActive(false); });
         mySequence.AppendCallback( () => { GameUIManager.StopAnimate(); } );
 

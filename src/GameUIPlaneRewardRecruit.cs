@@ -142,10 +142,11 @@ public class GameUIPlaneRewardRecruit : JalnovexBehavior
 		
 		// The callback runs after the bounce but before StopAnimate, so input is still blocked
 		// while it runs.
-		if(animationCallback != null)
+		Action showCallback = animationCallback;
+		if(showCallback != null)
 			sequence.AppendCallback(delegate
 			{
-				animationCallback();
+				showCallback();
 			});
 
 		sequence.AppendCallback(delegate
@@ -171,10 +172,11 @@ public class GameUIPlaneRewardRecruit : JalnovexBehavior
 		
 		sequence.Append(tGroup.DOLocalMove(new Vector3(0, 240, 0), 0.2f));
 		
-		if(animationCallback != null)
+		Action hideCallback = animationCallback;
+		if(hideCallback != null)
 			sequence.AppendCallback(delegate
 			{
-				animationCallback();
+				hideCallback();
 			});
 		
 

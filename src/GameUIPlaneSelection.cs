@@ -109,10 +109,11 @@ public class GameUIPlaneSelection : JalnovexBehavior
 
 		sequence.Append(tGroupInventory.DOLocalMove(new Vector3(0,-6,0), 0.2f));
 
-		if(animationCallback != null)
+		Action showCallback = animationCallback;
+		if(showCallback != null)
 			sequence.AppendCallback(delegate
 			{
-				animationCallback();
+				showCallback();
 			});
 
 		sequence.AppendCallback(delegate
@@ -135,10 +136,11 @@ public class GameUIPlaneSelection : JalnovexBehavior
 
 		sequence.Append(tGroupInventory.DOLocalMove(new Vector3(-480,-6,0), 0.3f));
 
-		if(animationCallback != null)
+		Action hideCallback = animationCallback;
+		if(hideCallback != null)
 			sequence.AppendCallback(delegate
 			{
-				animationCallback();
+				hideCallback();
 			});
 
 		sequence.AppendCallback(delegate

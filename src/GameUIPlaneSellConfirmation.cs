@@ -116,10 +116,11 @@ public class GameUIPlaneSellConfirmation : JalnovexBehavior
 		
 		sequence.Append(tGroupConfirmation.DOLocalMove(new Vector3(0,0,0), 0.2f));
 		
-		if(animationCallback != null)
+		Action showCallback = animationCallback;
+		if(showCallback != null)
 			sequence.AppendCallback(delegate
 			{
-				animationCallback();
+				showCallback();
 			});
 		
 		sequence.AppendCallback(delegate
@@ -140,10 +141,11 @@ public class GameUIPlaneSellConfirmation : JalnovexBehavior
 		
 		sequence.Append(tGroupConfirmation.DOLocalMove(new Vector3(0,200,0), 0.2f));
 		
-		if(animationCallback != null)
+		Action hideCallback = animationCallback;
+		if(hideCallback != null)
 			sequence.AppendCallback(delegate
 			{
-				animationCallback();
+				hideCallback();
 			});
 		
 		sequence.AppendCallback(delegate

@@ -121,10 +121,11 @@ public class GameUIPlaneUpgrade : JalnovexBehavior
 		sequence.Insert(0, tButtonClose.DOLocalMove(new Vector3(-25,-40,0), 0.2f));
 		sequence.Insert(0, tButtonNext.DOLocalMove(new Vector3(0,-95,0), 0.2f));
 		
-		if(animationCallback != null)
+		Action showCallback = animationCallback;
+		if(showCallback != null)
 			sequence.AppendCallback(delegate
 			{
-				animationCallback();
+				showCallback();
 			});
 
 		// A 0.5-second pause comes after the show callback and before StopAnimate, so input stays
@@ -169,10 +170,11 @@ public class GameUIPlaneUpgrade : JalnovexBehavior
 		sequence.Insert(0, tButtonClose.DOLocalMove(new Vector3(25,-40,0), 0.2f));
 		sequence.Insert(0, tButtonNext.DOLocalMove(new Vector3(0,-150,0), 0.2f));
 		
-		if(animationCallback != null)
+		Action hideCallback = animationCallback;
+		if(hideCallback != null)
 			sequence.AppendCallback(delegate
 			{
-				animationCallback();
+				hideCallback();
 			});
 		
 		

@@ -58,8 +58,6 @@ public class GameUIRankUp : JalnovexBehavior
 		}
 		
 		IsShowing = true;
-		// Only one pending callback is kept; a later Show or Hide replaces it before the running
-		// sequence calls it.
 		animationCallback = callback;
 		ConfigurePlane();
 		TweenShow();
@@ -175,9 +173,10 @@ public class GameUIRankUp : JalnovexBehavior
 		seq.Insert(0, tGroupBottom.DOLocalMove(new Vector3(0, 0, 0), 0.25f));
 		seq.Insert(0, tButtonClose.DOLocalMove(new Vector3(-25, -40, 0), 0.25f));
 
-		if (animationCallback != null)
+		Action showCallback = animationCallback;
+		if (showCallback != null)
 		{
-			seq.AppendCallback(() => { animationCallback(); });
+			seq.AppendCallback(() => { showCallback(); });
 		}
 
 		seq.AppendCallback(() => { GameUIManager.StopAnimate(); });
@@ -199,9 +198,10 @@ public class GameUIRankUp : JalnovexBehavior
 		seq.Insert(0, tGroupBottom.DOLocalMove(new Vector3(0, -150, 0), 0.25f));
 		seq.Insert(0, tButtonClose.DOLocalMove(new Vector3(25, -40, 0), 0.25f));
 
-		if (animationCallback != null)
+		Action hideCallback = animationCallback;
+		if (hideCallback != null)
 		{
-			seq.AppendCallback(() => { animationCallback(); });
+			seq.AppendCallback(() => { hideCallback(); });
 		}
 
 		// Groups are turned off only after the slide-out and the caller's callback, so they stay

@@ -174,9 +174,10 @@ public class GameUIRecruitPanel : JalnovexBehavior
 		seq.Insert(0, tButtonClose.DOLocalMove(new Vector3(-25, -40, 0), 0.25f));
         seq.Insert(0, tButtonBack.DOLocalMove(new Vector3(0, -95, 0), 0.25f));
 
-        if (animationCallback != null)
+        Action showCallback = animationCallback;
+        if (showCallback != null)
 		{
-			seq.AppendCallback(() => { animationCallback(); });
+			seq.AppendCallback(() => { showCallback(); });
 		}
 
 		seq.AppendCallback(() => { GameUIManager.StopAnimate(); });
@@ -205,9 +206,10 @@ public class GameUIRecruitPanel : JalnovexBehavior
 		seq.Insert(0, tButtonClose.DOLocalMove(new Vector3(25, -40, 0), 0.25f));
         seq.Insert(0, tButtonBack.DOLocalMove(new Vector3(0, -150, 0), 0.25f));
 
-        if (animationCallback != null)
+        Action hideCallback = animationCallback;
+        if (hideCallback != null)
 		{
-			seq.AppendCallback(() => { animationCallback(); });
+			seq.AppendCallback(() => { hideCallback(); });
 		}
 
 		// Groups stay active until every tween and the caller's callback have run.

@@ -196,9 +196,10 @@ public class GameUIResult : JalnovexBehavior
 		// 0.5s.
 		seq.Insert(0.1f, tGroupButtonShare.DOLocalMove(new Vector3(84, -96, 0), 0.4f));
 
-		if (animationCallback != null)
+		Action showCallback = animationCallback;
+		if (showCallback != null)
 		{
-			seq.AppendCallback(() => { animationCallback(); });
+			seq.AppendCallback(() => { showCallback(); });
 		}
 		
 		seq.AppendCallback(() => { GameUIManager.StopAnimate(); });
@@ -233,9 +234,10 @@ public class GameUIResult : JalnovexBehavior
 		seq.Insert(0, tGroupButtonNext.DOLocalMove(new Vector3(480, -96, 0), 0.4f));
 		seq.Insert(0, tGroupButtonShare.DOLocalMove(new Vector3(480, -96, 0), 0.4f));
 
-		if (animationCallback != null)
+		Action hideCallback = animationCallback;
+		if (hideCallback != null)
 		{
-			seq.AppendCallback(() => { animationCallback(); });
+			seq.AppendCallback(() => { hideCallback(); });
 		}
 
 		seq.AppendCallback(() => { groupUICenter.SetActive(false); });

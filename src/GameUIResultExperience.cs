@@ -261,11 +261,12 @@ public class GameUIResultExperience : JalnovexBehavior
 		
 		sequence.Insert(0.0f, tGroupTop.DOLocalMove(new Vector3(0.0f, 0.0f, 0.0f), 0.25f, true));
 		
-		if (animationCallback != null)
+		Action showCallback = animationCallback;
+		if (showCallback != null)
 		{
 			sequence.AppendCallback(delegate
 			{
-				animationCallback();
+				showCallback();
 			});
 		}
 		
@@ -309,11 +310,12 @@ public class GameUIResultExperience : JalnovexBehavior
 		sequence.Insert(0.0f, tGroupTop.DOLocalMove(new Vector3(0.0f, 200.0f, 0.0f), 0.25f, true));
 		sequence.Insert(0.0f, tButtonNext.DOLocalMove(new Vector3(0.0f, -150.0f, 0.0f), 0.2f, true));
 		
-		if (animationCallback != null)
+		Action hideCallback = animationCallback;
+		if (hideCallback != null)
 		{
 			sequence.AppendCallback(delegate
 			{
-				animationCallback();
+				hideCallback();
 			});
 		}
 		sequence.AppendCallback(delegate

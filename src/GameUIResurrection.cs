@@ -249,11 +249,12 @@ public class GameUIResurrection : JalnovexBehavior
 		sequence.Append(tGroupResurrection.DOLocalMove(new Vector3(0.0f, 0.0f, 0.0f), 0.1f, true))
 			.OnComplete(StartTimer);
 		
-		if (animationCallback != null)
+		Action showCallback = animationCallback;
+		if (showCallback != null)
 		{
 			sequence.AppendCallback(delegate
 			{
-				animationCallback();
+				showCallback();
 			});
 		}
 		sequence.AppendCallback(delegate
@@ -270,11 +271,12 @@ public class GameUIResurrection : JalnovexBehavior
 		tGroupResurrection.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
 		sequence.Append(tGroupResurrection.DOLocalMove(new Vector3(0.0f, 240.0f, 0.0f), 0.3f, true));
 		
-		if (animationCallback != null)
+		Action hideCallback = animationCallback;
+		if (hideCallback != null)
 		{
 			sequence.AppendCallback(delegate
 			{
-				animationCallback();
+				hideCallback();
 			});
 		}
 		sequence.AppendCallback(delegate

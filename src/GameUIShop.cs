@@ -163,11 +163,12 @@ public class GameUIShop : JalnovexBehavior
 		
 		sequence.Append(tGroup.DOLocalMove(new Vector3(-16.0f, -6.0f, 0.0f), 0.2f, true));
 		
-		if (animationCallback != null)
+		Action showCallback = animationCallback;
+		if (showCallback != null)
 		{
 			sequence.AppendCallback(delegate
 			{
-				animationCallback();
+				showCallback();
 			});
 		}
 		sequence.AppendCallback(delegate
@@ -187,11 +188,12 @@ public class GameUIShop : JalnovexBehavior
 		tGroup.localPosition = new Vector3(-16.0f, -6.0f, 0.0f);
 		sequence.Append(tGroup.DOLocalMove(new Vector3(-480.0f, -6.0f, 0.0f), 0.2f, true));
 		
-		if (animationCallback != null)
+		Action hideCallback = animationCallback;
+		if (hideCallback != null)
 		{
 			sequence.AppendCallback(delegate
 			{
-				animationCallback();
+				hideCallback();
 			});
 		}
 		sequence.AppendCallback(delegate

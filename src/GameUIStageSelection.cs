@@ -184,8 +184,9 @@ public class GameUIStageSelection : JalnovexBehavior
         tGroup.localPosition = new Vector3(-16, 256, 0);
         sequence.AppendCallback(() => { groupUI.SetActive(true); });
         sequence.Append(tGroup.DOLocalMove(new Vector3(-16, 0, 0), 0.2f, true));
-        if (animationCallback != null)
-            sequence.AppendCallback(() => { animationCallback.Invoke(); });
+        Action showCallback = animationCallback;
+        if (showCallback != null)
+            sequence.AppendCallback(() => { showCallback.Invoke(); });
         sequence.AppendCallback(() => { GameUIManager.StopAnimate(); });
         sequence.PlayForward();
     }
@@ -196,8 +197,9 @@ public class GameUIStageSelection : JalnovexBehavior
         Sequence sequence = DOTween.Sequence();
         tGroup.localPosition = new Vector3(-16, 0, 0);
         sequence.Append(tGroup.DOLocalMove(new Vector3(-16, 256, 0), 0.2f, true));
-        if (animationCallback != null)
-            sequence.AppendCallback(() => { animationCallback.Invoke(); });
+        Action hideCallback = animationCallback;
+        if (hideCallback != null)
+            sequence.AppendCallback(() => { hideCallback.Invoke(); });
         // Deactivated after the callback, so the callback still runs with the group active.
         sequence.AppendCallback(() => { groupUI.SetActive(false); });
         sequence.AppendCallback(() => { GameUIManager.StopAnimate(); });

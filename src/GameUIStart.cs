@@ -82,8 +82,9 @@ public class GameUIStart : JalnovexBehavior
             // mid-animation.
             objStartGame.SetActive(true);
         });
-        if (animationCallback != null)
-            sequence.AppendCallback(() => { animationCallback.Invoke(); });
+        Action showCallback = animationCallback;
+        if (showCallback != null)
+            sequence.AppendCallback(() => { showCallback.Invoke(); });
         sequence.AppendCallback(() => { GameUIManager.StopAnimate(); });
         sequence.PlayForward();
     }
@@ -103,8 +104,9 @@ public class GameUIStart : JalnovexBehavior
         sequence.Join(tStartLabel.DOLocalMove(new Vector3(-32, -96, 0), 0.2f, true));
         sequence.Append(tLogo.DOLocalMove(new Vector3(480, 0, 0), 0.2f, true));
         sequence.Join(tStartLabel.DOLocalMove(new Vector3(-480, -96, 0), 0.2f, true));
-        if (animationCallback != null)
-            sequence.AppendCallback(() => { animationCallback.Invoke(); });
+        Action hideCallback = animationCallback;
+        if (hideCallback != null)
+            sequence.AppendCallback(() => { hideCallback.Invoke(); });
         sequence.AppendCallback(() => { groupUI.SetActive(false); });
         sequence.AppendCallback(() => { GameUIManager.StopAnimate(); });
         sequence.PlayForward();

@@ -91,12 +91,13 @@ public class WarpEffect : JalnovexBehavior
         seq.Insert(0f, tTop.DOScale(new Vector3(24f, 4f, 1f), 0.2f));
         seq.Insert(0f, tBottom.DOScale(new Vector3(24f, 4f, 1f), 0.2f));
 
-        if (animationCallback != null)
+        System.Action showCallback = animationCallback;
+        if (showCallback != null)
         {
             // Appended after the inserts, so it fires at 0.2 s, when the bars are fully open.
             seq.AppendCallback(() =>
             {
-                animationCallback();
+                showCallback();
             });
         }
 
@@ -129,11 +130,12 @@ public class WarpEffect : JalnovexBehavior
             objBottom.SetActive(false);
         });
 
-        if (animationCallback != null)
+        System.Action hideCallback = animationCallback;
+        if (hideCallback != null)
         {
             seq.AppendCallback(() =>
             {
-                animationCallback();
+                hideCallback();
             });
         }
 
