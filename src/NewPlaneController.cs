@@ -101,6 +101,7 @@ public class NewPlaneController : JalnovexBehavior, IJalnovexFixedUpdate, IJalno
 	}
 
 	private bool isFreeze;
+	private bool isPressQueued;
 	public bool IsFreeze
 	{
 		get { return isFreeze; }
@@ -410,6 +411,14 @@ public class NewPlaneController : JalnovexBehavior, IJalnovexFixedUpdate, IJalno
 		}
 	}
 
+	void Update()
+	{
+		if (Input.GetMouseButtonDown(0))
+		{
+			isPressQueued = true;
+		}
+	}
+
 	public void JalnovexLateUpdate()
 	{
 		if (IsCrashed || !IsOnControl)
@@ -578,6 +587,8 @@ public class NewPlaneController : JalnovexBehavior, IJalnovexFixedUpdate, IJalno
 
 	private void UpdatePlayerControl()
 	{
+		bool isNewPress = isPressQueued;
+		isPressQueued = false;
 		// A frozen plane ignores input and only falls, and a looping engine sound is stopped.
 		if (isFreeze)
 		{
@@ -629,7 +640,7 @@ public class NewPlaneController : JalnovexBehavior, IJalnovexFixedUpdate, IJalno
 				PlayPlaneSound();
 			}
 			// A one-shot engine clip is replayed on each new press.
-			if (!planeSound.loop && Input.GetMouseButtonDown(0))
+			if (!planeSound.loop && isNewPress)
 			{
 				PlayPlaneSound();
 			}
