@@ -62,12 +62,12 @@ public class FlyingCoin : JalnovexBehavior, IJalnovexUpdate
     {
         // Advances the sine phase at 1.5 radians per second, so one full sway takes about 4.2
         // seconds.
-        curSwing += 1.5f * Time.deltaTime;
+        curSwing += DataList.Gameplay_FlyingCoinSwing * Time.deltaTime;
         curPos = transform.position;
-        curPos.x += 3.75f * Time.deltaTime;
+        curPos.x += DataList.Gameplay_FlyingCoinSpeed * Time.deltaTime;
         // The coin drifts right at 3.75 units per second and swings 2.5 units above and below its
         // spawn height.
-        curPos.y = spawnHeight + Mathf.Sin(curSwing) * 2.5f;
+        curPos.y = spawnHeight + Mathf.Sin(curSwing) * DataList.Gameplay_FlyingCoinHeightOfSwing;
         curPos.z = 0.0f;
         transform.position = curPos;
     }

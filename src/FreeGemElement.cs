@@ -36,7 +36,7 @@ public class FreeGemElement : JalnovexBehavior
 
 		// The gem is granted straight away, and the next free time is written only once the server
 		// time has arrived.
-		GameData.Instance.AddGem(1);
+		GameData.Instance.AddGem(DataList.FreeGemAmount);
 		GameUI<GameUICurrency>.Instance.Refresh();
 
 		// The flag is cleared so the coroutine waits for a new server time instead of using the
@@ -98,8 +98,8 @@ public class FreeGemElement : JalnovexBehavior
 
 	public void UpdateLocalization()
 	{
-		// The amount shown is fixed at 1, matching the AddGem(1) grant.
-		LCK_PRODUCT_AMOUNT.Set("SHOP_PRODUCT_AMOUNT", 1.ToString());
+		// The amount shown is the one that the claim grants.
+		LCK_PRODUCT_AMOUNT.Set("SHOP_PRODUCT_AMOUNT", DataList.FreeGemAmount.ToString());
 		LCK_FREE.Set("SYSTEM_FREE");
 		LCK_CLAIM_FREE_GIFT.Set("SYSTEM_CLAIM");
 	}

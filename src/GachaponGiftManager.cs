@@ -665,7 +665,7 @@ public class GachaponGiftManager : Singleton<GachaponGiftManager>
     public bool CanWatchVideoAds()
     {
         // Needs a cached video, no watch yet this session, and fewer than five watches.
-        return Singleton<JalnovexUnityAds>.Instance.isCacheVideoAds && !sessionAdsWatch && sessionAdsWatchCount < 5;
+        return Singleton<JalnovexUnityAds>.Instance.isCacheVideoAds && !sessionAdsWatch && sessionAdsWatchCount < DataList.AdsPerSession;
     }
 
     /// <summary>
@@ -674,7 +674,7 @@ public class GachaponGiftManager : Singleton<GachaponGiftManager>
     /// <returns><c>true</c> if this instance is run out video ads count per session; otherwise, <c>false</c>.</returns>
     public bool IsRunOutOfAdsPerSession()
     {
-        return sessionAdsWatchCount >= 5;
+        return sessionAdsWatchCount >= DataList.AdsPerSession;
     }
 
     /// <summary>
@@ -686,9 +686,9 @@ public class GachaponGiftManager : Singleton<GachaponGiftManager>
         // Rolls in 0 to 1: below GiftChance1 (0.3) gives prize 1, below 0.7 prize 2, the rest
         // prize 3, so the three prizes come 30/40/30 as DataList documents.
         randomPrizeChance = Random.Range(0f, 1f);
-        _chance1 = 0.3f;
-        _chance2 = 0.4f;
-        _chance3 = 0.3f;
+        _chance1 = DataList.GiftChance1;
+        _chance2 = DataList.GiftChance2;
+        _chance3 = DataList.GiftChance3;
 
 
         _prize1 = DataList.GiftPrize1;

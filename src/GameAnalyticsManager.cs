@@ -679,7 +679,7 @@ public class GameAnalyticsManager : Singleton<GameAnalyticsManager> {
 		Dictionary<string, string> dict = new Dictionary<string, string>() {
 			{"device_id", DeviceID},
 			{"mission", missionID},
-			{"types", (int)types == 0 ? "1day" : (types == MissionDifficulty.Hard ? "3days" : "unknow")}
+			{"types", types == MissionDifficulty.Easy ? "1day" : (types == MissionDifficulty.Hard ? "3days" : "unknow")}
 		};
 		JalnovexFlurryAnalytics.SubmitData("RESULT_SCREEN_TAP_MISSION_SELECT", dict);
 	}
@@ -705,7 +705,7 @@ public class GameAnalyticsManager : Singleton<GameAnalyticsManager> {
 		Dictionary<string, string> dict = new Dictionary<string, string>() {
 			{"device_id", DeviceID},
 			{"mission", missionID},
-			{"types", (int)types == 0 ? "1day" : (types == MissionDifficulty.Hard ? "3days" : "unknow")},
+			{"types", types == MissionDifficulty.Easy ? "1day" : (types == MissionDifficulty.Hard ? "3days" : "unknow")},
 			{"count", count.ToString()}
 		};
 		JalnovexFlurryAnalytics.SubmitData("RESULT_SCREEN_TRIGGER_MISSION_PROGRESS", dict);
@@ -716,7 +716,7 @@ public class GameAnalyticsManager : Singleton<GameAnalyticsManager> {
 		Dictionary<string, string> dict = new Dictionary<string, string>() {
 			{"device_id", DeviceID},
 			{"mission", missionID},
-			{"types", (int)types == 0 ? "1day" : (types == MissionDifficulty.Hard ? "3days" : "unknow")}
+			{"types", types == MissionDifficulty.Easy ? "1day" : (types == MissionDifficulty.Hard ? "3days" : "unknow")}
 		};
 		JalnovexFlurryAnalytics.SubmitData("RESULT_SCREEN_TRIGGER_MISSION_SUCCESS", dict);
 	}

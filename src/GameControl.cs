@@ -811,7 +811,7 @@ public class GameControl : Singleton<GameControl>
     public void TutorialStart()
     {
         // The tutorial always runs on stage 10014.
-        Singleton<PlayerDataManager>.Instance.playerData.Stage = 10014;
+        Singleton<PlayerDataManager>.Instance.playerData.Stage = GameManager.TutorialStageID;
         GameUI<GameUIBackground>.Instance.Show(0f, 0);
         GameUI<GameUIInGame>.Instance.EnableStartGameArea(true);
         Singleton<GameManager>.Instance.StartGameMode();

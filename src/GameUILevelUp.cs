@@ -85,7 +85,7 @@ public class GameUILevelUp : JalnovexBehavior
 			sacrificeElements[i].Refresh();
 
 			if (sacrificeElements[i].PlaneElement != null)
-				experienceGain += sacrificeElements[i].PlaneElement.TotalExperienceCollected + 500;
+				experienceGain += sacrificeElements[i].PlaneElement.TotalExperienceCollected + DataList.FlatExperiencePerSacrifice;
 		}
 
 		planeLevelUpElement.Set(plane);

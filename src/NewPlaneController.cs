@@ -534,7 +534,7 @@ public class NewPlaneController : JalnovexBehavior, IJalnovexFixedUpdate, IJalno
 		else
 		{
 			aeroDrag = Mathf.Sin(transform.rotation.eulerAngles.z * Mathf.Deg2Rad);
-			rigidbody2D.AddForce(Vector2.right * -aeroDrag * 0.8f);
+			rigidbody2D.AddForce(Vector2.right * -aeroDrag * FORCE_AIR);
 		}
 	}
 
@@ -632,7 +632,7 @@ public class NewPlaneController : JalnovexBehavior, IJalnovexFixedUpdate, IJalno
 			{
 				// Burns 5 / fuelEfficiency units per second while held, so fuelEfficiency must be
 				// non-zero.
-				fuelAmount -= 5f / fuelEfficiency * Time.deltaTime;
+				fuelAmount -= DataList.Gameplay_FuelConsumeRate / fuelEfficiency * Time.deltaTime;
 			}
 			Fly();
 			if (!planeSound.isPlaying && optionProperty.OptionSFX)

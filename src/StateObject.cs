@@ -7,7 +7,7 @@ public class StateObject
 
 	public const int BufferSize = 32768;
 
-	public byte[] buffer = new byte[32768];
+	public byte[] buffer = new byte[BufferSize];
 
 	public StringBuilder sb = new StringBuilder();
 }

@@ -186,7 +186,7 @@ public class TCPConnection
 		{
 			StateObject stateObject = new StateObject();
 			stateObject.workSocket = client;
-			client.BeginReceive(stateObject.buffer, 0, 32768, SocketFlags.None, ReceiveCallback, stateObject);
+			client.BeginReceive(stateObject.buffer, 0, StateObject.BufferSize, SocketFlags.None, ReceiveCallback, stateObject);
 		}
 		catch (Exception e)
 		{
@@ -247,7 +247,7 @@ public class TCPConnection
 					{
 						sb = new StringBuilder(tempString);
 					}
-					socket.BeginReceive(stateObject.buffer, 0, 32768, SocketFlags.None, ReceiveCallback, stateObject);
+					socket.BeginReceive(stateObject.buffer, 0, StateObject.BufferSize, SocketFlags.None, ReceiveCallback, stateObject);
 				}
 			}
 		}
