@@ -94,7 +94,7 @@ public class AchievementList : MonoBehaviour
 
     public GameObject InstantiateAsChild(GameObject instant, Transform parent, Vector3 position, Quaternion quaternion)
     {
-        GameObject inst = Instantiate(instant) as GameObject;
+        GameObject inst = Instantiate(instant);
         // Setting the parent directly keeps the world transform, so the local position, rotation
         // and scale are reset afterwards.
         inst.transform.parent = parent;

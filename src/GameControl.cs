@@ -1523,7 +1523,7 @@ public class GameControl : Singleton<GameControl>
         GameUI<GameUICurrency>.Instance.ShowNormal();
         // The flag is cleared before asking for the server time again, so UpdateFreeGemGiftTimer
         // stops checking free-gem state until fresh time arrives.
-        Singleton<GachaponGiftManager>.Instance.getServerTime = (ObscuredBool)false;
+        Singleton<GachaponGiftManager>.Instance.getServerTime = false;
         Singleton<GameServer>.Instance.GetServerTime();
         Singleton<GachaponGiftManager>.Instance.UpdateServerTime();
         ShowBanner();
@@ -2098,7 +2098,7 @@ public class GameControl : Singleton<GameControl>
         // knows the action has been taken.
         if (!Singleton<GameData>.Instance.GetPlayerStatus(ref status, "FacebookPageLike"))
         {
-            status = new PlayerStatus { StatusID = "FacebookPageLike", Value = (object)false };
+            status = new PlayerStatus { StatusID = "FacebookPageLike", Value = false };
             if (!Singleton<GameData>.Instance.AddPlayerStatus(status)) throw new System.InvalidOperationException("Already have a status while trying to add new one");
         }
         status.Value = true;
@@ -2110,7 +2110,7 @@ public class GameControl : Singleton<GameControl>
         PlayerStatus status = null;
         if (!Singleton<GameData>.Instance.GetPlayerStatus(ref status, "GameReviewStore"))
         {
-            status = new PlayerStatus { StatusID = "GameReviewStore", Value = (object)false };
+            status = new PlayerStatus { StatusID = "GameReviewStore", Value = false };
             if (!Singleton<GameData>.Instance.AddPlayerStatus(status)) throw new System.InvalidOperationException("Already have a status while trying to add new one");
         }
         status.Value = true;
@@ -2129,7 +2129,7 @@ public class GameControl : Singleton<GameControl>
         PlayerStatus status = null;
         if (!Singleton<GameData>.Instance.GetPlayerStatus(ref status, "FeedBackUs"))
         {
-            status = new PlayerStatus { StatusID = "FeedBackUs", Value = (object)false };
+            status = new PlayerStatus { StatusID = "FeedBackUs", Value = false };
             if (!Singleton<GameData>.Instance.AddPlayerStatus(status)) throw new System.InvalidOperationException("Already have a status while trying to add new one");
         }
         status.Value = true;

@@ -136,7 +136,7 @@ public class GarnoviaEveryplay : MonoBehaviour {
 		    Everyplay.SetThumbnailTargetTexture(thumbnailTextures[i]);
 		}
 		
-		thumbnailScale = new Vector2(thumbnailWidth / (float)Mathf.NextPowerOfTwo(thumbnailWidth), (thumbnailWidth / aspectRatio) / (float)Mathf.NextPowerOfTwo((int)(thumbnailWidth / aspectRatio)));
+		thumbnailScale = new Vector2(thumbnailWidth / (float)Mathf.NextPowerOfTwo(thumbnailWidth), (thumbnailWidth / aspectRatio) / Mathf.NextPowerOfTwo((int)(thumbnailWidth / aspectRatio)));
 		
 		initialized = true;
 #endif

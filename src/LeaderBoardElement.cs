@@ -118,7 +118,7 @@ public class LeaderBoardElement : JalnovexBehavior
         {
             if (isSuccess && texture != null && pictureUrl == google)
             {
-                profilePicture.mainTexture = (Texture)texture;
+                profilePicture.mainTexture = texture;
             }
         });
     }

@@ -35,7 +35,7 @@ public class LeaderBoardList : MonoBehaviour
         grid.repositionNow = true;
         // Integer arithmetic: with 5 rows, 5 * -16 / 2 - 16 = -56, so the centre sits half the
         // list height below the top, offset by one row.
-        scrollview.boundCenter = new Vector3(0f, (float)(list.Count * -16 / 2 - 16), 0f);
-        scrollview.boundSize = new Vector3(210f, (float)(list.Count * 16), 0f);
+        scrollview.boundCenter = new Vector3(0f, list.Count * -16 / 2 - 16, 0f);
+        scrollview.boundSize = new Vector3(210f, list.Count * 16, 0f);
     }
 }

@@ -103,7 +103,7 @@ public class LocalizationAdd : MonoBehaviour {
                 {
                     slist.Add(this.NGUIFont);
                 }
-                key.NGUIFont = (UIFont[])slist.ToArray();
+                key.NGUIFont = slist.ToArray();
             }
             else
             {
@@ -113,7 +113,7 @@ public class LocalizationAdd : MonoBehaviour {
                     stlist.Add(key.TTFont[j]);
                 }
                 stlist.Add(this.TTFont);
-                key.TTFont = (Font[])stlist.ToArray();
+                key.TTFont = stlist.ToArray();
             }
         }
     }
@@ -178,7 +178,7 @@ public class LocalizationAdd : MonoBehaviour {
                 }
                 slist.Add(this.NGUIFont);
 
-                key.NGUIFont = (UIFont[])slist.ToArray();
+                key.NGUIFont = slist.ToArray();
             }
             else
             {
@@ -188,7 +188,7 @@ public class LocalizationAdd : MonoBehaviour {
                     stlist.Add(key.TTFont[j]);
                 }
                 stlist.Add(this.TTFont);
-                key.TTFont = (Font[])stlist.ToArray();
+                key.TTFont = stlist.ToArray();
             }
         }
     }

@@ -47,7 +47,7 @@ public class PoolSpawnManager : JalnovexBehavior
 
 		for (int i = 0; i < count; i++) 
 		{
-			poolList.Add(Instantiate(mainPrefab) as GameObject);
+			poolList.Add(Instantiate(mainPrefab));
 		}
 
 		ResetPool();

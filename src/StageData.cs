@@ -41,7 +41,7 @@ public class NewStagePropertyPattern
             // Loaded from Resources on first access, then cached; a failed load returns null and
             // is tried again on the next access.
             if (block == null)
-                block = (PatternBlock)UnityEngine.Resources.Load<PatternBlock>(resourceBlockPath);
+                block = UnityEngine.Resources.Load<PatternBlock>(resourceBlockPath);
 
             return block;
         }

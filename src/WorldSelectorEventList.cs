@@ -91,7 +91,7 @@ public class WorldSelectorEventList : MonoBehaviour
 
     public GameObject InstantiateAsChild(GameObject instant, Transform parent, Vector3 position, Quaternion quaternion)
     {
-        GameObject clone = GameObject.Instantiate(instant) as GameObject;
+        GameObject clone = GameObject.Instantiate(instant);
         clone.transform.parent = parent;
         clone.transform.localPosition = position;
         clone.transform.localRotation = quaternion;
