@@ -9,7 +9,7 @@ public class GarnoviaAndroidPluginAdaptor : MonoBehaviour
 	/// </summary>
 	private const string classPackage = "com.garnovia.androidplugin.GarnoviaActivity";
 	private AndroidJavaObject currentActivity;
-	private AndroidJavaObject activity;
+	private AndroidJavaObject pluginClass;
 
 	public static GarnoviaAndroidPluginAdaptor instance;
 	private Action timeSettingChangedCallbackDelegate;
@@ -24,7 +24,7 @@ public class GarnoviaAndroidPluginAdaptor : MonoBehaviour
         AndroidJavaClass playerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         currentActivity = playerClass.GetStatic<AndroidJavaObject>("currentActivity");
 
-        activity = new AndroidJavaClass(classPackage);
+        pluginClass = new AndroidJavaClass(classPackage);
     }
     
     /// <summary>
@@ -37,7 +37,7 @@ public class GarnoviaAndroidPluginAdaptor : MonoBehaviour
 
         // The GameObject name is passed so the plugin can send its reply back to this object by
         // method name.
-        activity.CallStatic("IsAutomaticTimeSetting", new object[]{GetContext(), name});
+        pluginClass.CallStatic("IsAutomaticTimeSetting", new object[]{GetContext(), name});
     }
 
 	public void StartCheckTimeSettingChanged(Action _callback)
@@ -46,12 +46,12 @@ public class GarnoviaAndroidPluginAdaptor : MonoBehaviour
 
 		// Changes are reported through TimeSettingChangedCallback's target,
 		// TimeSettingManuallyChanged, until StopCheckTimeSettingChanged runs.
-		activity.CallStatic("SetTimeSettingChangesCallback", new object[]{GetContext(), name});
+		pluginClass.CallStatic("SetTimeSettingChangesCallback", new object[]{GetContext(), name});
 	}
 
 	public void StopCheckTimeSettingChanged()
 	{
-		activity.CallStatic("RemoveTimeSettingChangesCallback", new object[]{GetContext(), name});
+		pluginClass.CallStatic("RemoveTimeSettingChangesCallback", new object[]{GetContext(), name});
 	}
 
     /// <summary>
@@ -61,7 +61,7 @@ public class GarnoviaAndroidPluginAdaptor : MonoBehaviour
     {
         // The retention flag is sent as 1 or 0 rather than a bool, as the plugin's parameter list
         // expects.
-        activity.CallStatic("SetPendingNotificationBySeconds", 
+        pluginClass.CallStatic("SetPendingNotificationBySeconds", 
 			new object[]{GetContext(), _requestCode, _seconds, _title, _text, _isRetention ? 1 : 0});
     }
 
@@ -70,7 +70,7 @@ public class GarnoviaAndroidPluginAdaptor : MonoBehaviour
 	/// </summary>
 	public void ClearPendingNotification(int _requestCode)
 	{
-		activity.CallStatic("ClearPendingNotification", new object[]{GetContext(), _requestCode});
+		pluginClass.CallStatic("ClearPendingNotification", new object[]{GetContext(), _requestCode});
 	}
 
     /// <summary>

@@ -63,30 +63,30 @@ public static class GarnoviaLocalization
     /// <returns></returns>
     private static string ProccessLocalizedString(string text, params string[] param)
     {
-        string s2 = text;
-        while(s2.Contains("*|"))
+        string contentString = text;
+        while(contentString.Contains("*|"))
         {
-            int i1 = s2.LastIndexOf("*|") + "*|".Length;
-            int i2 = s2.LastIndexOf("{", i1);
-            int seq = int.Parse(s2[i2+1].ToString());
-            if(int.Parse(param[seq]) > 1)
+            int multiLastIndex = contentString.LastIndexOf("*|") + "*|".Length;
+            int paramIndexDigit = contentString.LastIndexOf("{", multiLastIndex);
+            int paramIndex = int.Parse(contentString[paramIndexDigit+1].ToString());
+            if(int.Parse(param[paramIndex]) > 1)
             {
-                s2 = s2.Remove(i1-2,2);
-                i1-=2;
-                s2 = s2.Remove(s2.LastIndexOf("|*"),2);
-                i1-=2;
+                contentString = contentString.Remove(multiLastIndex-2,2);
+                multiLastIndex-=2;
+                contentString = contentString.Remove(contentString.LastIndexOf("|*"),2);
+                multiLastIndex-=2;
             }
             //status <= 1
             else
             {
-                s2 = s2.Remove(s2.LastIndexOf("|*"), i1 - s2.LastIndexOf("|*"));
-                i1 = i1 - i1 - s2.LastIndexOf("|*");
+                contentString = contentString.Remove(contentString.LastIndexOf("|*"), multiLastIndex - contentString.LastIndexOf("|*"));
+                multiLastIndex = multiLastIndex - multiLastIndex - contentString.LastIndexOf("|*");
             }
 
         }
 
 		// After the tags are resolved, the remaining {n} slots are filled by string.Format.
-		return string.Format(s2,param);
+		return string.Format(contentString,param);
     }
     
     /// <summary>

@@ -109,14 +109,14 @@ public class LeaderBoardElement : JalnovexBehavior
 
     private void AssignProfilePicture(string fbUserId, NewPlaneProperty plane)
     {
-        string google = "https://graph.facebook.com/" + fbUserId + "/picture?type=square";
+        string url = "https://graph.facebook.com/" + fbUserId + "/picture?type=square";
         profilePicture.gameObject.SetActive(true);
-        pictureUrl = google;
+        pictureUrl = url;
         // The picture is assigned when the download completes; on failure the previous texture
         // stays, which may be another player's on a reused row.
-        Singleton<JalnovexFacebookAPI>.Instance.GetPictureProfileFromURLAsync(google, (isSuccess, texture) =>
+        Singleton<JalnovexFacebookAPI>.Instance.GetPictureProfileFromURLAsync(url, (isSuccess, texture) =>
         {
-            if (isSuccess && texture != null && pictureUrl == google)
+            if (isSuccess && texture != null && pictureUrl == url)
             {
                 profilePicture.mainTexture = texture;
             }

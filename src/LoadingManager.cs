@@ -183,7 +183,7 @@ public class LoadingManager : Singleton<LoadingManager>
         // progress passes that value.
         float percent = 0.5f;
         // Start time for the loading duration that is reported to analytics at the end.
-        float timeSinceShow = Time.realtimeSinceStartup;
+        float loadStartTime = Time.realtimeSinceStartup;
 
         GameUILoadingBar gameUILoadingBar = GameUI<GameUILoadingBar>.Instance;
         GameUILoadingModal gameUILoadingModal = GameUI<GameUILoadingModal>.Instance;
@@ -316,7 +316,7 @@ public class LoadingManager : Singleton<LoadingManager>
         }
 
         gameUILoadingBar.UpdateProgressBar(1.0f);
-        Singleton<GameAnalyticsManager>.Instance.LoadingScreenLoaded(Time.realtimeSinceStartup - timeSinceShow);
+        Singleton<GameAnalyticsManager>.Instance.LoadingScreenLoaded(Time.realtimeSinceStartup - loadStartTime);
 
         // Half a second of scaled time with the bar full, then the new scene activates.
         yield return new WaitForSeconds(0.5f);

@@ -9,15 +9,15 @@ using UnityEngine;
 public class LocalizationNodeTextMesh : LocalizationNode {
     public LocalizationAttributeTextMesh[] settings;
     TextMesh mTextMesh;
-    MeshRenderer mMesh;
+    MeshRenderer mMeshRenderer;
 
     public override void Set (string key, params string[] param) {
         if (mTextMesh == null) {
             mTextMesh = GetComponent<TextMesh> ();
         }
 
-        if (mMesh == null) {
-            mMesh = GetComponent<MeshRenderer> ();
+        if (mMeshRenderer == null) {
+            mMeshRenderer = GetComponent<MeshRenderer> ();
         }
 
         cacheText = GarnoviaLocalization.Get (key);
@@ -30,7 +30,7 @@ public class LocalizationNodeTextMesh : LocalizationNode {
                 mTextMesh.font = settings [i].fontTTF;
                 mTextMesh.characterSize = settings [i].size;
                 mTextMesh.lineSpacing = settings [i].lineSpacing;
-                mMesh.material = settings [i].fontTTF.material;
+                mMeshRenderer.material = settings [i].fontTTF.material;
                 break;
             }
         }

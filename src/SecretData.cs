@@ -35,10 +35,10 @@ public class SecretData : MonoBehaviour {
         }
         else if (!Singleton<GameData>.Instance.playerData.PlaneList.Exists(x => x.PlaneID == selectBlueWingsID))
         {
-            NewPlaneProperty ply = Singleton<GameData>.Instance.FindPlaneProperty(x => x.PlaneID == selectBlueWingsID);
-            Singleton<GameData>.Instance.AddPlayerPlane(new PlayerPlane { PlaneID = ply.PlaneID, IsNew = true});
+            NewPlaneProperty plane = Singleton<GameData>.Instance.FindPlaneProperty(x => x.PlaneID == selectBlueWingsID);
+            Singleton<GameData>.Instance.AddPlayerPlane(new PlayerPlane { PlaneID = plane.PlaneID, IsNew = true});
             Singleton<GameControl>.Instance.CheckMenuNotificationBadge();
-            GameUI<GameUIAchievementPopup>.Instance.SetUnlockPlane(ply.PlaneNameKey, 1);
+            GameUI<GameUIAchievementPopup>.Instance.SetUnlockPlane(plane.PlaneNameKey, 1);
             Singleton<GameData>.Instance.Save();
         }
     }

@@ -203,34 +203,34 @@ public class TCPConnection
 		{
 			StateObject stateObject = (StateObject)ar.AsyncState;
 			Socket socket = stateObject.workSocket;
-			int num = socket.EndReceive(ar);
+			int bytesRead = socket.EndReceive(ar);
 			lock (sb)
 			{
-				if (num > 0)
+				if (bytesRead > 0)
 				{
-					string tempString = Encoding.UTF8.GetString(stateObject.buffer, 0, num);
+					string tempString = Encoding.UTF8.GetString(stateObject.buffer, 0, bytesRead);
 					string remainingBuilderString = string.Empty;
 					sb.Append(tempString);
 					tempString = sb.ToString();
-					int num2 = tempString.IndexOf("##");
-					bool flag = false;
+					int terminatorIndex = tempString.IndexOf("##");
+					bool hasCutFirstFrame = false;
 					string beforeTerminator = string.Empty;
-					if (num2 > -1)
+					if (terminatorIndex > -1)
 					{
-						while (num2 > -1)
+						while (terminatorIndex > -1)
 						{
-							if (flag)
+							if (hasCutFirstFrame)
 							{
-								beforeTerminator = remainingBuilderString.Remove(num2) + "##";
-								remainingBuilderString = remainingBuilderString.Remove(0, num2 + "##".Length);
+								beforeTerminator = remainingBuilderString.Remove(terminatorIndex) + "##";
+								remainingBuilderString = remainingBuilderString.Remove(0, terminatorIndex + "##".Length);
 							}
 							else
 							{
-								beforeTerminator = tempString.Remove(num2) + "##";
-								remainingBuilderString = tempString.Remove(0, num2 + "##".Length);
-								flag = true;
+								beforeTerminator = tempString.Remove(terminatorIndex) + "##";
+								remainingBuilderString = tempString.Remove(0, terminatorIndex + "##".Length);
+								hasCutFirstFrame = true;
 							}
-							num2 = remainingBuilderString.IndexOf("##");
+							terminatorIndex = remainingBuilderString.IndexOf("##");
 							string frame = beforeTerminator.Substring("%%".Length, beforeTerminator.Length - ("##".Length + "%%".Length));
 							taskHandler.ScheduleTask(delegate
 							{

@@ -45,30 +45,30 @@ public static class Tweaks
 		try {
 			// The keys are copied first because the loop removes and re-adds entries, which would
 			// break an enumerator over table.Keys.
-			var ary = new System.Collections.ArrayList(table.Keys);
-			for (int i = 0; i < ary.Count; i++) 
+			var keys = new System.Collections.ArrayList(table.Keys);
+			for (int i = 0; i < keys.Count; i++) 
 			{
-				if (table[ary[i]] == null)
+				if (table[keys[i]] == null)
 					continue;
-				if (table[ary[i]].GetType() == typeof(Hashtable)) 
+				if (table[keys[i]].GetType() == typeof(Hashtable)) 
 				{
 			
-					EncryptHash((Hashtable)table[ary[i]]);
+					EncryptHash((Hashtable)table[keys[i]]);
 				} 
-				else if (table[ary[i]].GetType() == typeof(ArrayList)) 
+				else if (table[keys[i]].GetType() == typeof(ArrayList)) 
 				{
 					
-					table[ary[i]] = EncryptArrayList((ArrayList)table[ary[i]]);
+					table[keys[i]] = EncryptArrayList((ArrayList)table[keys[i]]);
 				}
-				else if (table[ary[i]].GetType() != typeof(string)) 
+				else if (table[keys[i]].GetType() != typeof(string)) 
 				{
 					// Any non-string value, such as an int 5 or a double 2.5, becomes an
 					// ObscuredDouble and is stored back as the boxed long from GetEncrypted.
 					// Strings keep their text.
-					ObscuredDouble val = Convert.ToDouble(table[ary[i]]);
-					table.Remove(ary[i]);
-					table.Add(ary[i],val.GetEncrypted());
-					val.SetEncrypted((long)table[ary[i]]);
+					ObscuredDouble val = Convert.ToDouble(table[keys[i]]);
+					table.Remove(keys[i]);
+					table.Add(keys[i],val.GetEncrypted());
+					val.SetEncrypted((long)table[keys[i]]);
 			
 			
 				}
@@ -128,12 +128,12 @@ public static class Tweaks
 		ObscuredDouble convertd=0;
 
 		// The plane and achievement lists go to GameData undecoded.
-		System.Collections.IList panelData = Shared.Tweaks.Instance.tweaks ["plane_data"] as System.Collections.IList;
+		System.Collections.IList planeData = Shared.Tweaks.Instance.tweaks ["plane_data"] as System.Collections.IList;
 		System.Collections.IList achievementData = Shared.Tweaks.Instance.tweaks ["achievenemt_data"] as System.Collections.IList;
 		Hashtable behaviourData = Shared.Tweaks.Instance.tweaks ["flight_behaviour"] as Hashtable;
 
-		if (panelData != null)
-			Singleton<GameData>.Instance.SetPlaneData(panelData);
+		if (planeData != null)
+			Singleton<GameData>.Instance.SetPlaneData(planeData);
 		if (achievementData != null)
 			Singleton<GameData>.Instance.SetAchievementsData(achievementData);
 
@@ -328,39 +328,39 @@ public static class Tweaks
 	private static void SetScoreCalculationParameters() 
 	{
 		ObscuredDouble convertd=0;
-		Hashtable expCalc = Shared.Tweaks.Instance.tweaks ["score_parameters"] as Hashtable;
+		Hashtable scoreParams = Shared.Tweaks.Instance.tweaks ["score_parameters"] as Hashtable;
 
-		if (expCalc == null)
+		if (scoreParams == null)
 			return;
 
-		convertd.SetEncrypted((long)expCalc["score_per_coin"]);
+		convertd.SetEncrypted((long)scoreParams["score_per_coin"]);
 		DataList.ScorePerCoin = (float)(double)convertd; 
 
-		convertd.SetEncrypted((long)expCalc["score_per_unit"]);
+		convertd.SetEncrypted((long)scoreParams["score_per_unit"]);
 		DataList.ScorePerUnit = (float)(double)convertd; 
 
-		convertd.SetEncrypted((long)expCalc["score_per_portal"]);
+		convertd.SetEncrypted((long)scoreParams["score_per_portal"]);
 		DataList.ScorePerPortal = (float)(double)convertd; 
 
-		convertd.SetEncrypted((long)expCalc["score_per_fuel_tank"]);
+		convertd.SetEncrypted((long)scoreParams["score_per_fuel_tank"]);
 		DataList.ScorePerFuelTank = (float)(double)convertd; 
 
-		convertd.SetEncrypted((long)expCalc["score_per_coin_multiplier"]);
+		convertd.SetEncrypted((long)scoreParams["score_per_coin_multiplier"]);
 		DataList.ScorePerCoinMultiplier = (int)(double)convertd; 
 
-		convertd.SetEncrypted((long)expCalc["coin_doubler_chance_multiplier"]);
+		convertd.SetEncrypted((long)scoreParams["coin_doubler_chance_multiplier"]);
 		DataList.CoinDoublerChanceMultiplier = (int)(double)convertd; 
 
-		convertd.SetEncrypted((long)expCalc["score_per_distance_multiplier"]);
+		convertd.SetEncrypted((long)scoreParams["score_per_distance_multiplier"]);
 		DataList.ScorePerDistanceMultiplier = (int)(double)convertd; 
 
-		convertd.SetEncrypted((long)expCalc["flying_coin_chance_multiplier"]);
+		convertd.SetEncrypted((long)scoreParams["flying_coin_chance_multiplier"]);
 		DataList.FlyingCoinChanceMultiplier = (int)(double)convertd; 
 
-		convertd.SetEncrypted((long)expCalc["fuel_efficiency_multiplier"]);
+		convertd.SetEncrypted((long)scoreParams["fuel_efficiency_multiplier"]);
 		DataList.FuelEfficiencyMultiplier = (int)(double)convertd; 
 
-		convertd.SetEncrypted((long)expCalc["fuel_per_tank_multiplier"]);
+		convertd.SetEncrypted((long)scoreParams["fuel_per_tank_multiplier"]);
 		DataList.FuelPerTankMultiplier = (int)(double)convertd; 
 	}
 

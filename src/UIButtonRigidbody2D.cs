@@ -5,13 +5,13 @@ public class UIButtonRigidbody2D : MonoBehaviour
     [ContextMenu("Batch Rigidbody2D on Button")]
     public void BatchRigidbody2DButton()
     {
-        UIButton[] _BUTTONS = gameObject.GetComponentsInChildren<UIButton>(true);
-        for (int _ = 0; _ < _BUTTONS.Length; _++)
+        UIButton[] buttons = gameObject.GetComponentsInChildren<UIButton>(true);
+        for (int i = 0; i < buttons.Length; i++)
         {
-            if (_BUTTONS[_] != null && _BUTTONS[_].GetComponent<BoxCollider2D>())
+            if (buttons[i] != null && buttons[i].GetComponent<BoxCollider2D>())
             {
-                Rigidbody2D _R = NGUITools.AddMissingComponent<Rigidbody2D>(_BUTTONS[_].gameObject);
-                _R.isKinematic = true;
+                Rigidbody2D body = NGUITools.AddMissingComponent<Rigidbody2D>(buttons[i].gameObject);
+                body.isKinematic = true;
             }
         }
     }
@@ -19,13 +19,13 @@ public class UIButtonRigidbody2D : MonoBehaviour
     [ContextMenu("Batch Rigidbody2D on EventTrigger")]
     public void BatchRigidbody2DEventTrigger()
     {
-        UIEventTrigger[] _BUTTONS = gameObject.GetComponentsInChildren<UIEventTrigger>(true);
-        for (int _ = 0; _ < _BUTTONS.Length; _++)
+        UIEventTrigger[] triggers = gameObject.GetComponentsInChildren<UIEventTrigger>(true);
+        for (int i = 0; i < triggers.Length; i++)
         {
-            if (_BUTTONS[_] != null && _BUTTONS[_].GetComponent<BoxCollider2D>())
+            if (triggers[i] != null && triggers[i].GetComponent<BoxCollider2D>())
             {
-                Rigidbody2D _R = NGUITools.AddMissingComponent<Rigidbody2D>(_BUTTONS[_].gameObject);
-                _R.isKinematic = true;
+                Rigidbody2D body = NGUITools.AddMissingComponent<Rigidbody2D>(triggers[i].gameObject);
+                body.isKinematic = true;
             }
         }
     }

@@ -34,14 +34,14 @@ public class UISpriteCustomAnimation : MonoBehaviour
 	{
         if (mActive && mSpriteList.Count > 1 && Application.isPlaying)
         {
-            SpriteList _SPRITELIST = this.mSpriteList[this.mIndex];
-            if (_SPRITELIST.delay > 0f)
+            SpriteList frame = this.mSpriteList[this.mIndex];
+            if (frame.delay > 0f)
             {
                 this.mDelta += RealTime.deltaTime;
-                float _DELAY = 1f / this.mSpriteList[this.mIndex].delay;
-                if (_DELAY < this.mDelta)
+                float frameDuration = 1f / this.mSpriteList[this.mIndex].delay;
+                if (frameDuration < this.mDelta)
                 {
-                    this.mDelta = ((_DELAY <= 0f) ? 0f : (this.mDelta - _DELAY));
+                    this.mDelta = ((frameDuration <= 0f) ? 0f : (this.mDelta - frameDuration));
                     if (++mIndex >= this.mSpriteList.Count)
                     {
                         mIndex = 0;

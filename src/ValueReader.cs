@@ -26,12 +26,12 @@ public class ValueReader : MonoBehaviour {
 	void ConvertJsonFile()
 	{
 		levelDataList = new List<Dictionary<string, object>>();
-		var dict = Json.Deserialize(dataFile.text) as List<object>;
-		Dictionary<string, object> dict2 = new Dictionary<string, object>();
-		foreach (object o in dict) {
-			dict2 = o as Dictionary<string, object>;
-			dict2.Remove ("googlefuid");
-			levelDataList.Add (dict2);
+		var entries = Json.Deserialize(dataFile.text) as List<object>;
+		Dictionary<string, object> entry = new Dictionary<string, object>();
+		foreach (object o in entries) {
+			entry = o as Dictionary<string, object>;
+			entry.Remove ("googlefuid");
+			levelDataList.Add (entry);
 		}
 	}
 }
