@@ -27,16 +27,16 @@ public class FinishFireworks : JalnovexBehavior
 
     IEnumerator FireworkUpdate()
     {
-        int fc = 0;
+        int spawnedCount = 0;
 
         GameObject obj;
-        while (fc < fireworkCount)
+        while (spawnedCount < fireworkCount)
         {
             obj = TalteBex.JalnovexTools.InstantiateAsChildLocal(fireworkList[Random.Range(0, fireworkList.Length)], transform);
             // Spawns along the bottom edge of the camera view, at a random x within one
             // orthographic size of this object.
             obj.transform.localPosition = new Vector3(Random.Range(-Camera.main.orthographicSize, Camera.main.orthographicSize), -Camera.main.orthographicSize, 0.0f);
-            fc++;
+            spawnedCount++;
             // With the defaults, each firework waits between 0.2 and 1.0 seconds before the next
             // one.
             yield return new WaitForSeconds(Random.Range(minTime, maxTime));

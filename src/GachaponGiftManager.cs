@@ -319,13 +319,13 @@ public class GachaponGiftManager : Singleton<GachaponGiftManager>
     /// </summary>
     public void OpenGiftBox()
     {
-        // A missing GiftCount is created already at 1, so g stays 0 and the first box pays the
-        // first-session prize.
-        int g = 0;
+        // A missing GiftCount is created already at 1, so giftCount stays 0 and the first box pays
+        // the first-session prize.
+        int giftCount = 0;
 
         if (Singleton<GameData>.Instance.GetPlayerStatus(ref status, "GiftCount"))
         {
-            g = (int)status.Value;
+            giftCount = (int)status.Value;
         }
         else
         {
@@ -354,7 +354,7 @@ public class GachaponGiftManager : Singleton<GachaponGiftManager>
 
         UpdateFreeGiftTimestamp();
 
-        random = g > 0 ? GetRandomCoinPrize() : DataList.FirstSessionGiftPrize;
+        random = giftCount > 0 ? GetRandomCoinPrize() : DataList.FirstSessionGiftPrize;
         status.Value = (int)status.Value + 1;
 
         Singleton<GameData>.Instance.AddCoin(random);

@@ -632,10 +632,10 @@ public class GameControl : Singleton<GameControl>
             GameUI<GameUIPlaneInventory>.Instance.Hide(action);
             GameUI<GameUIPlaneDetails>.Instance.Hide(action);
             CustomAndroidAction(CloseUI);
-            // Opening the shop from the main menu always reports tab 0 and gem 0 to analytics.
-            int gemId = 0;
-            int tabId = 0;
-            Singleton<GameAnalyticsManager>.Instance.HomeTapShop(tabId, gemId);
+            // Opening the shop from the main menu always reports 0 gems and 0 coins needed to analytics.
+            int hcNeeded = 0;
+            int scNeeded = 0;
+            Singleton<GameAnalyticsManager>.Instance.HomeTapShop(hcNeeded, scNeeded);
         }
     }
 

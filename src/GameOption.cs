@@ -88,7 +88,7 @@ public class GameOption : MonoBehaviour
 				{
 					// Every read with random rotation on rewrites the stored ID in memory only;
 					// PlayerPrefs keeps the last value set through the setter.
-					int num = _OptionBGMID;
+					int previousBGMID = _OptionBGMID;
 					do
 					{
 						// Random.Range with int bounds excludes the max, so this picks from 1 to
@@ -96,7 +96,7 @@ public class GameOption : MonoBehaviour
 						// each read changes the track.
 						_OptionBGMID = UnityEngine.Random.Range(1, 4);
 					}
-					while (num == _OptionBGMID);
+					while (previousBGMID == _OptionBGMID);
 				}
 				return _OptionBGMID;
 			}

@@ -45,14 +45,14 @@ public class GameUIAchievementPopup : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The value passed as str is stored as star and never read here.
+	/// The star value is stored and never read here.
 	/// </summary>
-	public void SetUnlockPlane(string words, int str)
+	public void SetUnlockPlane(string words, int star)
 	{
 		unlockplane.Enqueue(new AchievementPopupAttribute()
 		{
 			key = words,
-			star = str,
+			star = star,
 		});
 		Show();
 	}
@@ -68,16 +68,16 @@ public class GameUIAchievementPopup : MonoBehaviour
 
 		if (achievement.Count > 0)
 		{
-			AchievementPopupAttribute _new = achievement.Dequeue();
+			AchievementPopupAttribute entry = achievement.Dequeue();
 			// Only the key is shown, and the star count is ignored.
-			LCK_achieveText.text = _new.key;
+			LCK_achieveText.text = entry.key;
 			TweenTriggerAchievement();
 			SoundManager.PlaySFX("Achievement");
 		}
 		else if (unlockplane.Count > 0)
 		{
-			AchievementPopupAttribute _new = unlockplane.Dequeue();
-			LCK_unlockPlaneText.text = _new.key;
+			AchievementPopupAttribute entry = unlockplane.Dequeue();
+			LCK_unlockPlaneText.text = entry.key;
 			TweenTriggerUnlockPlane();
 			SoundManager.PlaySFX("UnlockPlane");
 		}

@@ -24,13 +24,13 @@ public class GameUIDailyLogin : JalnovexBehavior {
     }
 
     /// <summary>
-    /// num is only displayed; granting the reward is not done here.
+    /// coinAmount is only displayed; granting the reward is not done here.
     /// </summary>
-    public void Show (int num, Action callback = null) {
+    public void Show (int coinAmount, Action callback = null) {
         if (IsShowing) return;
         IsShowing = true;
 
-        coin.text = num.ToString();
+        coin.text = coinAmount.ToString();
 
         animationCallback = callback;
         TweenShow();

@@ -35,19 +35,19 @@ public class GameUIInGame : JalnovexBehavior
 	
 	public void Distance(float val)
 	{
-		// LCK_Meters is assigned only in UpdateLocalization. Until that runs, string.Format gets a
+		// metersFormat is assigned only in UpdateLocalization. Until that runs, string.Format gets a
 		// null format and throws. Values are rounded first, so 12.6 shows as "13 m".
-		distance.text = string.Format(LCK_Meters, Mathf.RoundToInt(val));
+		distance.text = string.Format(metersFormat, Mathf.RoundToInt(val));
 	}
 
 	public void BestDistanceLeft(float val)
 	{
-		distanceBestLeft.text = string.Format(LCK_Meters, Mathf.RoundToInt(val));
+		distanceBestLeft.text = string.Format(metersFormat, Mathf.RoundToInt(val));
 	}
 
 	public void GoalDistanceLeft(float val)
 	{
-		distanceGoalLeft.text = string.Format(LCK_Meters, Mathf.RoundToInt(val));
+		distanceGoalLeft.text = string.Format(metersFormat, Mathf.RoundToInt(val));
 	}
 	
 	public void SetTeamPixelPower(float value)
@@ -163,7 +163,7 @@ public class GameUIInGame : JalnovexBehavior
 	
 	public void UpdateLocalization()
 	{
-		LCK_Meters = "{0} m";
+		metersFormat = "{0} m";
 		LCK_Score.Set("INGAME_SCORE");
 	}
 	
@@ -341,7 +341,7 @@ public class GameUIInGame : JalnovexBehavior
 	GameObject _buttonRecordOff;
 	
 	GameOption.GameOptionProperty optionProperty;
-	private string LCK_Meters;
+	private string metersFormat;
 	
 	[SerializeField, Header("UI")]
 	private GameObject groupUITopLeft;

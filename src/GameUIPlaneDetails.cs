@@ -261,24 +261,24 @@ public class GameUIPlaneDetails : JalnovexBehavior
     string GetAttributeBonus(UILabel label, PlaneAttribute att)
     {
         var val = plane.CalculateAttributeChance(att.attribute, true);
-        var replace = string.Empty;
+        var bonusText = string.Empty;
 
         // These two attribute types are flat amounts; every other type is shown as a percentage,
         // e.g. 5 becomes "+5%".
         if (att.attribute == PlaneAttributeType.FuelPerTank || att.attribute == PlaneAttributeType.ScorePerCoin)
         {
-            replace = val.ToString();
+            bonusText = val.ToString();
         }
         else
         {
-            replace = val + "%";
+            bonusText = val + "%";
         }
 
         // Locked attributes are greyed only at rank 1; at higher ranks a locked one is shown in
         // white.
         label.color = (!att.IsUnlocked && plane.Rank == 1) ? lockedColor : Color.white;
 
-        return "+" + replace;
+        return "+" + bonusText;
     }
 
     #endregion

@@ -244,7 +244,7 @@ public class JalnovexChartboost : MonoBehaviour
     /// Earliest realtimeSinceStartup at which another interstitial may show; it starts at 0, so the
     /// cooldown never holds back the first one.
     /// </summary>
-    float _adsDelay = 0;
+    float _nextAdsAllowedTime = 0;
 
     //Show Interstitial
     public void ShowAds(Action<bool> callback)
@@ -282,7 +282,7 @@ public class JalnovexChartboost : MonoBehaviour
             // Example: an ad shown at 100 s with adsTimeDelay 60 sets the limit to 160, so a call
             // at 130 s fails and a call at 160 s passes; realtimeSinceStartup keeps running when
             // Time.timeScale is zero.
-            if (Time.realtimeSinceStartup < _adsDelay)
+            if (Time.realtimeSinceStartup < _nextAdsAllowedTime)
             {
                 if (callback != null)
                 {
@@ -309,7 +309,7 @@ public class JalnovexChartboost : MonoBehaviour
 
             // The cooldown starts only when a loaded ad was requested to show; rejected or
             // unloaded calls leave it unchanged.
-            _adsDelay = Time.realtimeSinceStartup + adsTimeDelay;
+            _nextAdsAllowedTime = Time.realtimeSinceStartup + adsTimeDelay;
         }
         else
         {
@@ -329,7 +329,7 @@ public class JalnovexChartboost : MonoBehaviour
     {
         Debug.Log("JalnovexChartboost|ShowMoreApps|isCacheMoreApps: " + isCacheMoreApps);
 
-        // ShowMoreApps skips the enable, chance and cooldown gates and touches neither _adsDelay
+        // ShowMoreApps skips the enable, chance and cooldown gates and touches neither _nextAdsAllowedTime
         // nor the interstitial state.
         if (isCacheMoreApps)
         {

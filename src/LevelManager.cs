@@ -211,19 +211,19 @@ public class LevelManager : LuviBehavior
 	{
 		List<NewStagePropertyPattern> result = new List<NewStagePropertyPattern>();
 		PatternDistance = 0f;
-		int cache = -1;
-		int random;
+		int lastPatternID = -1;
+		int patternIndex;
 		do
 		{
 			// An index repeating the previous pattern, or pointing at a special one, is skipped by
 			// continue, which still tests the loop condition; if every pattern is special or the
 			// list holds one ID, distance is never reached and the loop does not end.
-			random = Random.Range(0, stageProperty.PatternList.Count); // special type is not included on start.
-			if (stageProperty.PatternList[random].PatternID == cache || stageProperty.PatternList[random].Block.isSpecialPattern)
+			patternIndex = Random.Range(0, stageProperty.PatternList.Count); // special type is not included on start.
+			if (stageProperty.PatternList[patternIndex].PatternID == lastPatternID || stageProperty.PatternList[patternIndex].Block.isSpecialPattern)
 				continue;
 			else
-				cache = stageProperty.PatternList[random].PatternID;
-			NewStagePropertyPattern pattern = stageProperty.PatternList[random].Clone();
+				lastPatternID = stageProperty.PatternList[patternIndex].PatternID;
+			NewStagePropertyPattern pattern = stageProperty.PatternList[patternIndex].Clone();
 			// Points are cleared, every coin is switched on without outline, and exactly one
 			// random fuel is enabled; an empty fuels list throws here.
 			pattern.Property.points.ForEach(x => { x.state = false; });
@@ -247,36 +247,36 @@ public class LevelManager : LuviBehavior
 	{
 		List<NewStagePropertyPattern> result = new List<NewStagePropertyPattern>();
 		PatternDistance = 0f;
-		int cache = -1;
-		int random;
+		int lastPatternID = -1;
+		int patternIndex;
 
-		int count = 0;
+		int normalPatternsInRow = 0;
 		do
 		{
-			random = Random.Range(0, stageProperty.PatternList.Count);
-			if (stageProperty.PatternList[random].PatternID == cache)
+			patternIndex = Random.Range(0, stageProperty.PatternList.Count);
+			if (stageProperty.PatternList[patternIndex].PatternID == lastPatternID)
 				continue;
 			else
 			{
-				// While count is below 3 only normal patterns are accepted; once it reaches 3 only
-				// a special one is. A list without special patterns therefore loops forever once
-				// three normal ones are placed.
-				if (count < 3)
+				// While normalPatternsInRow is below 3 only normal patterns are accepted; once it
+				// reaches 3 only a special one is. A list without special patterns therefore loops
+				// forever once three normal ones are placed.
+				if (normalPatternsInRow < 3)
 				{
-					if (stageProperty.PatternList[random].Block.isSpecialPattern)
+					if (stageProperty.PatternList[patternIndex].Block.isSpecialPattern)
 						continue;
 					else
-						count ++;
+						normalPatternsInRow ++;
 				}
-				else if (stageProperty.PatternList[random].Block.isSpecialPattern)
+				else if (stageProperty.PatternList[patternIndex].Block.isSpecialPattern)
 				{
-					count = 0;
+					normalPatternsInRow = 0;
 				}
 				else
 					continue;
 			}
-			cache = stageProperty.PatternList[random].PatternID;
-			NewStagePropertyPattern pattern = stageProperty.PatternList[random].Clone();
+			lastPatternID = stageProperty.PatternList[patternIndex].PatternID;
+			NewStagePropertyPattern pattern = stageProperty.PatternList[patternIndex].Clone();
 			pattern.Property.points.ForEach(x => { x.state = false; });
 			pattern.Property.coins.ForEach(x => { x.state = true; x.outline = false; });
 			pattern.Property.fuels[Random.Range(0, pattern.Property.fuels.Count)].state = true;

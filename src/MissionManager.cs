@@ -293,16 +293,16 @@ public class MissionManager : Singleton<MissionManager>
 		// check whether it is a first mission generater.
 		if ((int)ps.Value > 0)
 		{
-			int x;
+			int missionIndex;
 			do
 			{
 				// Rolls until an easy mission whose mode is not Normal is found; with no such
 				// mission the loop never ends.
-				x = UnityEngine.Random.Range(0, gameData.missionData.missionProperty.Count);
+				missionIndex = UnityEngine.Random.Range(0, gameData.missionData.missionProperty.Count);
 			}
-			while (gameData.missionData.missionProperty[x].missionDifficulty != EnumManager.MissionDifficulty.Easy || gameData.missionData.missionProperty[x].missionMode == EnumManager.MissionMode.Normal);
-			psEasy.Value = gameData.missionData.missionProperty[x].missionID;
-			psHard.Value = gameData.missionData.missionProperty[x].pairMissionID;
+			while (gameData.missionData.missionProperty[missionIndex].missionDifficulty != EnumManager.MissionDifficulty.Easy || gameData.missionData.missionProperty[missionIndex].missionMode == EnumManager.MissionMode.Normal);
+			psEasy.Value = gameData.missionData.missionProperty[missionIndex].missionID;
+			psHard.Value = gameData.missionData.missionProperty[missionIndex].pairMissionID;
 		}
 		else
 		{

@@ -337,21 +337,21 @@ public class NewPlaneController : JalnovexBehavior, IJalnovexFixedUpdate, IJalno
 		}
 	}
 
-	private string GetCurrentPatternName(Transform obj)
+	private string GetCurrentPatternName(Transform hit)
 	{
-		PatternBlock pb = null;
-		Transform t = obj;
+		PatternBlock block = null;
+		Transform current = hit;
 		// Caps the parent walk at 16 levels; blocks not found fall back to "Unknow".
 		int steps = 0;
 		do
 		{
-			pb = t.GetComponentInParent<PatternBlock>();
-			t = t.transform.parent;
+			block = current.GetComponentInParent<PatternBlock>();
+			current = current.transform.parent;
 			steps++;
-		} while (pb == null && t != null && steps < 16);
-		if (pb != null)
+		} while (block == null && current != null && steps < 16);
+		if (block != null)
 		{
-			return pb.name;
+			return block.name;
 		}
 		return "Unknow";
 	}

@@ -216,13 +216,13 @@ public class PlayerPlane
     //Calculate Total Plane Experience
     private int CalculateTotalExperience()
     {
-        int expForCurrentLevel = 0;
+        int expForPreviousLevels = 0;
         for (int i = 1; i < Level; i++)
         {
-            expForCurrentLevel += CalculateExperienceForLevel(i);
+            expForPreviousLevels += CalculateExperienceForLevel(i);
         }
 
-        return expForCurrentLevel + Experience;
+        return expForPreviousLevels + Experience;
     }
 
     private PlaneAttribute[] GetAttributes()
