@@ -71,8 +71,7 @@ public class GameData : Singleton<GameData>
 				_od.SetEncrypted((long)((Hashtable)att[j])["is_unlocked"]);
 				planeData.PlaneList[listIndex].Attributes[j].IsUnlocked = Convert.ToBoolean ((int)(double)_od);
 				_od.SetEncrypted((long)((Hashtable)att[j])["attribute"]);
-				int attribute = (int)(double)_od;
-				planeData.PlaneList[listIndex].Attributes[j].attribute = (PlaneAttributeType)attribute;
+				planeData.PlaneList[listIndex].Attributes[j].attribute = (PlaneAttributeType)(int)(double)_od;
 			}
 		}
 	}

@@ -87,8 +87,7 @@ public class GameUIFlightTeam : JalnovexBehavior {
 			string currentID = PlayerDataManager.Instance.playerData.PlaneTeam[i];
 			// List.Find returns null when no plane has that ID, which covers a null or empty team
 			// slot. That element then shows empty and adds nothing to the total.
-			PlayerPlane currentPlane = PlayerDataManager.Instance.playerData.PlaneList.Find(x => x.ID == currentID);
-			flightTeamElements[i].PlaneElement = currentPlane;
+			flightTeamElements[i].PlaneElement = PlayerDataManager.Instance.playerData.PlaneList.Find(x => x.ID == currentID);
 			flightTeamElements[i].Refresh();
 			// Refresh PixelPower
 			if (flightTeamElements[i].PlaneElement != null)

@@ -17,15 +17,13 @@ public class GameplayDataSet
 
     public static GameplayDataSet Log(int worldID, int dist, int coins, float playtime)
     {
-        GameplayDataSet gs = new GameplayDataSet
+        return new GameplayDataSet
         {
             worldID = worldID,
             worldDistance = dist,
             coinsCollected = coins,
             playtime = playtime
         };
-
-        return gs;
     }
 
     public static GameplayDataSet Merge(List<GameplayDataSet> list, int worldID)

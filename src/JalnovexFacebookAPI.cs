@@ -228,11 +228,10 @@ public class JalnovexFacebookAPI : MonoBehaviour
         feedCallback = callback;
 
         postFeed = feed;
-        string link = postFeed.url;
 
         FB.Feed(
             string.Empty,
-            link,
+            postFeed.url,
             postFeed.header,
             postFeed.caption,
             postFeed.description,

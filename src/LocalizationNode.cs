@@ -33,7 +33,6 @@ public abstract class LocalizationNode : MonoBehaviour {
     /// </summary>
     public virtual string ProcessLocalizedString (string text, params string[] param) {
         while (text.Contains ("*|")) {
-            string[] paramMulti = param;
             string contentString = text;
 
             int multiLastIndex = contentString.LastIndexOf ("*|") + "*|".Length;
@@ -42,7 +41,7 @@ public abstract class LocalizationNode : MonoBehaviour {
 
             int paramIndex = int.Parse (contentString [paramIndexDigit + 1].ToString ());
 
-            if (int.Parse (paramMulti [paramIndex]) > 1) {
+            if (int.Parse (param [paramIndex]) > 1) {
                 contentString = contentString.Remove (multiLastIndex - 2, 2);
 
                 multiLastIndex -= 2;

@@ -136,10 +136,9 @@ public class PoolSpawnManager : JalnovexBehavior
 
 	IEnumerator PullBack(int index, float second)
 	{
-		int i = index;
 		yield return new WaitForSeconds(second);
 
-		DestroyPool (i);
+		DestroyPool (index);
 	}
 
 	/// <summary>

@@ -78,9 +78,8 @@ public class SoundManager : MonoBehaviour {
         if (!optionProperty.OptionSFX)
             return;
 
-		var listSource = Instance.sourceSFX;
 
-		foreach(AudioSource s in listSource){
+		foreach(AudioSource s in Instance.sourceSFX){
 			if(s.clip.name == name){
 
 				if(s!=null){
@@ -99,9 +98,8 @@ public class SoundManager : MonoBehaviour {
         if (!optionProperty.OptionSFX)
             return;
         
-		var listSource = Instance.sourceSFX;
 
-		foreach(AudioSource s in listSource){
+		foreach(AudioSource s in Instance.sourceSFX){
 			if( s != null)
 				s.Stop();
 		}
@@ -116,9 +114,8 @@ public class SoundManager : MonoBehaviour {
         if (!optionProperty.OptionSFX)
             return false;
         
-		var listSource = Instance.sourceSFX;
 		
-		foreach(AudioSource s in listSource){
+		foreach(AudioSource s in Instance.sourceSFX){
 			if(s.clip.name == name && s != null && s.isPlaying){
 				return true;
 			}
