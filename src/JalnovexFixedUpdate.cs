@@ -31,9 +31,12 @@ public class JalnovexFixedUpdate : MonoBehaviour {
 	}
 
 	public void Remove (IJalnovexFixedUpdate obj) {
-		if (list.Contains (obj)) {
-			if (list.IndexOf (obj) <= index) index --;
-			list.Remove (obj);
+		int i = list.IndexOf (obj);
+		if (i >= 0) {
+			list.RemoveAt (i);
+			if (i <= index) {
+				index --;
+			}
 		}
 	}
 }

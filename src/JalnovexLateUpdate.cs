@@ -33,11 +33,12 @@ public class JalnovexLateUpdate : MonoBehaviour {
 	}
 
 	public void Remove (IJalnovexLateUpdate obj) {
-		if (list.Contains (obj)) {
-			if (list.IndexOf (obj) <= index) {
+		int i = list.IndexOf (obj);
+		if (i >= 0) {
+			list.RemoveAt (i);
+			if (i <= index) {
 				index --;
 			}
-			list.Remove (obj);
 		}
 	}
 }
