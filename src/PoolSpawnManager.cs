@@ -96,11 +96,7 @@ public class PoolSpawnManager : JalnovexBehavior
 		Coroutine pending;
 		if(pullBacks.TryGetValue(currentIndex, out pending))
 		{
-			if(pending != null)
-			{
-				StopCoroutine(pending);
-			}
-			pullBacks.Remove(currentIndex);
+			StopCoroutine(pending);
 		}
 
 		poolList[currentIndex].SetActive(true);
