@@ -37,6 +37,7 @@ public class GachaponGiftManager : Singleton<GachaponGiftManager>
     private double tempGiftOfflineTimer;
     private long savedTimestamp;
     private long outOfFocusGiftTimer;
+    private Coroutine freeGiftTimestampRoutine;
 
     void Awake()
     {
@@ -364,7 +365,7 @@ public class GachaponGiftManager : Singleton<GachaponGiftManager>
 
     private void UpdateFreeGiftTimestamp()
     {
-        StartCoroutine(UpdateFreeGiftTimestampRoutine());
+        freeGiftTimestampRoutine = StartCoroutine(UpdateFreeGiftTimestampRoutine());
     }
 
     /// <summary>
@@ -403,6 +404,8 @@ public class GachaponGiftManager : Singleton<GachaponGiftManager>
             tempGiftOfflineTimer = TimeStamp.Now;
 
             Debug.Log("set timestamp offline ");
+            // The box is counted here, so the server routine that still waits must not count it again.
+            StopCoroutine(freeGiftTimestampRoutine);
 
             Singleton<PlayerDataManager>.Instance.playerData.GiftBoxesCount += 1;
 

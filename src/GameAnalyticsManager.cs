@@ -957,9 +957,7 @@ public class GameAnalyticsManager : Singleton<GameAnalyticsManager> {
 			{"plane_received", planeReceived.PlaneID.ToString()},
 			{"level", level.ToString()}
 		};
-		// Sends the same event name as InventoryTapGachapon1, so the two methods cannot be told
-		// apart in the data.
-		JalnovexFlurryAnalytics.SubmitData("INVENTORY_TAP_GACHAPON_1", dict);
+		JalnovexFlurryAnalytics.SubmitData("INVENTORY_TAP_GACHAPON_2", dict);
 	}
 
 	public void HomeTapInventory()

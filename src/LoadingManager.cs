@@ -354,8 +354,10 @@ public class LoadingManager : Singleton<LoadingManager>
                 }
                 break;
             case GameServerState.NoPlayerFound:
+                isCheckSaveData = true;
                 break;
             case GameServerState.FailedToRegister:
+                isCheckSaveData = true;
                 break;
             case GameServerState.TokenException:
                 {
@@ -367,7 +369,11 @@ public class LoadingManager : Singleton<LoadingManager>
             case GameServerState.UnknowException:
                 {
                     Debug.LogError("Cached Unknow Exception From Server, Need To Restart The Game.");
+                    isCheckSaveData = true;
                 }
+                break;
+            case GameServerState.Timeout:
+                isCheckSaveData = true;
                 break;
         }
     }

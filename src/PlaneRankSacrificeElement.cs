@@ -88,7 +88,7 @@ public class PlaneRankSacrificeElement : PlaneSlotElement
 	}
 
 	/// <summary>
-	/// Tapping a filled slot empties it without refreshing it here and asks the level-up screen to
+	/// Tapping a filled slot empties it without refreshing it here and asks the rank-up screen to
 	/// recompute. Tapping an empty slot opens rank-up plane selection.
 	/// </summary>
 	public void OnButtonAddClick()

@@ -249,6 +249,11 @@ public class TCPConnection
 					}
 					socket.BeginReceive(stateObject.buffer, 0, StateObject.BufferSize, SocketFlags.None, ReceiveCallback, stateObject);
 				}
+				else
+				{
+					// The server closed the connection: handled as a lost connection below.
+					throw new SocketException((int)SocketError.ConnectionReset);
+				}
 			}
 		}
 		catch (Exception e)

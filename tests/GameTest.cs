@@ -12,7 +12,7 @@ using Object = UnityEngine.Object;
 /// local port that the start's setting points at, both scenes registered and the loading scene booted.</summary>
 public abstract class GameTest : IDisposable
 {
-    ServerStandIn.Server server;
+    protected ServerStandIn.Server server;
     protected string Dir => dir;
     readonly string dir = Path.Combine(Path.GetTempPath(), "game-net-test-" + Guid.NewGuid().ToString("N"));
 

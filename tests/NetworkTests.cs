@@ -23,4 +23,16 @@ public class NetworkTests : GameTest
         Assert.All(requests, r => Assert.Equal(1L, (long)r.JArrayResult[0]));
         Assert.Equal(1, (int)version.JObjResult["Major"]);
     }
+
+    [Fact]
+    public void AfterTheServerClosesTheConnectionTheNextRequestIsAnswered()
+    {
+        StartGame();
+        server.Stop();
+        server.Start();
+        EngineHost.Execute("wait 2");
+        TCPRequest phase = ConnectionManager.Instance.Send("GET_CURRENT_UPDATE_PHASE");
+        WaitFor(() => phase.isDone, 5f);
+        Assert.Equal(1L, (long)phase.JArrayResult[0]);
+    }
 }

@@ -22,7 +22,7 @@ public class RewardMenuTests : GameTest
 
         Player.Gems = 100;
         int planes = Player.PlaneList.Count;
-        Call("GameUIRecruitPanel OnButtonBuyPremiumPressed", () => Showing<GameUIPlaneDetails>(), 20f);
+        Assert.Contains("INVENTORY_TAP_GACHAPON_2", Printed(() => Call("GameUIRecruitPanel OnButtonBuyPremiumPressed", () => Showing<GameUIPlaneDetails>(), 20f)));
         Assert.Equal(planes + 1, Player.PlaneList.Count);
         Assert.Equal(100 - Gifts.GetGachaponPremiumPrize(), (int)Player.Gems);
         Assert.True(Singleton<GameData>.Instance.FindPlaneProperty(p => p.PlaneID == Player.PlaneList.Last().PlaneID).MaxStars > 1);
@@ -80,7 +80,7 @@ public class RewardMenuTests : GameTest
         Assert.Equal(coins + reward, (int)Player.Coins);
     }
 
-    // Offline the device clock sets the next gift time two seconds after a box opens.
+    // Offline the device clock sets the next gift time two seconds after a box opens, and counts the box once.
     // The first mission offer is the coin collection pair; accepting one tracks it, a run that meets it succeeds,
     // and the banner's reward button pays its coins in the coin popup once.
     [Fact]
@@ -92,6 +92,11 @@ public class RewardMenuTests : GameTest
         Call("GameUIGiftBoxPopup OnButtonGiftBoxOpenPressed", () => Showing<GameUICoinsRewardPopup>());
         WaitFor(() => !Gifts.CanGetGift(), 5f);
         Assert.InRange(Player.GetGiftTimestamp() - TimeStamp.Now, DataList.GiftTimers[0] - 10, DataList.GiftTimers[0]);
+        // A server time that arrives after that counts the box no second time.
+        Gifts.serverTime = TimeStamp.Now.ToString();
+        Gifts.getServerTime = true;
+        EngineHost.Execute("wait 0.5");
+        Assert.Equal(1, (int)Player.GiftBoxesCount);
         Call("GameControl CloseGiftBoxPopup", () => !Showing<GameUICoinsRewardPopup>());
 
         PlayerStatus easy = Player.Statuses.Find(x => x.StatusID == "PendingMissionIDEasy");
