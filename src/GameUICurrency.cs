@@ -117,8 +117,8 @@ public class GameUICurrency : JalnovexBehavior {
 
         sequence.Append(tGroupNormal.DOLocalMove(new Vector3(0, 24, 0), 0.2f, true));
 
-        Action callback = animationCallback;
-        if (callback != null) sequence.AppendCallback(() => callback());
+        Action hideCallback = animationCallback;
+        if (hideCallback != null) sequence.AppendCallback(() => hideCallback());
         sequence.AppendCallback(() => groupNormal.SetActive(false));
         sequence.AppendCallback(() => GameUIManager.StopAnimate());
 
@@ -144,8 +144,8 @@ public class GameUICurrency : JalnovexBehavior {
 
         sequence.Append(tGroupIngame.DOLocalMove(new Vector3(0, 24, 0), 0.2f, true));
 
-        Action callback = animationCallback;
-        if (callback != null) sequence.AppendCallback(() => callback());
+        Action hideCallback = animationCallback;
+        if (hideCallback != null) sequence.AppendCallback(() => hideCallback());
         sequence.AppendCallback(() => groupIngame.SetActive(false));
         sequence.AppendCallback(() => GameUIManager.StopAnimate());
 

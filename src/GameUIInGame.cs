@@ -397,10 +397,10 @@ public class GameUIInGame : JalnovexBehavior
 
 		// The callback is copied while the sequence is built, so a later Show or Hide call that
 		// replaces the field does not change what this step runs.
-		Action cb = animationCallback;
-		if (cb != null)
+		Action showCallback = animationCallback;
+		if (showCallback != null)
 			seq.AppendCallback(delegate() {
-				cb();
+				showCallback();
 			});
 		
 		// StopAnimate is always last, so input guarded by IsAnimating stays blocked until the
@@ -429,10 +429,10 @@ public class GameUIInGame : JalnovexBehavior
 		
 		// In Hide, the callback runs before the groups are deactivated. Callers still see the
 		// panels, off-screen but active.
-		Action cb = animationCallback;
-		if (cb != null)
+		Action hideCallback = animationCallback;
+		if (hideCallback != null)
 			seq.AppendCallback(delegate() {
-				cb();
+				hideCallback();
 			});
 		
 		seq.AppendCallback(delegate () {
@@ -468,10 +468,10 @@ public class GameUIInGame : JalnovexBehavior
 		// show
 		seq.Append(tGroupBottomLeft.DOLocalMove(new Vector3(0, 0, 0), 0.2f, true));
 		
-		Action cb = animationCallback;
-		if (cb != null)
+		Action showCallback = animationCallback;
+		if (showCallback != null)
 			seq.AppendCallback(delegate() {
-				cb();
+				showCallback();
 			});
 		
 		seq.AppendCallback(delegate() {
@@ -492,10 +492,10 @@ public class GameUIInGame : JalnovexBehavior
 
 		seq.Append(tGroupBottomLeft.DOLocalMove(new Vector3(0, -96, 0), 0.2f, true));
 		
-		Action cb = animationCallback;
-		if (cb != null)
+		Action hideCallback = animationCallback;
+		if (hideCallback != null)
 			seq.AppendCallback(delegate() {
-				cb();
+				hideCallback();
 			});
 		
 		seq.AppendCallback(delegate () {
@@ -525,10 +525,10 @@ public class GameUIInGame : JalnovexBehavior
 		// show
 		seq.Append(tGroupBottomLeftFuel.DOLocalMove(new Vector3(0, 0, 0), 0.2f, true));
 		
-		Action cb = animationCallback;
-		if (cb != null)
+		Action showCallback = animationCallback;
+		if (showCallback != null)
 			seq.AppendCallback(delegate() {
-				cb();
+				showCallback();
 			});
 		
 		seq.AppendCallback(delegate() {
@@ -549,10 +549,10 @@ public class GameUIInGame : JalnovexBehavior
 		
 		seq.Append(tGroupBottomLeftFuel.DOLocalMove(new Vector3(0, -96, 0), 0.2f, true));
 		
-		Action cb = animationCallback;
-		if (cb != null)
+		Action hideCallback = animationCallback;
+		if (hideCallback != null)
 			seq.AppendCallback(delegate() {
-				cb();
+				hideCallback();
 			});
 		
 		seq.AppendCallback(delegate () {

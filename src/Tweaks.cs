@@ -40,8 +40,7 @@ public static class Tweaks
 	public static void EncryptHash(Hashtable table) 
 	{
 		// Any exception ends the walk silently. Null values are kept as they are. Entries
-		// converted before an exception stay encrypted and the rest stay
-		// raw.
+		// converted before an exception stay encrypted and the rest stay raw.
 		try {
 			// The keys are copied first because the loop removes and re-adds entries, which would
 			// break an enumerator over table.Keys.
